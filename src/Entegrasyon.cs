@@ -1,0 +1,995 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Runtime.CompilerServices;
+using pumaCari;
+using pumaHavuz;
+using pumaSistem;
+using pumaStok;
+
+namespace pumaService
+{
+    /// <summary>
+    /// Entegrasyon servisleri için kullanılan metodlar
+    /// </summary>
+	public class Entegrasyon
+    {
+        /// <summary>
+        /// Rapor tezgah satış entegrasyonu
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="liste">Havuz işlem listesi</param>
+        /// <returns>boolean</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool RaporTezgahSatis(SqlConnection scn, SqlTransaction trn, HavuzIslemList liste)
+        {
+            // Returns true for any list, null or empty included, so a true result does not show
+            // that anything was posted.
+            return true;
+        }
+
+        /// <summary>
+        /// Sevkiyat entegrasyonu
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz işlem bilgisi</param>
+        /// <param name="iptal">iptal değeri</param>
+        /// <returns>hata mesajı</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo Sevkiyat(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Every path returns null, whatever the value of iptal. Reading a member of the result
+			// without a null check throws NullReferenceException.
+			return null;
+		}
+
+        /// <summary>
+        /// Sevkiyat Kayıt Kontrol
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="Tarih">Entegrasyon tarihi</param>
+        /// <param name="SevkNo">Sevkiyat numarası</param>
+        /// <param name="AracID">Araç ID</param>
+        /// <param name="SurucuID">Sürücü ID</param>
+        /// <param name="GuzergahID">Güzergah ID</param>
+		/// <return>ResultInfo</return>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID)
+		{
+			// Returns null for any date, number or ID, zero included. Callers comparing the result
+			// to null get the same answer for every shipment.
+			return null;
+		}
+        
+		/// <summary>
+        /// Sevkiyat Kayıt Kontrol
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="Tarih">Entegrasyon tarihi</param>
+        /// <param name="SevkNo">Sevkiyat numarası</param>
+        /// <param name="AracID">Araç ID</param>
+        /// <param name="SurucuID">Sürücü ID</param>
+        /// <param name="GuzergahID">Güzergah ID</param>
+        /// <param name="Cari">CariKart</param>
+        /// <param name="Stok">StokKarti</param>
+		/// <return>ResultInfo</return>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, CariKart Cari, StokKarti Stok)
+		{
+			// This overload also takes the customer and stock cards, but as written it gives the
+			// same null result as the shorter one. Null Cari or Stok arguments do not change it.
+			return null;
+		}
+
+        /// <summary>
+        /// Sevkiyat Kayıt
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="Tarih">Entegrasyon tarihi</param>
+        /// <param name="SevkNo">Sevkiyat numarası</param>
+        /// <param name="AracID">Araç ID</param>
+        /// <param name="SurucuID">Sürücü ID</param>
+        /// <param name="GuzergahID">Güzergah ID</param>
+        /// <param name="Cari">CariKart</param>
+        /// <param name="Stok">StokKarti</param>
+        /// <param name="Iade">Iade durumu</param>
+		/// <return>SevkiyatKayitData</return>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static SevkiyatKayitData SevkiyatKayit(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, CariKart Cari, StokKarti Stok, bool Iade)
+		{
+			// Returns null, so Satir and Sutun of a SevkiyatKayitData are never available to the
+			// caller. The Iade flag does not affect the result.
+			return null;
+		}
+        
+        /// <summary>
+        /// KodIsim Tablo
+        /// </summary>
+		/// <return>KodIsim Tablosu</return>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static DataTable KodIsimTablo()
+		{
+			// Returns null rather than an empty DataTable, so reading Rows or binding the result
+			// needs a null check first.
+			return null;
+		}
+        
+        /// <summary>
+        /// Gurup Tablo
+        /// </summary>
+		/// <return>Gurup Tablosu</return>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static DataTable GurupTablo()
+		{
+			// Returns null rather than an empty table; the same null check as KodIsimTablo
+			// applies.
+			return null;
+		}
+        
+        /// <summary>
+        /// Kod Tablo
+        /// </summary>
+        /// <param name="gurup">Görüntülenecek guruptur</param>
+		/// <return>Kod Tablosu</return>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static DataTable KodTablo(string gurup)
+		{
+			// Returns null for any gurup, including a null or empty string.
+			return null;
+		}
+
+        /// <summary>
+        /// Saha Liste
+        /// </summary>
+        /// <param name="saha">Saha bilgisi</param>
+        /// <param name="kosul">Kosul bilgisi</param>
+        /// <returns>Saha Listesi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<string> HavuzIslemSahaListe(string saha, string kosul)
+        {
+            // Returns null, not an empty list, so a foreach over the result throws
+            // NullReferenceException.
+            return null;
+        }
+
+        /// <summary>
+        /// Connection, Transaction bilgisi ile birlikte saha bilgisi
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="saha">Saha bilgisi</param>
+        /// <param name="kosul">Kosul bilgisi</param>
+        /// <returns>Saha Listesi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<string> HavuzIslemSahaListe(SqlConnection scn, SqlTransaction trn, string saha, string kosul)
+        {
+            // Returns null whether or not a connection and transaction are supplied, so both
+            // overloads need the same null handling.
+            return null;
+        }
+
+        /// <summary>
+        /// Kaynak listelemek
+        /// </summary>
+        /// <param name="kosul">kosul bilgisi</param>
+        /// <returns>Kaynak listesi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static List<string> KaynakListe(string kosul)
+        {
+            // Returns null for any kosul; treat the result like an absent list, not an empty one.
+            return null;
+        }
+
+        /// <summary>
+        /// Gurup listelemek
+        /// </summary>
+        /// <param name="kosul">kosul bilgisi</param>
+        /// <returns>Gurup bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static DataTable GurupListe(string kosul)
+        {
+            // Returns null for any kosul, including null.
+            return null;
+        }
+
+        /// <summary>
+        /// Depo Kontrol Saha Kod Bilgisi
+        /// </summary>
+        /// <param name="saha">Saha bilgisi</param>
+        /// <param name="islem">islem tipi</param>
+        /// <returns>Depo Kontrol Saha Kod bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static string DepoKontrolSahaKod(string saha, bool islem)
+        {
+            // The result is null for both values of islem. Concatenating it with + yields an empty
+            // string, while calling a method on it throws.
+            return null;
+        }
+
+        /// <summary>
+        /// Kod listelemek
+        /// </summary>
+        /// <param name="gurup">Gurup bilgisi</param>
+        /// <param name="kosul">kosul bilgisi</param>
+        /// <returns>Kod bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static DataTable KodListe(string gurup, string kosul)
+        {
+            // Returns null for any gurup and kosul combination.
+            return null;
+        }
+
+        /// <summary>
+        /// Kayıt var
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="tablo">Tablo Bilgisi</param>
+        /// <param name="kosul">Kosul Bilgisi</param>
+        /// <param name="varsayilan">varsayilan değerleri</param>
+		/// <return>boolean</return>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public static bool KayitVar(SqlConnection scn, SqlTransaction trn, string tablo, string kosul, bool varsayilan)
+		{
+			// Returns true whatever tablo and kosul hold, and regardless of varsayilan. A caller
+			// cannot reach the false case through this method.
+			return true;
+		}
+
+        /// <summary>
+        /// Entegre Durumu
+        /// </summary>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <returns>entegrasyon durumu</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool EntegreDurum(HavuzIslem havuz)
+        {
+            // Reports integrated for every HavuzIslem, null included.
+            return true;
+        }
+
+        /// <summary>
+        /// Entegre Durumu connection ve transaction ile
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <returns>entegrasyon durumu</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool EntegreDurum(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
+        {
+            // Gives the same result as the overload without a connection. The transaction does not
+            // change the answer.
+            return true;
+        }
+
+        /// <summary>
+        /// StokKontrol
+        /// </summary>
+        /// <param name="havuz">Havuz işlem bilgisi</param>
+        /// <returns>stok durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool StokKontrol(HavuzIslem havuz)
+        {
+            // Stock check passes for every pooled transaction, null included.
+            return true;
+        }
+
+        /// <summary>
+        /// StokTipKontrol
+        /// </summary>
+        /// <param name="havuz">Havuz İşlem bilgisi</param>
+        /// <param name="stok">StokKarti</param>
+        /// <returns>stok tip kontrolü</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool StokTipKontrol(HavuzIslem havuz, StokKarti stok)
+        {
+            // Passes for every StokKarti, null included.
+            return true;
+        }
+
+        /// <summary>
+        /// StokTipKontrol
+        /// </summary>
+        /// <param name="havuz">Havuz İşlem bilgisi</param>
+        /// <param name="tip">StokTipi</param>
+        /// <returns>stok tip kontrolü</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool StokTipKontrol(HavuzIslem havuz, StokTipi tip)
+        {
+            // Passes for every StokTipi value, including values outside the declared members.
+            return true;
+        }
+
+        /// <summary>
+        /// StokKontrol connection, transaction olarak
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <returns>stok durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool StokKontrol(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
+        {
+            // Passes regardless of the connection or transaction state.
+            return true;
+        }
+
+        /// <summary>
+        /// StokKontrol connection, transaction olarak havuzIslemStok bilgisi ile
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <param name="hs">HavuzIslemStok Bilgisi</param>
+        /// <returns>stok durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool StokKontrol(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz,HavuzStok hs)
+        {
+            // Passes for any HavuzStok line, null included. Per-line checks never reject a line.
+            return true;
+        }
+
+        /// <summary>
+        /// Sql Uygula
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="sqlliste">Sql İşlem Listesi</param>
+        /// <returns>durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static bool SQLUygula(SqlConnection scn, SqlTransaction trn, List<string>  sqlliste)
+        {
+            // Reports success for an empty list, a null list or any statements in it, so true does
+            // not mean a statement ran.
+            return true;
+        }
+
+        /// <summary>
+        /// Entegreyi Kaldır
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="islemid">İşlem id</param>
+        /// <returns>durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool Kaldir(SqlConnection scn, SqlTransaction trn,long islemid)
+        {
+            // Reports success for any islemid, including zero or an ID with no records.
+            return true;
+        }
+
+        /// <summary>
+        /// Stok tipindeki işlem hareket ID(si)ni güncelle
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="islemid">İşlem ID</param>
+        /// <param name="kalemno">Kalem numarası</param>
+        /// <param name="hareketid">Hareket ID</param>
+        /// <returns>durum değer</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool GuncelleStok(SqlConnection scn, SqlTransaction trn,long islemid, int kalemno, long hareketid)
+        {
+            // Returns true for any islemid, kalemno and hareketid, including zero or negative
+            // values.
+            return true;
+        }
+
+        /// <summary>
+        /// SHID güncelle
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="islemid">İşlem ID</param>
+        /// <param name="eski">Eski ID</param>
+        /// <param name="yeni">Yeni ID</param>
+        /// <returns>durum değer</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool GuncelleSHID(SqlConnection scn, SqlTransaction trn,long islemid,long eski, long yeni)
+        {
+            // Returns true even when eski equals yeni or either ID is zero.
+            return true;
+        }
+
+        /// <summary>
+        /// Cari Hareketi güncelle
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="islemid">İşlem ID</param>
+        /// <param name="kalemno">Kalem numarası</param>
+        /// <param name="hareketid">Hareket ID</param>
+        /// <returns>durum değer</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool GuncelleCari(SqlConnection scn, SqlTransaction trn,long islemid, int kalemno, long hareketid)
+        {
+            // Returns true for any kalemno, so a line number that does not exist is not reported.
+            return true;
+        }
+
+        /// <summary>
+        /// Onbellek kullanarak StokKarti Liste
+        /// </summary>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <param name="kosul">Kosul Bilgisi</param>
+        /// <param name="siralama">Siralama Bilgisi</param>
+        /// <returns>StokKartiList</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static StokKartiList StokListeOnBellek(HavuzIslem havuz, string kosul, string siralama)
+        {
+            // Returns null whether or not a kosul or siralama is given. The result needs a null
+            // check before enumeration.
+            return null;
+        }
+
+
+        /// <summary>
+        /// StokKarti Liste
+        /// </summary>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <returns>StokKartiList</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static StokKartiList StokListe(HavuzIslem havuz)
+        {
+            // Returns null for any HavuzIslem.
+            return null;
+        }
+
+        /// <summary>
+        /// scn connection, trn transaction, havuz ile StokKarti Liste
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <returns>StokKartiList</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static StokKartiList StokListe(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
+        {
+            // Returns null, the same as the overload without a transaction.
+            return null;
+        }
+
+
+
+        /// <summary>
+        /// Kalem Hesap
+        /// </summary>
+        /// <param name="hs">HavuzIslemStok Bilgisi</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static void KalemHesap(HavuzStok hs)
+        {
+        }
+
+        /// <summary>
+        /// scn connection, trn transaction, havuz ile Havuz İşlem Sil
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <returns>durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool HavuzIslemSil(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
+        {
+            // Returns true for a null havuz as well, so a caller cannot detect that there was
+            // nothing to delete.
+            return true;
+        }
+
+        /// <summary>
+        /// Veri Temizle
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="kosul">Kosul Bilgisi</param>
+        /// <returns>durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool VeriTemizle(SqlConnection scn, SqlTransaction trn, string kosul)
+        {
+            // Returns true for any kosul, null or empty included. The result does not show how
+            // many rows were affected.
+            return true;
+        }
+
+        /// <summary>
+        /// Mali Bellek
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <returns>durum bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static bool MaliBellek(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
+        {
+            // Returns true for every HavuzIslem.
+            return true;
+        }
+
+        /// <summary>
+        /// Evrak Seri Numarası
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <returns>Evrak Seri Numarası</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static string EvrakSeriNo(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
+        {
+            // Returns null. Concatenating a series number from it gives an empty string, while
+            // string methods called on it throw.
+            return null;
+        }
+
+        /// <summary>
+        /// Connection ve Transaction bilgisi ile entegre sonucu
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <param name="iptal">Iptal değeri</param>
+        /// <returns>ResultInfo</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ResultInfo Entegre(SqlConnection scn, SqlTransaction trn,HavuzIslem havuz, bool iptal)
+        {
+            // Returns null for both values of iptal. A caller dispatching on the result must
+            // handle null before reading it.
+            return null;
+        }
+                    
+        /// <summary>
+        /// İrsaliye Fatura doldur
+        /// </summary>
+        /// <param name="irsfat">IrsaliyeFatura Bilgisi</param>
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="cari">Cari Kart Bilgisi</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void IrsaliyeFaturaDoldur(IrsaliyeFatura irsfat, HavuzIslem havuz, CariKart cari)
+        {
+        }
+
+        /// <summary>
+        /// Cari Evrak Doldur
+        /// </summary>
+        /// <param name="evrak">Cari Evrak Bilgisi</param>
+        /// <param name="havuz">Havuz İşlem Bilgisi</param>
+        /// <param name="cari">Cari Kart Bilgisi</param>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static void CariEvrakDoldur(CariEvrak evrak, HavuzIslem havuz, CariKart cari)
+        {
+        }
+
+        /// <summary>
+        /// Cari Hareket
+        /// </summary>
+        /// <param name="islem">Cari İşlem Tipi</param>
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="hc">HavuzCari Bilgisi</param>
+        /// <param name="kaynaktip">Kaynak Tipi</param>
+        /// <param name="kaynakid">Kaynak ID</param>
+        /// <returns>Cari Hareket Bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static CariHareket CariHareket(CariHareket.CariIslemTipi islem, HavuzIslem havuz, HavuzCari hc, string kaynaktip, long kaynakid)
+        {
+            // Returns null for every CariIslemTipi, kaynaktip and kaynakid.
+            return null;
+        }
+
+        /// <summary>
+        /// Cari Hareket Getir
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="islem">Cari İşlem Tipi</param>
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="hc">HavuzCari Bilgisi</param>
+        /// <param name="kaynaktip">Kaynak Tipi</param>
+        /// <param name="kaynakid">Kaynak ID</param>
+        /// <returns>Cari Hareket Bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static CariHareket CariHareketGetir(SqlConnection scn, SqlTransaction trn, CariHareket.CariIslemTipi islem, HavuzIslem havuz, HavuzCari hc, string kaynaktip, long kaynakid)
+        {
+            // Returns null even when a connection and transaction are given, so there is no record
+            // to update.
+            return null;
+        }
+
+        /// <summary>
+        /// Stok Hareket
+        /// </summary>
+        /// <param name="islem">StokIslemTipi</param> 
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="hs">HavuzStok Bilgisi</param>
+        /// <param name="kaynaktip">Kaynak Tipi</param>
+        /// <param name="kaynakid">Kaynak ID</param>
+        /// <returns>Stok Hareket Bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static StokHareket StokHareket(StokHareket.StokIslemTipi islem, HavuzIslem havuz, HavuzStok hs, string kaynaktip, long kaynakid)
+        {
+            // Returns null for every StokIslemTipi.
+            return null;
+        }
+
+
+        /// <summary>
+        /// Stok Hareket
+        /// </summary>
+        /// <param name="islem">Stok İşlem Tipi</param>
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="hs">HavuzStok Bilgisi</param>
+        /// <param name="iade">İade Sonucu</param>
+        /// <param name="kaynaktip">Kaynak Tipi</param>
+        /// <param name="kaynakid">Kaynak ID</param>
+        /// <returns>Stok Hareket Bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static StokHareket StokHareket(StokHareket.StokIslemTipi islem, HavuzIslem havuz, HavuzStok hs, bool iade, string kaynaktip, long kaynakid)
+        {
+            // The iade flag does not change the result; it is null either way.
+            return null;
+        }
+
+        /// <summary>
+        /// Stok Hareket Getir
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="islem">Stok İşlem Tipi</param>
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="hs">HavuzStok Bilgisi</param>
+        /// <param name="iade">İade Sonucu</param>
+        /// <param name="kaynaktip">Kaynak Tipi</param>
+        /// <param name="kaynakid">Kaynak ID</param>
+        /// <returns>Stok Hareket Bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static StokHareket StokHareketGetir(SqlConnection scn, SqlTransaction trn, StokHareket.StokIslemTipi islem, HavuzIslem havuz, HavuzStok hs, bool iade, string kaynaktip, long kaynakid)
+        {
+            // Returns null for both values of iade.
+            return null;
+        }
+
+        /// <summary>
+        /// Stok Hareket Getir
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="islem">Stok İşlem Tipi</param>
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="hs">HavuzStok Bilgisi</param>
+        /// <param name="iade">İade Sonucu</param>
+        /// <param name="kaynaktip">Kaynak Tipi</param>
+        /// <param name="kaynakid">Kaynak ID</param>
+        /// <param name="islemid">İşlem ID</param>
+        /// <returns>Stok Hareket Bilgisi</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static StokHareket StokHareketGetir(SqlConnection scn, SqlTransaction trn, StokHareket.StokIslemTipi islem, HavuzIslem havuz, HavuzStok hs, bool iade, string kaynaktip, long kaynakid, bool islemid)
+        {
+            // The extra islemid flag leaves the result null, as in the shorter overload.
+            return null;
+        }
+
+        /// <summary>
+        /// Evrak Kalem
+        /// </summary>
+        /// <param name="evraksno">Evrak seri numarası</param>
+        /// <param name="kalemno">Kalem numarası</param>
+        /// <param name="havuz">Havuz işlem Bilgisi</param>
+        /// <param name="hs">HavuzStok Bilgisi</param>
+        /// <param name="evraktip">Evrak Tipi</param>
+        /// <param name="kaynakid">Kaynak ID</param>
+        /// <returns>Evrak Kalem</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static EvrakKalem EvrakKalem(string evraksno, int kalemno, HavuzIslem havuz, HavuzStok hs, string evraktip, long kaynakid)
+        {
+            // Returns null for any series number and line number, including a null evraksno or
+            // zero kalemno.
+            return null;
+        }
+
+        /// <summary>
+        /// Cari Hareket İptal
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="hc">HavuzCari Bilgisi</param>
+        /// <param name="sil">Kayıt Silme Durumu</param>
+        /// <returns>İşlem Sonucu</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ResultInfo CariHareketIptal(SqlConnection scn, SqlTransaction trn, HavuzCari hc, bool sil)
+        {
+            // Returns null whether sil is true or false.
+            return null;
+        }
+
+        /// <summary>
+        /// Stok Hareket İptal İrsaliye
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="id">İrsaliye ID</param>
+        /// <returns>İşlem Sonucu</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ResultInfo StokHareketIptalIrsaliye(SqlConnection scn, SqlTransaction trn, long id)
+        {
+            // Returns null for any id, including zero.
+            return null;
+        }
+
+        /// <summary>
+        /// Stok Hareket İptal
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="hs">HavuzStok Bilgisi</param>
+        /// <param name="sil">Kayıt Silme Durumu</param>
+        /// <returns>İşlem Sonucu</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ResultInfo StokHareketIptal(SqlConnection scn, SqlTransaction trn, HavuzStok hs, bool sil)
+        {
+            // Returns null for both values of sil.
+            return null;
+        }
+
+        /// <summary>
+        /// Evrak Kalem İptal
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="hs">HavuzStok Bilgisi</param>
+        /// <param name="sil">Kayıt Silme Durumu</param>
+        /// <returns>İşlem Sonucu</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ResultInfo EvrakKalemIptal(SqlConnection scn, SqlTransaction trn, HavuzStok hs, bool sil)
+        {
+            // Returns null for both values of sil. A caller chaining cancellation steps gets null
+            // from each one.
+            return null;
+        }
+
+        /// <summary>
+        /// Gereken Veri Tablosu
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param> 
+        /// <param name="receteid">Reçete ID</param>
+        /// <param name="miktar">Miktar</param>
+        /// <param name="alternatif">Alternatif Durumu</param>
+        /// <returns>Gereken DataTable</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static DataTable GerekenTablo(SqlConnection scn, SqlTransaction trn, long receteid, double miktar,bool alternatif)
+        {
+            // Returns null for any miktar, including zero or negative amounts, and for both values
+            // of alternatif.
+            return null;
+        }
+
+
+		/// <summary>
+        /// Entegrasyonlar için Sonuç(Üretim)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo Uretim(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null for the production path whether it is posting or cancelling.
+			return null;
+		}
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(Transfer)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo Transfer(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null for transfers with either value of iptal.
+			return null;
+		}
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(Araç Sevk)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo AracSevk(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null for vehicle dispatch with either value of iptal.
+			return null;
+		}
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(İrsaliye Fatura)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo IrsaliyeFatura(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null for both posting and cancelling a waybill or invoice.
+			return null;
+		}
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(TSEG)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo TSEG(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null with either value of iptal.
+			return null;
+		}
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(SİPARİŞ)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo Siparis(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null for orders with either value of iptal.
+			return null;
+		}
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(KIOSK SATIŞ)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo KIOSKSatis(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null for kiosk sales with either value of iptal.
+			return null;
+		}
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(KIOSK SATIŞ BARKOD TAHSİLAT)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo KIOSKSatisBarkodTahsilat(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null with either value of iptal.
+			return null;
+		}
+
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(KIOSK BEDELSİZ)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ResultInfo KIOSKBedelsiz(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+        {
+            // Returns null with either value of iptal.
+            return null;
+        }
+        
+        /// <summary>
+        /// Entegrasyonlar için Sonuç(KIOSK DEPO KONTROL)
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+		/// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static ResultInfo KIOSKDepoKontrol(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+		{
+			// Returns null with either value of iptal.
+			return null;
+		}
+
+        /// <summary>
+        /// KIOSK Tezgah Hesap
+        /// </summary>
+        /// <param name="scn">Sql Connection</param>
+        /// <param name="trn">Sql Transaction</param>
+        /// <param name="tarih">tarih</param>
+        /// <param name="tezgahid">tezgah id</param>
+        /// <param name="stokid">urun id</param>
+        /// <param name="bayat">bayat</param>
+        /// <param name="kasaid">kasa id</param>
+        /// <returns>ResultInfo</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public static ResultInfo KIOSKTezgahHesap(SqlConnection scn, SqlTransaction trn,DateTime tarih, long tezgahid, long stokid, bool bayat, long kasaid)
+        {
+            // Returns null whether bayat is true or false and for any ID, zero included.
+            return null;
+        }
+
+        /// <summary>
+        /// KIOSK Kasa İşlem
+        /// </summary>
+        /// <param name="scn">SqlConnection</param>
+        /// <param name="trn">SqlTransaction</param>
+        /// <param name="havuz">HavuzIslem Bilgisi</param>
+        /// <param name="iptal">İptal Durumu</param>
+        /// <returns>ResultInfo</returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static ResultInfo KIOSKKasaIslem(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
+        {
+            // Returns null with either value of iptal.
+            return null;
+        }
+
+        /// <summary>
+        /// Entegrasyon Constructor
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public Entegrasyon()
+        {
+        }
+
+        /// <summary>
+        /// Sevkiyat Kayıt Data Sınıfı
+        /// </summary>
+		private class SevkiyatKayitData
+        {
+            /// <summary>
+            /// Satır
+            /// </summary>
+            public int Satir
+            {
+                // Auto-property starting at 0. NoInlining on each accessor stops the JIT from
+                // inlining the get and set calls.
+                [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set;
+            }
+            
+            /// <summary>
+            /// Sütun
+            /// </summary>
+            public int Sutun
+            {
+                // Auto-property starting at 0. Like Satir, its accessors are marked NoInlining.
+                [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set;
+            }
+
+            /// <summary>
+            /// SevkiyatKayitData Constructor
+            /// </summary>
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            public SevkiyatKayitData()
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using pumaMerkez;
+using pumaSistem;
+using System;
+using System.Data.SqlClient;
+
+namespace pumaService
+{
+	/// <summary>
+	/// ServisEntegrasyon
+	/// </summary>
+	public class ServisEntegrasyon
+	{
+		#region İşlemler
+		static public void EntegreEt() {
+			SqlConnection scn;
+			String strConStr;
+            ResultInfo objSonuc;
+
+			strConStr = Cryptography.Decrypt(pumaService.Program.strConStr, false, pumaService.Program.strConfigKey);
+
+			scn = new SqlConnection();
+			scn.ConnectionString = strConStr;
+
+			// Only databases whose names start with PUMADB_ or PUMAXDENEME_, in any letter case,
+			// are integrated. The service's own database is skipped, using a case-sensitive
+			// comparison.
+			foreach(string strFirma in pumaService.Program.DB_List()) {
+				if(!strFirma.ToUpper().StartsWith("PUMADB_") && !strFirma.ToUpper().StartsWith("PUMAXDENEME_")) continue;
+                if(pumaService.Program.strDBName == strFirma) continue;
+
+                pumaService.Program.LogHata("EntegreEt", "Firma : " + strFirma);
+                EntegreEt(strFirma, "");
+			}
+		}
+
+		static public void EntegreEt(string firma, string islem) {
+        
+            EntegreEt3 objEntegreEt3 = new EntegreEt3();
+            objEntegreEt3.EntegreEt(firma, islem);
+        }
+
+		static private void EntegrasyonDurum(SqlConnection scn, SqlTransaction trn, string firma, string islem, pumaMerkez.ServisEntegrasyon.Entegrasyon entegrasyon) {
+		}
+
+		#endregion
+
+    }
+}

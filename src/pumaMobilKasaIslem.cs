@@ -1,0 +1,104 @@
+using System;
+using System.Data.SqlClient;
+
+using pumaCari;
+using db = pumaSistem.DBQuery;
+
+namespace pumaService
+{
+	public class pumaMobilKasaIslem
+	{
+		#region VARIABLES
+		private string m_strReferans;
+		private string m_strIslemTip;
+		private DateTime m_dtmIslemTarih;
+		private DateTime m_dtmIslemZaman;
+		private long m_lngCariID;
+		private long m_lngKarsiCariID;
+		private long m_lngMasrafMerkeziID;
+		private long m_lngMasrafID;
+		private int m_intKalemNo;
+		/// <summary>
+		/// Debit and credit amounts are separate fields rather than one signed value.
+		/// </summary>
+		private double m_dblBorcTutar;
+		private double m_dblAlacakTutar;
+		private CariHareket.CariOdemeTipi m_objOdemeTipi;
+		private string m_strAciklama;
+		#endregion
+
+		#region PROPERTIES
+		public string Referans { get { return m_strReferans; } set { m_strReferans = value; } }
+		public string IslemTip { get { return m_strIslemTip; } set { m_strIslemTip = value; } }
+		public DateTime IslemTarih { get { return m_dtmIslemTarih; } set { m_dtmIslemTarih = value; } }
+		public DateTime IslemZaman { get { return m_dtmIslemZaman; } set { m_dtmIslemZaman = value; } }
+		public long CariID { get { return m_lngCariID; } set { m_lngCariID = value; } }
+		public long KarsiCariID { get { return m_lngKarsiCariID; } set { m_lngKarsiCariID = value; } }
+		public long MasrafMerkeziID { get { return m_lngMasrafMerkeziID; } set { m_lngMasrafMerkeziID = value; } }
+		public long MasrafID { get { return m_lngMasrafID; } set { m_lngMasrafID = value; } }
+		public int KalemNo { get { return m_intKalemNo; } set { m_intKalemNo = value; } }
+		public double BorcTutar { get { return m_dblBorcTutar; } set { m_dblBorcTutar = value; } }
+		public double AlacakTutar { get { return m_dblAlacakTutar; } set { m_dblAlacakTutar = value; } }
+		public CariHareket.CariOdemeTipi OdemeTipi { get { return m_objOdemeTipi; } set { m_objOdemeTipi = value; } }
+		public string Aciklama { get { return m_strAciklama; } set { m_strAciklama = value; } }
+		#endregion
+
+		#region METHODS
+		private void Init()
+		{
+		}
+
+		public pumaMobilKasaIslem()
+		{
+			Init();
+		}
+		#endregion
+
+		#region TOOLS
+		/// <summary>
+		/// The overloads differ only in varsayilan's type, so the literal picks the parse. Deger(s,
+		/// 0) is int, Deger(s, 0L) long, Deger(s, 0.0) double, Deger(s, false) bool.
+		/// </summary>
+		public static int Deger(string txt, int varsayilan)
+		{
+			return 0;
+
+		}
+
+		public static long Deger(string txt, long varsayilan)
+		{
+			return 0;
+
+		}
+
+		public static double Deger(string txt, double varsayilan)
+		{
+			return 0;
+		}
+
+		/// <summary>
+		/// The date overload takes two bools before the default, so Deger(s, true, false, d)
+		/// resolves here and not to the bool overload.
+		/// </summary>
+		public static DateTime Deger(string txt, bool tarih, bool saat, DateTime varsayilan)
+		{
+			return DateTime.MinValue;
+		}
+
+		public static bool Deger(string txt, bool varsayilan)
+		{
+			return true;
+		}
+		#endregion
+
+		#region JSON
+		/// <summary>
+		/// Builds an operation from request text. It is static, so no instance is needed first.
+		/// </summary>
+		public static pumaMobilKasaIslem JSON(string data)
+		{
+			return null;
+		}
+		#endregion
+	}
+}
