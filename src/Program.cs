@@ -1,9 +1,9 @@
-using pumaCari;
 using pumaSistem;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Runtime.CompilerServices;
 using System.Security;
 using System.ServiceProcess;
@@ -48,27 +48,58 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void Main(string[] args)
         {
+            pumaService_Init();
+            ServiceBase.Run(new pumaService());
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static int FirmaSayi()
         {
-            return 0;
+            return FirmaListe().Count;
+        }
+
+        /// <summary>
+        /// The company databases on the server: the names that the integration loop takes.
+        /// </summary>
+        public static List<string> FirmaListe()
+        {
+            return DB_List().FindAll(db => (db.ToUpper().StartsWith("PUMADB_") || db.ToUpper().StartsWith("PUMAXDENEME_")) && db != strDBName);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void pumaService_Init()
         {
+            Properties.Settings ayar = Properties.Settings.Default;
+            strConStr = ayar.ConStr;
+            strDBName = ayar.DBName;
+            strDBNameMerkez = ayar.DBNameMerkez;
+            strDBNameKIOSK = ayar.DBNameKIOSK;
+            strDBNameArsiv = ayar.DBNameArsiv;
+            strLogFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ayar.LogFile);
+            strDevirLogFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ayar.DevirLogFile);
+            strSurum = Uygulama.Surum;
+
+            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(strConStr == "" ? "" : Cryptography.Decrypt(strConStr, false, strConfigKey));
+            csb.InitialCatalog = strDBNameMerkez;
+            strConStrMerkez = csb.ConnectionString;
+            csb.InitialCatalog = strDBNameKIOSK;
+            strConStrKIOSK = csb.ConnectionString;
+            csb.InitialCatalog = strDBNameArsiv;
+            strConStrArsiv = csb.ConnectionString;
+            csb.InitialCatalog = strDBName;
+            strConStrLive = csb.ConnectionString;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogBilgi(string kaynak, string bilgi, Boolean devir = false)
         {
+            LogYaz("BILGI", kaynak, bilgi, devir);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogHataEx(string kaynak, Exception ex, Boolean devir = false)
         {
+            LogYaz("HATA", kaynak, ex == null ? "" : ex.ToString(), devir);
         }
 
         /// <summary>
@@ -77,23 +108,49 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogHata(string kaynak, string detay, Boolean devir = false)
         {
+            LogYaz("HATA", kaynak, detay, devir);
+        }
+
+        private static readonly object objLogKilit = new object();
+
+        private static void LogYaz(string tur, string kaynak, string detay, Boolean devir)
+        {
+            lock (objLogKilit)
+            {
+                File.AppendAllText(devir ? strDevirLogFile : strLogFile,
+                    DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " [" + tur + "] " + kaynak + ": " + detay + Environment.NewLine);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void GetIDs()
         {
+            using (SqlConnection scn = new SqlConnection(strConStrMerkez))
+            using (SqlCommand scmd = new SqlCommand("SELECT Kod, MetinDeger FROM MerkezParametre WHERE Grup1=@Grup1", scn))
+            {
+                scmd.Parameters.AddWithValue("@Grup1", "Sistem");
+                scn.Open();
+                using (SqlDataReader enm = scmd.ExecuteReader())
+                {
+                    while (enm.Read())
+                    {
+                        if (enm.GetString(0) == "MusteriID") strMusteriID = enm.GetString(1);
+                        if (enm.GetString(0) == "ProgramID") strProgramID = enm.GetString(1);
+                    }
+                }
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static String AnahtarTuret(int sz = 12)
         {
-            return null;
+            return SubeServis.ID.Anahtar(sz);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static String DeriveKey(int sz = 12)
         {
-            return null;
+            return SubeServis.ID.Anahtar(sz);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -115,7 +172,24 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static List<string> DB_List()
         {
-            return null;
+            List<string> lstDB = new List<string>();
+            try
+            {
+                using (SqlConnection scn = new SqlConnection(Cryptography.Decrypt(strConStr, false, strConfigKey)))
+                using (SqlCommand scmd = new SqlCommand("SELECT name FROM sys.databases", scn))
+                {
+                    scn.Open();
+                    using (SqlDataReader enm = scmd.ExecuteReader())
+                    {
+                        while (enm.Read()) lstDB.Add(enm.GetString(0));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                LogHataEx("DB_List", ex);
+            }
+            return lstDB;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -16,7 +16,7 @@ namespace pumaService
 			String strConStr;
             ResultInfo objSonuc;
 
-			strConStr = Cryptography.Decrypt(pumaService.Program.strConStr, false, pumaService.Program.strConfigKey);
+			strConStr = Cryptography.Decrypt(Program.strConStr, false, Program.strConfigKey);
 
 			scn = new SqlConnection();
 			scn.ConnectionString = strConStr;
@@ -24,13 +24,14 @@ namespace pumaService
 			// Only databases whose names start with PUMADB_ or PUMAXDENEME_, in any letter case,
 			// are integrated. The service's own database is skipped, using a case-sensitive
 			// comparison.
-			foreach(string strFirma in pumaService.Program.DB_List()) {
+			foreach(string strFirma in Program.DB_List()) {
 				if(!strFirma.ToUpper().StartsWith("PUMADB_") && !strFirma.ToUpper().StartsWith("PUMAXDENEME_")) continue;
-                if(pumaService.Program.strDBName == strFirma) continue;
+                if(Program.strDBName == strFirma) continue;
 
-                pumaService.Program.LogHata("EntegreEt", "Firma : " + strFirma);
+                Program.LogHata("EntegreEt", "Firma : " + strFirma);
                 EntegreEt(strFirma, "");
 			}
+			Program.blnEntegrasyon = false;
 		}
 
 		static public void EntegreEt(string firma, string islem) {

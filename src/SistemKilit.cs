@@ -7,6 +7,8 @@ namespace pumaService
 {
     /// <summary>
     /// One lock per company, built from the firma name. KontrolListe returns a list of these.
+    /// The company's SistemKilit row holds how many days back records stay open (Gun) and the
+    /// lock date (Tarih) that Kontrol moves forward once a day.
     /// </summary>
     public class SistemKilit
     {
@@ -21,24 +23,53 @@ namespace pumaService
 
         public SistemKilit(string firma)
         {
+            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(Cryptography.Decrypt(Program.strConStr, false, Program.strConfigKey));
+            csb.InitialCatalog = firma;
+            m_strCS = csb.ConnectionString;
+            m_intGun = 0;
+            m_dtmKontrol = DateTime.MinValue;
         }
 
         void Guncelle()
         {
+            using (SqlConnection scn = new SqlConnection(m_strCS))
+            using (SqlCommand scmd = new SqlCommand("SELECT Gun FROM SistemKilit", scn))
+            {
+                scn.Open();
+                m_intGun = convert.cint(scmd.ExecuteScalar());
+            }
         }
 
         bool Kilit(DateTime tarih, bool aktif)
         {
-            return true;
+            using (SqlConnection scn = new SqlConnection(m_strCS))
+            using (SqlCommand scmd = new SqlCommand("UPDATE SistemKilit SET Tarih=@Tarih, Aktif=@Aktif", scn))
+            {
+                scmd.Parameters.AddWithValue("@Tarih", tarih);
+                scmd.Parameters.AddWithValue("@Aktif", aktif);
+                scn.Open();
+                return scmd.ExecuteNonQuery() > 0;
+            }
         }
 
         public void Kontrol()
         {
+            if (m_dtmKontrol == DateTime.Today) return;
+            try
+            {
+                Guncelle();
+                if (m_intGun > 0) Kilit(DateTime.Today.AddDays(-m_intGun), Aktif);
+                m_dtmKontrol = DateTime.Today;
+            }
+            catch (SqlException ex)
+            {
+                Program.LogHataEx("SistemKilit", ex);
+            }
         }
 
         public static System.Collections.Generic.List<SistemKilit> KontrolListe()
         {
-            return null;
+            return Program.FirmaListe().ConvertAll(firma => new SistemKilit(firma));
         }
     }
 }

@@ -1,9 +1,5 @@
 using pumaCari;
-using pumaEDevlet;
 using pumaEntegrasyon;
-using pumaMagaza;
-using pumaPersonel;
-using pumaPOS;
 using pumaSistem;
 using System;
 using System.Collections.Generic;

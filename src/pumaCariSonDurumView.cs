@@ -3,7 +3,6 @@ using System.Data.SqlClient;
 
 using pumaSistem;
 using pumaCari;
-using db = pumaSistem.DBQuery;
 
 namespace pumaService
 {

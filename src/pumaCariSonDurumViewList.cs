@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 
 using pumaSistem;
 using pumaCari;
-using db = pumaSistem.DBQuery;
 
 namespace pumaService
 {

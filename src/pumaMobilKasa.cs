@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using pumaCari;
 using pumaStok;
 using pumaArac;
-using db = pumaSistem.DBQuery;
 
 namespace pumaService
 {

@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 
 using pumaSistem;
-using db = pumaSistem.DBQuery;
 using pumaMerkez;
 using pumaCari;
 

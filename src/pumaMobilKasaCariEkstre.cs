@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
-using db = pumaSistem.DBQuery;
 using pumaStok;
 
 namespace pumaService

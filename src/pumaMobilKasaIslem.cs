@@ -2,7 +2,6 @@ using System;
 using System.Data.SqlClient;
 
 using pumaCari;
-using db = pumaSistem.DBQuery;
 
 namespace pumaService
 {

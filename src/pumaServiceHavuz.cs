@@ -6,9 +6,6 @@ using pumaSistem;
 using pumaCari;
 using pumaStok;
 using pumaHavuz;
-using pumaMagaza;
-using pumaPOS;
-using pumaPersonel;
 
 namespace pumaService
 {

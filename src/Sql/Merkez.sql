@@ -1,0 +1,32 @@
+-- Central database (pumaDataMerkez)
+CREATE TABLE MerkezParametre (
+    ID int IDENTITY(1,1) PRIMARY KEY,
+    Grup1 nvarchar(50) NOT NULL,
+    Kod nvarchar(50) NOT NULL,
+    SayisalDeger float NOT NULL DEFAULT 0,
+    MetinDeger nvarchar(250) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE Log (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Tarih datetime NOT NULL
+);
+
+CREATE TABLE ServisFirmaBaglanti (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Tip int NOT NULL,
+    Kod nvarchar(50) NOT NULL,
+    Firma nvarchar(100) NOT NULL,
+    FirmaYil int NOT NULL
+);
+
+CREATE TABLE ServisEntegrasyon (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    VeriTabani nvarchar(100) NOT NULL,
+    Yer nvarchar(200) NOT NULL,
+    SiraNo bigint NOT NULL,
+    Kayit nvarchar(max) NOT NULL,
+    Entegrasyon int NOT NULL,
+    KayitZamani datetime NOT NULL,
+    EntegrasyonZamani datetime NOT NULL
+);

@@ -1,0 +1,7 @@
+// Stand-in for the shared pumaCari library (not in this repository).
+namespace pumaCari
+{
+    public class CariKart
+    {
+    }
+}

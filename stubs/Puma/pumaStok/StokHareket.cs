@@ -1,0 +1,8 @@
+// Stand-in for the shared pumaStok library (not in this repository).
+namespace pumaStok
+{
+    public class StokHareket
+    {
+        public enum StokIslemTipi { }
+    }
+}

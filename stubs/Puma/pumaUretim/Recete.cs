@@ -1,0 +1,7 @@
+// Stand-in for the shared pumaUretim library (not in this repository).
+namespace pumaUretim
+{
+    public class Recete
+    {
+    }
+}
