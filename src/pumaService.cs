@@ -574,7 +574,7 @@ namespace pumaService
                 } // Null OR Empty client infos
                 if (arrClientInfo[5] == "SERVISEXIT")
                 {
-                    string strFilter = "IP='" + FilterLiteral(arrClientInfo[0]) + "' and ProgramID = '" + FilterLiteral(arrClientInfo[3]) + "' and FirmaID='" + FilterLiteral(arrClientInfo[4]) + "'";
+                    string strFilter = "IP='" + FilterLiteral(arrClientInfo[0]) + "' and Programci = '" + FilterLiteral(arrClientInfo[3]) + "' and MusteriID='" + FilterLiteral(arrClientInfo[4]) + "'";
                     RemoveClientRows(strFilter);
                     OurClient.Client.Disconnect(false);
                     return;

@@ -7,6 +7,10 @@ CREATE TABLE MerkezParametre (
     MetinDeger nvarchar(250) NOT NULL DEFAULT ''
 );
 
+-- The installation's IDs, read by Program.GetIDs; the service stops while either is empty.
+INSERT INTO MerkezParametre (Grup1, Kod, SayisalDeger, MetinDeger) VALUES ('Sistem', 'MusteriID', 0, 'DEMO');
+INSERT INTO MerkezParametre (Grup1, Kod, SayisalDeger, MetinDeger) VALUES ('Sistem', 'ProgramID', 0, 'PUMA');
+
 CREATE TABLE Log (
     ID bigint IDENTITY(1,1) PRIMARY KEY,
     Tarih datetime NOT NULL

@@ -1,0 +1,121 @@
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using pumaSistem;
+using Xunit;
+
+namespace pumaService.Tests
+{
+    public class ServisTests
+    {
+        class TestServis : pumaService
+        {
+            public void Baslat() { OnStart(new string[0]); }
+            public void Durdur() { OnStop(); }
+        }
+
+        static readonly int[] Portlar = { 6830, 6302, 3663, 5063, 8350 };
+
+        static bool Acik(int port)
+        {
+            try
+            {
+                using (TcpClient tc = new TcpClient("127.0.0.1", port)) return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Starts the service on a new central database and waits for its listeners.
+        /// </summary>
+        static TestServis Baslat(string servisCfg = "")
+        {
+            Ortam.Merkez(servisCfg);
+            TestServis servis = new TestServis();
+            servis.Baslat();
+            for (int i = 0; i < 100 && !Acik(6830); i++) Thread.Sleep(100);
+            return servis;
+        }
+
+        /// <summary>
+        /// One desktop client request as a client sends it: a 12-character key, then the text
+        /// encrypted with it. Returns the answer (null for none) once the service closes.
+        /// </summary>
+        static string Istemci(string metin)
+        {
+            using (TcpClient tc = new TcpClient("127.0.0.1", 6830))
+            {
+                NetworkStream ns = tc.GetStream();
+                string anahtar = SubeServis.ID.Anahtar(12);
+                NetTools.SendString(ns, anahtar + CryptoString.EncryptAES(metin, anahtar));
+                string cevap = null;
+                try { cevap = NetTools.ReceiveString(ns); }
+                catch (EndOfStreamException) { }
+                while (ns.Read(new byte[256], 0, 256) > 0) { }
+                return cevap;
+            }
+        }
+
+        [Fact]
+        public void Servis_PortlariniAcarVeKapatir()
+        {
+            TestServis servis = Baslat();
+            try
+            {
+                foreach (int port in Portlar) Assert.True(Acik(port), "port " + port);
+            }
+            finally
+            {
+                servis.Durdur();
+            }
+            foreach (int port in Portlar) Assert.False(Acik(port), "port " + port);
+            Assert.Equal("DEMO", Program.strMusteriID);
+        }
+
+        [Fact]
+        public void Masaustu_KayitListeCikis()
+        {
+            TestServis servis = Baslat();
+            try
+            {
+                Assert.Equal("", Istemci("10.0.0.1;P1;F1;PRG;M1;GIRIS"));
+                Assert.Equal("", Istemci("10.0.0.2;P1;F1;PRG;M1;GIRIS"));
+                Assert.Null(Istemci("10.0.0.3;P1;F1"));
+                string liste = Istemci("DISCONNECT");
+                Assert.Contains("10.0.0.1", liste);
+                Assert.Contains("10.0.0.2", liste);
+                Assert.DoesNotContain("10.0.0.3", liste);
+
+                Assert.Null(Istemci("10.0.0.1;P1;F1;PRG;M1;SERVISEXIT"));
+                liste = Istemci("DISCONNECT");
+                Assert.DoesNotContain("10.0.0.1", liste);
+                Assert.Contains("10.0.0.2", liste);
+            }
+            finally
+            {
+                servis.Durdur();
+            }
+        }
+
+        [Fact]
+        public void Masaustu_BostakiIstemciDusurulur()
+        {
+            TestServis servis = Baslat("('ServisCfg', 'ClientChecklist', 1, '')");
+            try
+            {
+                Istemci("10.0.0.9;P1;F1;PRG;M1;GIRIS");
+                Assert.Contains("10.0.0.9", Istemci("DISCONNECT"));
+                Thread.Sleep(4500);
+                Assert.DoesNotContain("10.0.0.9", Istemci("DISCONNECT"));
+            }
+            finally
+            {
+                servis.Durdur();
+            }
+        }
+    }
+}
