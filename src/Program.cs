@@ -75,8 +75,9 @@ namespace pumaService
             strDBNameMerkez = ayar.DBNameMerkez;
             strDBNameKIOSK = ayar.DBNameKIOSK;
             strDBNameArsiv = ayar.DBNameArsiv;
-            strLogFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ayar.LogFile);
-            strDevirLogFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ayar.DevirLogFile);
+            string strKlasor = Path.GetDirectoryName(typeof(Program).Assembly.Location);
+            strLogFile = Path.Combine(strKlasor, ayar.LogFile);
+            strDevirLogFile = Path.Combine(strKlasor, ayar.DevirLogFile);
             strSurum = Uygulama.Surum;
 
             SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(strConStr == "" ? "" : Cryptography.Decrypt(strConStr, false, strConfigKey));
