@@ -40,14 +40,16 @@ namespace SqlServer
         /// <summary>Returns the canonical 'yyyy-MM-dd HH:mm:ss.fff' form of a date-looking string, or null.</summary>
         public static string NormalizeDate(string s)
         {
-            var m = DateRx.Match(s);
-            if (!m.Success) return null;
-            string frac = (m.Groups[7].Value + "000").Substring(0, 3);
-            string G(int i) => m.Groups[i].Success ? m.Groups[i].Value : "00";
-            return $"{G(1)}-{G(2)}-{G(3)} {G(4)}:{G(5)}:{G(6)}.{frac}";
+            if (!DateRx.IsMatch(s) || !DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime d)) return null;
+            return FormatDate(d);
         }
 
-        public static string FormatDate(DateTime d) => d.ToString(DateFormat, CultureInfo.InvariantCulture);
+        /// <summary>The date rounded as SQL Server's datetime rounds it (to 1/300 s), in the canonical form.</summary>
+        public static string FormatDate(DateTime d)
+        {
+            long t = (long)Math.Round(d.TimeOfDay.Ticks * 300.0 / TimeSpan.TicksPerSecond);
+            return d.Date.AddMilliseconds(Math.Round(t * 10 / 3.0)).ToString(DateFormat, CultureInfo.InvariantCulture);
+        }
 
         // ---------------------------------------------------------------- tokenizer
         public static List<Tok> Tokenize(string s)

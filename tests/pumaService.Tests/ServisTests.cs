@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
@@ -63,10 +64,20 @@ namespace pumaService.Tests
         [Fact]
         public void Servis_PortlariniAcarVeKapatir()
         {
+            Ortam.VeriTabani("PUMADB_KILIT_2026", "Firma.sql");
+            Ortam.Exec("PUMADB_KILIT_2026", "INSERT INTO SistemKilit (Gun, Tarih, Aktif) VALUES (5, '2020-01-01', 0)");
             TestServis servis = Baslat();
             try
             {
                 foreach (int port in Portlar) Assert.True(Acik(port), "port " + port);
+                using (SqlConnection scn = new SqlConnection(Ortam.Baglanti("PUMADB_KILIT_2026")))
+                using (SqlCommand scmd = new SqlCommand("SELECT Tarih FROM SistemKilit", scn))
+                {
+                    scn.Open();
+                    Assert.Equal(DateTime.Today.AddDays(-5), (DateTime)scmd.ExecuteScalar());
+                }
+                Thread.Sleep(1500);
+                Assert.Contains("Firma : PUMADB_KILIT_2026", File.ReadAllText(Program.strLogFile));
             }
             finally
             {
@@ -85,10 +96,13 @@ namespace pumaService.Tests
                 Assert.Equal("", Istemci("10.0.0.1;P1;F1;PRG;M1;GIRIS"));
                 Assert.Equal("", Istemci("10.0.0.2;P1;F1;PRG;M1;GIRIS"));
                 Assert.Null(Istemci("10.0.0.3;P1;F1"));
+                Assert.Null(Istemci("CRACK:0123456789ABC10.0.0.4"));
+                Assert.Null(Istemci("10.0.0.4;P1;F1;PRG;M1;GIRIS"));
                 string liste = Istemci("DISCONNECT");
                 Assert.Contains("10.0.0.1", liste);
                 Assert.Contains("10.0.0.2", liste);
                 Assert.DoesNotContain("10.0.0.3", liste);
+                Assert.DoesNotContain("10.0.0.4", liste);
 
                 Assert.Null(Istemci("10.0.0.1;P1;F1;PRG;M1;SERVISEXIT"));
                 liste = Istemci("DISCONNECT");
