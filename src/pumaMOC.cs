@@ -136,7 +136,14 @@ namespace pumaService
 
         public static pumaMerkez.MobilCihaz SelectMOC(string ConStr, string DeviceID, string Tip)
         {
-            return null;
+            // An empty Tip finds the device whatever its type; no device gives ID 0.
+            pumaMerkez.MobilCihaz moc = new pumaMerkez.MobilCihaz();
+            using (SqlConnection scn = new SqlConnection(ConStr))
+            {
+                scn.Open();
+                moc.Load(scn, null, "CihazNo=@p0 and (Tip=@p1 or @p1='')", DeviceID, Tip);
+            }
+            return moc;
         }
 
         /// <summary>

@@ -715,7 +715,7 @@ namespace pumaService
                     }
                     else
                     {
-                        PUMAMobil = new MobilCihaz();
+                        PUMAMobil = pumaMOC.SelectMOC(Program.strConStrMerkez, strCihazNo, strIslem);
                     }
                 } // Check pumamobil request
                 else

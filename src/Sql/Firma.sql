@@ -20,3 +20,125 @@ CREATE TABLE pumaStokSonDurumView (
     ToplamGiris float NOT NULL,
     ToplamCikis float NOT NULL
 );
+
+CREATE TABLE CariKart (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Kod nvarchar(50) NOT NULL,
+    Isim nvarchar(250) NOT NULL,
+    Tip int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE StokKarti (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Kod nvarchar(50) NOT NULL,
+    Isim nvarchar(250) NOT NULL,
+    Birim nvarchar(20) NOT NULL DEFAULT '',
+    Tip int NOT NULL DEFAULT 0,
+    Fiyat float NOT NULL DEFAULT 0
+);
+
+CREATE TABLE StokDepo (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Kod nvarchar(50) NOT NULL,
+    Isim nvarchar(250) NOT NULL,
+    Tip int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE CariHareket (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Tarih datetime NOT NULL,
+    CariID bigint NOT NULL,
+    IslemTipi int NOT NULL,
+    OdemeTipi int NOT NULL,
+    Borc float NOT NULL,
+    Alacak float NOT NULL,
+    EvrakSeriNo nvarchar(50) NOT NULL,
+    Aciklama nvarchar(250) NOT NULL,
+    KaynakTip nvarchar(50) NOT NULL,
+    KaynakID bigint NOT NULL
+);
+
+CREATE TABLE StokHareket (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Tarih datetime NOT NULL,
+    StokID bigint NOT NULL,
+    DepoID bigint NOT NULL,
+    IslemTipi int NOT NULL,
+    Giris float NOT NULL,
+    Cikis float NOT NULL,
+    Fiyat float NOT NULL,
+    CariID bigint NOT NULL,
+    EvrakSeriNo nvarchar(50) NOT NULL,
+    Aciklama nvarchar(250) NOT NULL,
+    KaynakTip nvarchar(50) NOT NULL,
+    KaynakID bigint NOT NULL
+);
+
+CREATE TABLE IrsaliyeFatura (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Tip int NOT NULL,
+    SeriNo nvarchar(50) NOT NULL,
+    Tarih datetime NOT NULL,
+    CariID bigint NOT NULL,
+    DepoID bigint NOT NULL,
+    Tutar float NOT NULL,
+    Aciklama nvarchar(250) NOT NULL,
+    KaynakTip nvarchar(50) NOT NULL,
+    KaynakID bigint NOT NULL
+);
+
+CREATE TABLE EvrakKalem (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    EvrakID bigint NOT NULL,
+    EvrakTip nvarchar(50) NOT NULL,
+    EvrakSeriNo nvarchar(50) NOT NULL,
+    KalemNo int NOT NULL,
+    StokID bigint NOT NULL,
+    DepoID bigint NOT NULL,
+    Miktar float NOT NULL,
+    Fiyat float NOT NULL,
+    Tutar float NOT NULL,
+    KaynakID bigint NOT NULL
+);
+
+-- The pool: transactions written by branches, mobile devices and the integration API, posted by HavuzEntegrasyon
+CREATE TABLE HavuzIslem (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Tip nvarchar(50) NOT NULL,
+    Kaynak nvarchar(50) NOT NULL,
+    KaynakID nvarchar(200) NOT NULL,
+    Tarih datetime NOT NULL,
+    CariID bigint NOT NULL,
+    DepoID bigint NOT NULL,
+    HedefDepoID bigint NOT NULL,
+    EvrakSeriNo nvarchar(50) NOT NULL,
+    Aciklama nvarchar(250) NOT NULL,
+    Iptal bit NOT NULL,
+    Durum int NOT NULL,
+    Hata nvarchar(max) NOT NULL,
+    EntegreZamani datetime NOT NULL
+);
+
+CREATE TABLE HavuzStok (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    HavuzID bigint NOT NULL,
+    SiraNo int NOT NULL,
+    StokID bigint NOT NULL,
+    DepoID bigint NOT NULL,
+    Miktar float NOT NULL,
+    Fiyat float NOT NULL,
+    Tutar float NOT NULL,
+    Iade bit NOT NULL,
+    Aciklama nvarchar(250) NOT NULL
+);
+
+CREATE TABLE HavuzCari (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    HavuzID bigint NOT NULL,
+    SiraNo int NOT NULL,
+    CariID bigint NOT NULL,
+    OdemeTipi int NOT NULL,
+    Tutar float NOT NULL,
+    EvrakSeriNo nvarchar(50) NOT NULL,
+    Aciklama nvarchar(250) NOT NULL
+);

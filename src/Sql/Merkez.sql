@@ -34,3 +34,33 @@ CREATE TABLE ServisEntegrasyon (
     KayitZamani datetime NOT NULL,
     EntegrasyonZamani datetime NOT NULL
 );
+
+-- The queue's state per company database, written around each run of EntegreEt3
+CREATE TABLE ServisEntegrasyonDurum (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    VeriTabani nvarchar(100) NOT NULL,
+    Islem nvarchar(200) NOT NULL,
+    Entegrasyon int NOT NULL,
+    Zaman datetime NOT NULL
+);
+
+CREATE TABLE MobilCihaz (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    CihazNo nvarchar(50) NOT NULL,
+    Tip nvarchar(10) NOT NULL,
+    VeriTabani nvarchar(100) NOT NULL,
+    KullaniciID bigint NOT NULL DEFAULT 0,
+    DepoID bigint NOT NULL DEFAULT 0,
+    CariID bigint NOT NULL DEFAULT 0,
+    POSID bigint NOT NULL DEFAULT 0,
+    POSYazici bigint NOT NULL DEFAULT 0,
+    SiparisSeri nvarchar(20) NOT NULL DEFAULT '',
+    InternetIP nvarchar(50) NOT NULL DEFAULT '',
+    KilitGun int NOT NULL DEFAULT 0,
+    FiyatYetki bit NOT NULL DEFAULT 0,
+    TezgahSiparis bit NOT NULL DEFAULT 0,
+    BayiDurum bit NOT NULL DEFAULT 0,
+    AracDurum bit NOT NULL DEFAULT 0,
+    FisEntegrasyon bit NOT NULL DEFAULT 0,
+    EntHavuz int NOT NULL DEFAULT 0
+);

@@ -1,7 +1,12 @@
-// Stand-in for the shared pumaCari library (not in this repository).
+// Stand-in for the shared pumaCari library (not in this repository): the waybills and invoices that a condition finds.
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using pumaSistem;
+
 namespace pumaCari
 {
-    public class IrsaliyeFaturaList
+    public class IrsaliyeFaturaList : VeriKayitList<IrsaliyeFatura>
     {
     }
 }

@@ -1,26 +1,28 @@
 // Stand-in for the shared pumaMerkez library's mobile devices (not in this repository): one row
-// of the central MobilCihaz table. A new device has ID 0.
+// of the central MobilCihaz table, found by its device number (CihazNo). A new device has ID 0.
+using pumaSistem;
+
 namespace pumaMerkez
 {
-    public class MobilCihaz
+    public class MobilCihaz : VeriKayit
     {
-        public long ID { get; set; }
-        public string Tip { get; set; } = "";
-        public string VeriTabani { get; set; } = "";
-        public long KullaniciID { get; set; }
-        public long DepoID { get; set; }
-        public long CariID { get; set; }
-        public long POSID { get; set; }
-        public long POSYazici { get; set; }
-        public string SiparisSeri { get; set; } = "";
-        public string InternetIP { get; set; } = "";
-        public int KilitGun { get; set; }
-        public bool FiyatYetki { get; set; }
-        public bool TezgahSiparis { get; set; }
-        public bool BayiDurum { get; set; }
-        public bool AracDurum { get; set; }
-        public bool FisEntegrasyon { get; set; }
-        public int EntHavuz { get; set; }
+        public string CihazNo = "";
+        public string Tip = "";
+        public string VeriTabani = "";
+        public long KullaniciID;
+        public long DepoID;
+        public long CariID;
+        public long POSID;
+        public long POSYazici;
+        public string SiparisSeri = "";
+        public string InternetIP = "";
+        public int KilitGun;
+        public bool FiyatYetki;
+        public bool TezgahSiparis;
+        public bool BayiDurum;
+        public bool AracDurum;
+        public bool FisEntegrasyon;
+        public int EntHavuz;
     }
 
     /// <summary>

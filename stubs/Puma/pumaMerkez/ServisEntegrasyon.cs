@@ -8,7 +8,7 @@ namespace pumaMerkez
 {
     public class ServisEntegrasyon
     {
-        public enum Entegrasyon { Kuyruk }
+        public enum Entegrasyon { Kuyruk, Suruyor, Tamam, Hata }
 
         public long ID { get; private set; }
         public string VeriTabani { get; private set; }

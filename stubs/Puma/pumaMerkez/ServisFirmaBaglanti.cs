@@ -15,12 +15,23 @@ namespace pumaMerkez
         /// ID stays 0 when no link has that type and code.
         /// </summary>
         public ServisFirmaBaglanti(SqlConnection scn, SqlTransaction trn, int tip, string kod)
+            : this(scn, trn, "Tip=@Tip and Kod=@Kod", tip, kod, 0)
+        {
+        }
+
+        public ServisFirmaBaglanti(SqlConnection scn, SqlTransaction trn, long id)
+            : this(scn, trn, "ID=@ID", 0, "", id)
+        {
+        }
+
+        private ServisFirmaBaglanti(SqlConnection scn, SqlTransaction trn, string kosul, int tip, string kod, long id)
         {
             Firma = "";
-            using (SqlCommand scmd = new SqlCommand("select ID, Firma, FirmaYil from ServisFirmaBaglanti where Tip=@Tip and Kod=@Kod", scn, trn))
+            using (SqlCommand scmd = new SqlCommand("select ID, Firma, FirmaYil from ServisFirmaBaglanti where " + kosul, scn, trn))
             {
                 scmd.Parameters.AddWithValue("@Tip", tip);
                 scmd.Parameters.AddWithValue("@Kod", kod);
+                scmd.Parameters.AddWithValue("@ID", id);
                 using (SqlDataReader enm = scmd.ExecuteReader())
                 {
                     if (enm.Read())
