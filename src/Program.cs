@@ -78,6 +78,7 @@ namespace pumaService
             string strKlasor = Path.GetDirectoryName(typeof(Program).Assembly.Location);
             strLogFile = Path.Combine(strKlasor, ayar.LogFile);
             strDevirLogFile = Path.Combine(strKlasor, ayar.DevirLogFile);
+            pumaMerkez.DovizIslem.KurDosyasi = Path.Combine(strKlasor, ayar.KurDosyasi);
             strSurum = Uygulama.Surum;
 
             SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(strConStr == "" ? "" : Cryptography.Decrypt(strConStr, false, strConfigKey));

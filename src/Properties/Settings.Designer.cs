@@ -83,5 +83,15 @@ namespace pumaService.Properties
                 return ((string)(this["DevirLogFile"]));
             }
         }
+
+        [System.Configuration.ApplicationScopedSetting()]
+        [System.Configuration.DefaultSettingValue("DovizKur.txt")]
+        public string KurDosyasi
+        {
+            get
+            {
+                return ((string)(this["KurDosyasi"]));
+            }
+        }
     }
 }

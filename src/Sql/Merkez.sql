@@ -64,3 +64,12 @@ CREATE TABLE MobilCihaz (
     FisEntegrasyon bit NOT NULL DEFAULT 0,
     EntHavuz int NOT NULL DEFAULT 0
 );
+
+-- The day's exchange rates, written by DovizIslem.GunlukKur_Guncelle
+CREATE TABLE DovizKur (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Tarih datetime NOT NULL,
+    Kod nvarchar(10) NOT NULL,
+    Alis float NOT NULL,
+    Satis float NOT NULL
+);

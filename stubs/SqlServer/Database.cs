@@ -54,6 +54,9 @@ namespace SqlServer
                     if (TranCount == 0) throw new TdsException(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
                     Rollback(s.Name); return new Result();
                 case StmtKind.Save: Save(s.Name); return new Result();
+                case StmtKind.CreateDatabase: // an empty SQLite file in the data folder
+                    if (FindFile(dataFolder, s.Name) != null) throw new TdsException(1801, $"Database '{s.Name}' already exists.");
+                    File.Create(Path.Combine(dataFolder, s.Name + ".sqlite")).Dispose(); return new Result();
             }
             var r = Run(s.Sql, prms);
             foreach (var extra in s.After) Run(extra, null);

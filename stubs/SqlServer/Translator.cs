@@ -20,7 +20,7 @@ namespace SqlServer
         public bool W(string s) => (K == TK.Word || K == TK.Ident) && U == s;
     }
 
-    enum StmtKind { Query, Insert, Update, Delete, Ddl, Begin, Commit, Rollback, Save, Ignore, Other }
+    enum StmtKind { Query, Insert, Update, Delete, Ddl, Begin, Commit, Rollback, Save, Ignore, Other, CreateDatabase }
 
     sealed class Stmt
     {
@@ -145,6 +145,8 @@ namespace SqlServer
                 case "INSERT": st.Kind = StmtKind.Insert; break;
                 case "UPDATE": st.Kind = StmtKind.Update; break;
                 case "DELETE": st.Kind = StmtKind.Delete; break;
+                case "CREATE" when second == "DATABASE" && toks.Count > 2:
+                    st.Kind = StmtKind.CreateDatabase; st.Name = toks[2].K == TK.Ident ? toks[2].T.Trim('"') : toks[2].T; return st;
                 case "CREATE": case "DROP": case "ALTER": st.Kind = StmtKind.Ddl; break;
                 case "SET": case "USE": case "PRINT": st.Kind = StmtKind.Ignore; return st;
                 case "TRUNCATE": st.Kind = StmtKind.Delete; st.Sql = "DELETE FROM " + Join(Rewrite(toks.Skip(2).ToList(), dataFolder)); return st;

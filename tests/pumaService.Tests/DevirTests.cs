@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.IO;
+using System.Threading;
+using Xunit;
+
+namespace pumaService.Tests
+{
+    public class DevirTests
+    {
+        class TestServis : pumaService
+        {
+            public void Baslat() { OnStart(new string[0]); }
+            public void Durdur() { OnStop(); }
+        }
+
+        static List<string> Satirlar(string veritabani, string sql)
+        {
+            List<string> lst = new List<string>();
+            using (SqlConnection scn = new SqlConnection(Ortam.Baglanti(veritabani)))
+            using (SqlCommand scmd = new SqlCommand(sql, scn))
+            {
+                scn.Open();
+                using (SqlDataReader enm = scmd.ExecuteReader())
+                    while (enm.Read())
+                    {
+                        object[] degerler = new object[enm.FieldCount];
+                        enm.GetValues(degerler);
+                        lst.Add(string.Join("|", degerler));
+                    }
+            }
+            return lst;
+        }
+
+        [Fact]
+        public void Devir_GecenYilinBakiyeleriAcilisHareketiOlur()
+        {
+            Ortam.Merkez();
+            int yil = DateTime.Now.Year;
+            string eski = "PUMADB_DVR_" + (yil - 1), yeni = "PUMADB_DVR_" + yil;
+            Ortam.VeriTabani(eski, "Firma.sql");
+            Ortam.Exec(eski, "INSERT INTO CariKart (ID, Kod, Isim, Tip) VALUES (7, 'C7', 'Borclu', 0)");
+            Ortam.Exec(eski, "INSERT INTO CariKart (ID, Kod, Isim, Tip) VALUES (8, 'C8', 'Alacakli', 0)");
+            Ortam.Exec(eski, "INSERT INTO CariKart (ID, Kod, Isim, Tip) VALUES (9, 'C9', 'Kapali', 0)");
+            Ortam.Exec(eski, "INSERT INTO StokKarti (ID, Kod, Isim, Birim, Tip, Fiyat) VALUES (3, 'S3', 'Un', 'KG', 0, 2)");
+            Ortam.Exec(eski, "INSERT INTO StokDepo (ID, Kod, Isim, Tip) VALUES (2, 'D2', 'Merkez', 0)");
+            string cari = "INSERT INTO CariHareket (Tarih, CariID, IslemTipi, OdemeTipi, Borc, Alacak, EvrakSeriNo, Aciklama, KaynakTip, KaynakID) VALUES ('2025-06-01', ";
+            Ortam.Exec(eski, cari + "7, 1, 0, 100, 0, '', '', '', 0)");
+            Ortam.Exec(eski, cari + "7, 3, 0, 0, 30, '', '', '', 0)");
+            Ortam.Exec(eski, cari + "8, 4, 0, 0, 50, '', '', '', 0)");
+            Ortam.Exec(eski, cari + "9, 1, 0, 20, 20, '', '', '', 0)");
+            string stok = "INSERT INTO StokHareket (Tarih, StokID, DepoID, IslemTipi, Giris, Cikis, Fiyat, CariID, EvrakSeriNo, Aciklama, KaynakTip, KaynakID) VALUES ('2025-06-01', 3, 2, ";
+            Ortam.Exec(eski, stok + "1, 10, 0, 2, 0, '', '', '', 0)");
+            Ortam.Exec(eski, stok + "8, 0, 4, 2, 0, '', '', '', 0)");
+
+            Program.blnDevirKontrol = true;
+            Devir.Kontrol();
+            Assert.False(Program.blnDevirKontrol);
+
+            string tarih = new DateTime(yil, 1, 1).ToString();
+            List<string> cariler = Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID");
+            Assert.Equal(new[] { "7|" + tarih + "|0|70|0", "8|" + tarih + "|0|0|50" }, cariler);
+            List<string> stoklar = Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket");
+            Assert.Equal(new[] { "2|3|" + tarih + "|0|6|0" }, stoklar);
+            Assert.Equal(new[] { "7|C7", "8|C8", "9|C9" }, Satirlar(yeni, "SELECT ID, Kod FROM CariKart ORDER BY ID"));
+            Assert.Equal(new[] { "3|Un" }, Satirlar(yeni, "SELECT ID, Isim FROM StokKarti"));
+            Assert.Equal(new[] { "2|D2" }, Satirlar(yeni, "SELECT ID, Kod FROM StokDepo"));
+            Assert.Contains(eski + " -> " + yeni, File.ReadAllText(Program.strDevirLogFile));
+
+            Devir.Kontrol();
+            Assert.Equal(cariler, Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID"));
+            Assert.Equal(stoklar, Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket"));
+        }
+
+        [Fact]
+        public void DovizKur_DosyaVarsaYazilirYoksaYazilmaz()
+        {
+            string dosya = Path.Combine(Path.GetTempPath(), "pumaKur_" + Guid.NewGuid().ToString("N") + ".txt");
+            Properties.Settings.Default["KurDosyasi"] = dosya;
+            Ortam.Merkez("('ServisCfg', 'TurkLira_Otomatik', 0.02, '')");
+            string sql = "SELECT Kod, Alis, Satis FROM DovizKur WHERE Tarih = '" + DateTime.Today.ToString("yyyy-MM-dd") + "' ORDER BY Kod";
+            TestServis servis = new TestServis();
+            servis.Baslat();
+            try
+            {
+                Thread.Sleep(3500);
+                Assert.Empty(Satirlar("pumaDataMerkez", "SELECT Kod FROM DovizKur"));
+
+                File.WriteAllText(dosya, "USD;34.1250;34.2100\nEUR;36.5;36.62\nBOZUK");
+                Thread.Sleep(3000);
+                Assert.Empty(Satirlar("pumaDataMerkez", "SELECT Kod FROM DovizKur"));
+
+                File.WriteAllText(dosya, "USD;34.1250;34.2100\nEUR;36.5;36.62\n");
+                Thread.Sleep(3000);
+                Assert.Equal(new[] { "EUR|36.5|36.62", "USD|34.125|34.21" }, Satirlar("pumaDataMerkez", sql));
+            }
+            finally
+            {
+                servis.Durdur();
+                File.Delete(dosya);
+            }
+        }
+    }
+}
