@@ -89,6 +89,7 @@ namespace pumaService
             strConStrArsiv = csb.ConnectionString;
             csb.InitialCatalog = strDBName;
             strConStrLive = csb.ConnectionString;
+            pumaRapor.Servis.Sunucu = pumaEntegrasyonAPI.API.Sunucu = strConStrLive;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
