@@ -7,6 +7,7 @@ using pumaCari;
 using pumaHavuz;
 using pumaSistem;
 using pumaStok;
+using pumaKIOSK_DB;
 
 namespace pumaService
 {
@@ -15,6 +16,11 @@ namespace pumaService
     /// </summary>
 	public class Entegrasyon
     {
+        /// <summary>
+        /// Havuzdan (Sevkiyat dışında) işlenen hareket ve evrakların KaynakTip'i; KaynakID havuz işlem ID'si
+        /// </summary>
+        private const string KaynakHavuz = "HAVUZ";
+
         /// <summary>
         /// Rapor tezgah satış entegrasyonu
         /// </summary>
@@ -41,9 +47,24 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo Sevkiyat(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Every path returns null, whatever the value of iptal. Reading a member of the result
-			// without a null check throws NullReferenceException.
-			return null;
+			if (iptal) return global::pumaService.Sevkiyat.SevkiyatSil(scn, trn, havuz.Tarih, (int)havuz.ID, havuz.DepoID, 0, 0);
+			CariKart cari = new CariKart();
+			if (!cari.Load(scn, trn, havuz.CariID)) return new ResultInfo(false, "Cari bulunamadı: " + havuz.CariID, null);
+			global::pumaService.Sevkiyat sevk = new global::pumaService.Sevkiyat(scn, trn, havuz.Tarih, (int)havuz.ID, havuz.DepoID, 0, 0, cari);
+			ResultInfo objSonuc = new ResultInfo(true, "", null);
+			foreach (HavuzStok hs in havuz.Stoklar)
+			{
+				StokKarti stok = new StokKarti();
+				stok.Load(scn, trn, hs.StokID);
+				objSonuc = sevk.StokIslem(scn, trn, new global::pumaService.Sevkiyat.StokBilgi(stok, stok.Birim, 0, 0, hs.SiraNo), null, false, hs.Fiyat, hs.Iade ? 0 : hs.Miktar, hs.Iade ? hs.Miktar : 0, 0, 0, hs.Aciklama, hs);
+				if (!objSonuc.Success) return objSonuc;
+			}
+			foreach (HavuzCari hc in havuz.Cariler)
+			{
+				objSonuc = sevk.NakitTahsilat(scn, trn, hc.SiraNo, hc.Tutar, hc.EvrakSeriNo, hc);
+				if (!objSonuc.Success) return objSonuc;
+			}
+			return sevk.BayiIrsaliye(scn, trn, EvrakSeriNo(scn, trn, havuz), havuz);
 		}
 
         /// <summary>
@@ -250,8 +271,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool EntegreDurum(HavuzIslem havuz)
         {
-            // Reports integrated for every HavuzIslem, null included.
-            return true;
+            return havuz.Durum == 1;
         }
 
         /// <summary>
@@ -317,7 +337,10 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool StokKontrol(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
         {
-            // Passes regardless of the connection or transaction state.
+            foreach (HavuzStok hs in havuz.Stoklar)
+            {
+                if (!StokKontrol(scn, trn, havuz, hs)) return false;
+            }
             return true;
         }
 
@@ -332,8 +355,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool StokKontrol(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz,HavuzStok hs)
         {
-            // Passes for any HavuzStok line, null included. Per-line checks never reject a line.
-            return true;
+            return new StokKarti().Load(scn, trn, hs.StokID);
         }
 
         /// <summary>
@@ -361,8 +383,11 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool Kaldir(SqlConnection scn, SqlTransaction trn,long islemid)
         {
-            // Reports success for any islemid, including zero or an ID with no records.
-            return true;
+            ResultInfo objSonuc = VeriKayit.Calistir(scn, trn, "delete from EvrakKalem where EvrakID in (select ID from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1)", KaynakHavuz, islemid);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1", KaynakHavuz, islemid);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from CariHareket where KaynakTip=@p0 and KaynakID=@p1", KaynakHavuz, islemid);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from StokHareket where KaynakTip=@p0 and KaynakID=@p1", KaynakHavuz, islemid);
+            return objSonuc.Success;
         }
 
         /// <summary>
@@ -465,6 +490,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void KalemHesap(HavuzStok hs)
         {
+            hs.Tutar = hs.Miktar * hs.Fiyat;
         }
 
         /// <summary>
@@ -477,9 +503,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool HavuzIslemSil(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
         {
-            // Returns true for a null havuz as well, so a caller cannot detect that there was
-            // nothing to delete.
-            return true;
+            return havuz.Delete(scn, trn).Success;
         }
 
         /// <summary>
@@ -521,9 +545,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static string EvrakSeriNo(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz)
         {
-            // Returns null. Concatenating a series number from it gives an empty string, while
-            // string methods called on it throw.
-            return null;
+            return havuz.EvrakSeriNo != "" ? havuz.EvrakSeriNo : "HVZ" + havuz.ID.ToString("D9");
         }
 
         /// <summary>
@@ -537,9 +559,36 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static ResultInfo Entegre(SqlConnection scn, SqlTransaction trn,HavuzIslem havuz, bool iptal)
         {
-            // Returns null for both values of iptal. A caller dispatching on the result must
-            // handle null before reading it.
-            return null;
+            ResultInfo objSonuc;
+            if (iptal && !EntegreDurum(havuz))
+                objSonuc = new ResultInfo(true, "", havuz.ID);
+            else if (!iptal && !StokKontrol(scn, trn, havuz))
+                objSonuc = new ResultInfo(false, "Stok kartı bulunamadı", null);
+            else
+            {
+                switch (havuz.Tip.ToUpperInvariant())
+                {
+                    case "SEVKIYAT": objSonuc = Sevkiyat(scn, trn, havuz, iptal); break;
+                    case "URETIM": objSonuc = Uretim(scn, trn, havuz, iptal); break;
+                    case "TRANSFER": objSonuc = Transfer(scn, trn, havuz, iptal); break;
+                    case "ARACSEVK": objSonuc = AracSevk(scn, trn, havuz, iptal); break;
+                    case "IRSALIYEFATURA": objSonuc = IrsaliyeFatura(scn, trn, havuz, iptal); break;
+                    case "TSEG": objSonuc = TSEG(scn, trn, havuz, iptal); break;
+                    case "SIPARIS": objSonuc = Siparis(scn, trn, havuz, iptal); break;
+                    case "KIOSKSATIS": objSonuc = KIOSKSatis(scn, trn, havuz, iptal); break;
+                    case "KIOSKSATISBARKODTAHSILAT": objSonuc = KIOSKSatisBarkodTahsilat(scn, trn, havuz, iptal); break;
+                    case "KIOSKBEDELSIZ": objSonuc = KIOSKBedelsiz(scn, trn, havuz, iptal); break;
+                    case "KIOSKDEPOKONTROL": objSonuc = KIOSKDepoKontrol(scn, trn, havuz, iptal); break;
+                    case "KIOSKKASAISLEM": objSonuc = KIOSKKasaIslem(scn, trn, havuz, iptal); break;
+                    default: objSonuc = new ResultInfo(false, "Tanımsız havuz işlem tipi: " + havuz.Tip, null); break;
+                }
+            }
+            if (!objSonuc.Success) return objSonuc;
+            if (iptal) return HavuzIslemSil(scn, trn, havuz) ? new ResultInfo(true, "", havuz.ID) : new ResultInfo(false, "Havuz işlemi silinemedi", null);
+            havuz.Durum = 1;
+            havuz.Hata = "";
+            havuz.EntegreZamani = DateTime.Now;
+            return havuz.Save(scn, trn);
         }
                     
         /// <summary>
@@ -551,6 +600,14 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static void IrsaliyeFaturaDoldur(IrsaliyeFatura irsfat, HavuzIslem havuz, CariKart cari)
         {
+            irsfat.Tarih = havuz.Tarih;
+            irsfat.CariID = cari.ID;
+            irsfat.DepoID = havuz.DepoID;
+            irsfat.Aciklama = havuz.Aciklama;
+            irsfat.KaynakTip = KaynakHavuz;
+            irsfat.KaynakID = havuz.ID;
+            irsfat.Tutar = 0;
+            foreach (HavuzStok hs in havuz.Stoklar) irsfat.Tutar += hs.Iade ? -hs.Tutar : hs.Tutar;
         }
 
         /// <summary>
@@ -576,8 +633,18 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static CariHareket CariHareket(CariHareket.CariIslemTipi islem, HavuzIslem havuz, HavuzCari hc, string kaynaktip, long kaynakid)
         {
-            // Returns null for every CariIslemTipi, kaynaktip and kaynakid.
-            return null;
+            CariHareket ch = new CariHareket();
+            ch.Tarih = havuz.Tarih;
+            ch.CariID = hc.CariID > 0 ? hc.CariID : havuz.CariID;
+            ch.IslemTipi = (int)islem;
+            ch.OdemeTipi = hc.OdemeTipi;
+            ch.Alacak = islem == pumaCari.CariHareket.CariIslemTipi.Tahsilat ? hc.Tutar : 0;
+            ch.Borc = islem == pumaCari.CariHareket.CariIslemTipi.Tahsilat ? 0 : hc.Tutar;
+            ch.EvrakSeriNo = hc.EvrakSeriNo != "" ? hc.EvrakSeriNo : havuz.EvrakSeriNo;
+            ch.Aciklama = hc.Aciklama;
+            ch.KaynakTip = kaynaktip;
+            ch.KaynakID = kaynakid;
+            return ch;
         }
 
         /// <summary>
@@ -611,8 +678,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static StokHareket StokHareket(StokHareket.StokIslemTipi islem, HavuzIslem havuz, HavuzStok hs, string kaynaktip, long kaynakid)
         {
-            // Returns null for every StokIslemTipi.
-            return null;
+            return StokHareket(islem, havuz, hs, false, kaynaktip, kaynakid);
         }
 
 
@@ -629,8 +695,23 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static StokHareket StokHareket(StokHareket.StokIslemTipi islem, HavuzIslem havuz, HavuzStok hs, bool iade, string kaynaktip, long kaynakid)
         {
-            // The iade flag does not change the result; it is null either way.
-            return null;
+            // Devir, Giris, Iade ve Uretim depoya giriş, diğerleri çıkış; iade yönü çevirir
+            bool blnGiris = (islem == pumaStok.StokHareket.StokIslemTipi.Devir || islem == pumaStok.StokHareket.StokIslemTipi.Giris
+                || islem == pumaStok.StokHareket.StokIslemTipi.Iade || islem == pumaStok.StokHareket.StokIslemTipi.Uretim) != iade;
+            StokHareket sh = new StokHareket();
+            sh.Tarih = havuz.Tarih;
+            sh.StokID = hs.StokID;
+            sh.DepoID = hs.DepoID > 0 ? hs.DepoID : havuz.DepoID;
+            sh.IslemTipi = (int)islem;
+            sh.Giris = blnGiris ? hs.Miktar : 0;
+            sh.Cikis = blnGiris ? 0 : hs.Miktar;
+            sh.Fiyat = hs.Fiyat;
+            sh.CariID = havuz.CariID;
+            sh.EvrakSeriNo = havuz.EvrakSeriNo;
+            sh.Aciklama = hs.Aciklama;
+            sh.KaynakTip = kaynaktip;
+            sh.KaynakID = kaynakid;
+            return sh;
         }
 
         /// <summary>
@@ -685,9 +766,17 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static EvrakKalem EvrakKalem(string evraksno, int kalemno, HavuzIslem havuz, HavuzStok hs, string evraktip, long kaynakid)
         {
-            // Returns null for any series number and line number, including a null evraksno or
-            // zero kalemno.
-            return null;
+            EvrakKalem ek = new EvrakKalem();
+            ek.EvrakTip = evraktip;
+            ek.EvrakSeriNo = evraksno;
+            ek.KalemNo = kalemno;
+            ek.StokID = hs.StokID;
+            ek.DepoID = hs.DepoID > 0 ? hs.DepoID : havuz.DepoID;
+            ek.Miktar = hs.Iade ? -hs.Miktar : hs.Miktar;
+            ek.Fiyat = hs.Fiyat;
+            ek.Tutar = hs.Iade ? -hs.Tutar : hs.Tutar;
+            ek.KaynakID = kaynakid;
+            return ek;
         }
 
         /// <summary>
@@ -779,8 +868,16 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo Uretim(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null for the production path whether it is posting or cancelling.
-			return null;
+			// Iade işaretli kalemler harcanan malzeme, diğerleri üretilen ürün
+			if (iptal) return Kaldir(scn, trn, havuz.ID) ? new ResultInfo(true, "", havuz.ID) : new ResultInfo(false, "Üretim kaldırılamadı", null);
+			ResultInfo objSonuc = new ResultInfo(true, "", havuz.ID);
+			foreach (HavuzStok hs in havuz.Stoklar)
+			{
+				KalemHesap(hs);
+				objSonuc = StokHareket(hs.Iade ? pumaStok.StokHareket.StokIslemTipi.Tuketim : pumaStok.StokHareket.StokIslemTipi.Uretim, havuz, hs, KaynakHavuz, havuz.ID).Save(scn, trn);
+				if (!objSonuc.Success) break;
+			}
+			return objSonuc;
 		}
         
         /// <summary>
@@ -794,8 +891,20 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo Transfer(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null for transfers with either value of iptal.
-			return null;
+			// DepoID'den HedefDepoID'ye; iade kalemi ters yönde
+			if (iptal) return Kaldir(scn, trn, havuz.ID) ? new ResultInfo(true, "", havuz.ID) : new ResultInfo(false, "Transfer kaldırılamadı", null);
+			ResultInfo objSonuc = new ResultInfo(true, "", havuz.ID);
+			foreach (HavuzStok hs in havuz.Stoklar)
+			{
+				KalemHesap(hs);
+				objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Transfer, havuz, hs, hs.Iade, KaynakHavuz, havuz.ID).Save(scn, trn);
+				if (!objSonuc.Success) break;
+				StokHareket sh = StokHareket(pumaStok.StokHareket.StokIslemTipi.Transfer, havuz, hs, !hs.Iade, KaynakHavuz, havuz.ID);
+				sh.DepoID = havuz.HedefDepoID;
+				objSonuc = sh.Save(scn, trn);
+				if (!objSonuc.Success) break;
+			}
+			return objSonuc;
 		}
         
         /// <summary>
@@ -809,8 +918,8 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo AracSevk(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null for vehicle dispatch with either value of iptal.
-			return null;
+			// Depodan (DepoID) araca (HedefDepoID) transfer
+			return Transfer(scn, trn, havuz, iptal);
 		}
         
         /// <summary>
@@ -824,8 +933,33 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo IrsaliyeFatura(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null for both posting and cancelling a waybill or invoice.
-			return null;
+			// Fatura (Tip 2): evrak, kalemleri, stok çıkışı, cari borç ve tahsilatlar; Sipariş (Tip 3) yalnız evrak ve kalemleri
+			if (iptal) return Kaldir(scn, trn, havuz.ID) ? new ResultInfo(true, "", havuz.ID) : new ResultInfo(false, "Evrak kaldırılamadı", null);
+			bool blnSiparis = havuz.Tip.ToUpperInvariant() == "SIPARIS";
+			CariKart cari = new CariKart();
+			if (!cari.Load(scn, trn, havuz.CariID)) return new ResultInfo(false, "Cari bulunamadı: " + havuz.CariID, null);
+			foreach (HavuzStok hs in havuz.Stoklar) KalemHesap(hs);
+			IrsaliyeFatura irsfat = new IrsaliyeFatura();
+			IrsaliyeFaturaDoldur(irsfat, havuz, cari);
+			irsfat.Tip = blnSiparis ? 3 : 2;
+			irsfat.SeriNo = EvrakSeriNo(scn, trn, havuz);
+			ResultInfo objSonuc = irsfat.Save(scn, trn);
+			for (int i = 0; objSonuc.Success && i < havuz.Stoklar.Count; i++)
+			{
+				HavuzStok hs = havuz.Stoklar[i];
+				EvrakKalem ek = EvrakKalem(irsfat.SeriNo, i + 1, havuz, hs, blnSiparis ? "SIPARIS" : "FATURA", hs.ID);
+				ek.EvrakID = irsfat.ID;
+				objSonuc = ek.Save(scn, trn);
+				if (objSonuc.Success && !blnSiparis) objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Satis, havuz, hs, hs.Iade, KaynakHavuz, havuz.ID).Save(scn, trn);
+			}
+			if (!objSonuc.Success || blnSiparis) return objSonuc;
+			objSonuc = CariHareket(pumaCari.CariHareket.CariIslemTipi.Fatura, havuz, new HavuzCari { CariID = cari.ID, Tutar = irsfat.Tutar, EvrakSeriNo = irsfat.SeriNo }, KaynakHavuz, havuz.ID).Save(scn, trn);
+			foreach (HavuzCari hc in havuz.Cariler)
+			{
+				if (!objSonuc.Success) break;
+				objSonuc = CariHareket(pumaCari.CariHareket.CariIslemTipi.Tahsilat, havuz, hc, KaynakHavuz, havuz.ID).Save(scn, trn);
+			}
+			return objSonuc;
 		}
         
         /// <summary>
@@ -839,8 +973,21 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo TSEG(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null with either value of iptal.
-			return null;
+			// Tezgah satışı: kalemler depodan satış çıkışı, cari kalemler tahsilat
+			if (iptal) return Kaldir(scn, trn, havuz.ID) ? new ResultInfo(true, "", havuz.ID) : new ResultInfo(false, "Satış kaldırılamadı", null);
+			ResultInfo objSonuc = new ResultInfo(true, "", havuz.ID);
+			foreach (HavuzStok hs in havuz.Stoklar)
+			{
+				KalemHesap(hs);
+				objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Satis, havuz, hs, hs.Iade, KaynakHavuz, havuz.ID).Save(scn, trn);
+				if (!objSonuc.Success) return objSonuc;
+			}
+			foreach (HavuzCari hc in havuz.Cariler)
+			{
+				objSonuc = CariHareket(pumaCari.CariHareket.CariIslemTipi.Tahsilat, havuz, hc, KaynakHavuz, havuz.ID).Save(scn, trn);
+				if (!objSonuc.Success) break;
+			}
+			return objSonuc;
 		}
         
         /// <summary>
@@ -854,8 +1001,7 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo Siparis(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null for orders with either value of iptal.
-			return null;
+			return IrsaliyeFatura(scn, trn, havuz, iptal);
 		}
         
         /// <summary>
@@ -869,8 +1015,38 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo KIOSKSatis(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null for kiosk sales with either value of iptal.
-			return null;
+			// KIOSK veritabanında Firma=firma veritabanı, ID=KaynakID olan işlem kalemleri; tipine göre stok ve cari hareketleri
+			if (iptal && !Kaldir(scn, trn, havuz.ID)) return new ResultInfo(false, "KIOSK işlemi kaldırılamadı", null);
+			string strTip = havuz.Tip.ToUpperInvariant();
+			ResultInfo objSonuc = new ResultInfo(true, "", havuz.ID);
+			using (SqlConnection kscn = Baglanti.yeniScn())
+			{
+				IslemKalemList lstKalem = new IslemKalemList();
+				lstKalem.Load(kscn, null, " where Firma=" + scn.Database.Quoted() + " and ID=" + Convert.ToInt64(havuz.KaynakID), " order by KalemNo");
+				foreach (IslemKalem ik in lstKalem)
+				{
+					HavuzStok hs = new HavuzStok { StokID = ik.StokID, DepoID = ik.DepoID, Miktar = ik.Miktar1, Fiyat = ik.Fiyat, Tutar = ik.ToplamTutar, Aciklama = ik.Aciklama };
+					HavuzCari hc = new HavuzCari { CariID = ik.CariID, OdemeTipi = ik.OdemeTipi, Tutar = ik.ToplamTutar, EvrakSeriNo = ik.EvrakSeriNo, Aciklama = ik.Aciklama };
+					if (!iptal && strTip == "KIOSKDEPOKONTROL")
+					{
+						// sayılan miktar ile depodaki mevcut arasındaki fark
+						using (SqlCommand scmd = VeriKayit.Komut(scn, trn, "select sum(Giris-Cikis) from StokHareket where StokID=@p0 and DepoID=@p1", ik.StokID, ik.DepoID))
+							hs.Miktar = ik.Miktar1 - convert.cdbl(scmd.ExecuteScalar());
+						objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Giris, havuz, hs, hs.Miktar < 0, KaynakHavuz, havuz.ID).Save(scn, trn);
+						hs.Miktar = Math.Abs(hs.Miktar);
+					}
+					if (!iptal && (strTip == "KIOSKSATIS" || strTip == "KIOSKBEDELSIZ"))
+						objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Satis, havuz, hs, KaynakHavuz, havuz.ID).Save(scn, trn);
+					if (!iptal && objSonuc.Success && strTip == "KIOSKSATIS")
+						objSonuc = CariHareket(pumaCari.CariHareket.CariIslemTipi.Fatura, havuz, hc, KaynakHavuz, havuz.ID).Save(scn, trn);
+					if (!iptal && (strTip == "KIOSKSATISBARKODTAHSILAT" || strTip == "KIOSKKASAISLEM"))
+						objSonuc = CariHareket(ik.BA == "B" ? pumaCari.CariHareket.CariIslemTipi.Odeme : pumaCari.CariHareket.CariIslemTipi.Tahsilat, havuz, hc, KaynakHavuz, havuz.ID).Save(scn, trn);
+					if (!objSonuc.Success) return objSonuc;
+					objSonuc = VeriKayit.Calistir(kscn, null, "update IslemKalem set Entegrasyon=@p0, IslemSonucID=@p1 where Firma=@p2 and ID=@p3 and KalemNo=@p4", !iptal, iptal ? 0 : havuz.ID, ik.Firma, ik.ID, ik.KalemNo);
+					if (!objSonuc.Success) return objSonuc;
+				}
+			}
+			return objSonuc;
 		}
         
         /// <summary>
@@ -884,8 +1060,7 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo KIOSKSatisBarkodTahsilat(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null with either value of iptal.
-			return null;
+			return KIOSKSatis(scn, trn, havuz, iptal);
 		}
 
         /// <summary>
@@ -899,8 +1074,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static ResultInfo KIOSKBedelsiz(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
         {
-            // Returns null with either value of iptal.
-            return null;
+            return KIOSKSatis(scn, trn, havuz, iptal);
         }
         
         /// <summary>
@@ -914,8 +1088,7 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo KIOSKDepoKontrol(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
 		{
-			// Returns null with either value of iptal.
-			return null;
+			return KIOSKSatis(scn, trn, havuz, iptal);
 		}
 
         /// <summary>
@@ -947,8 +1120,7 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static ResultInfo KIOSKKasaIslem(SqlConnection scn, SqlTransaction trn, HavuzIslem havuz, bool iptal)
         {
-            // Returns null with either value of iptal.
-            return null;
+            return KIOSKSatis(scn, trn, havuz, iptal);
         }
 
         /// <summary>

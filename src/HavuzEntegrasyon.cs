@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Runtime.CompilerServices;
+using pumaHavuz;
+using pumaSistem;
 
 namespace pumaService
 {
@@ -15,8 +18,7 @@ namespace pumaService
         public bool XMLKoru;
 
         /// <summary>
-        /// Each string key maps to a list, so one key can hold several Item entries. No code in
-        /// this class assigns it, so it stays null.
+        /// Firma veritabanı başına, havuz kayıt tiplerinin Item listesi (HavuzParametre tablosundan).
         /// </summary>
         private Dictionary<string, List<Item>> m_dicItem;
 
@@ -26,6 +28,8 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public HavuzEntegrasyon()
         {
+            m_dicItem = new Dictionary<string, List<Item>>();
+            Yenile();
         }
 
         /// <summary>
@@ -34,6 +38,28 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Yenile()
         {
+            m_dicItem.Clear();
+            foreach (string strFirma in Program.FirmaListe())
+            {
+                List<Item> lstItem = new List<Item>();
+                try
+                {
+                    using (SqlConnection scn = new SqlConnection(new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = strFirma }.ConnectionString))
+                    {
+                        scn.Open();
+                        using (SqlCommand scmd = VeriKayit.Komut(scn, null, "select KayitTip, Periyod from HavuzParametre"))
+                        using (SqlDataReader enm = scmd.ExecuteReader())
+                        {
+                            while (enm.Read()) lstItem.Add(new Item(enm.GetString(0), convert.cint(enm[1])));
+                        }
+                    }
+                }
+                catch (SqlException ex)
+                {
+                    Program.LogHataEx("HavuzEntegrasyon " + strFirma, ex);
+                }
+                m_dicItem[strFirma] = lstItem;
+            }
         }
 
         /// <summary>
@@ -42,6 +68,10 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Uygula()
         {
+            foreach (string strFirma in m_dicItem.Keys)
+            {
+                UygulaFirma(strFirma);
+            }
         }
 
         /// <summary>
@@ -51,6 +81,10 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UygulaFirma(string firmadb)
         {
+            foreach (Item item in m_dicItem[firmadb])
+            {
+                if (item.Hazir()) UygulaItem(firmadb, item);
+            }
         }
 
         /// <summary>
@@ -61,6 +95,43 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UygulaItem(string firmadb, Item item)
         {
+            item.Suruyor = true;
+            try
+            {
+                using (SqlConnection scn = new SqlConnection(new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = firmadb }.ConnectionString))
+                {
+                    scn.Open();
+                    HavuzIslemList lstHavuz = new HavuzIslemList();
+                    lstHavuz.Load(scn, null, "Tip=@p0 and (Durum=0 or (Iptal=1 and Durum=1))", "ID", item.KayitTip);
+                    foreach (HavuzIslem havuz in lstHavuz)
+                    {
+                        SqlTransaction trn = scn.BeginTransaction();
+                        ResultInfo objSonuc;
+                        try
+                        {
+                            havuz.KalemYukle(scn, trn);
+                            objSonuc = Entegrasyon.Entegre(scn, trn, havuz, havuz.Iptal);
+                        }
+                        catch (Exception ex)
+                        {
+                            objSonuc = new ResultInfo(false, ex.Message, null);
+                        }
+                        if (objSonuc.Success)
+                        {
+                            trn.Commit();
+                            continue;
+                        }
+                        trn.Rollback();
+                        VeriKayit.Calistir(scn, null, "update HavuzIslem set Durum=2, Hata=@p0, EntegreZamani=@p1 where ID=@p2", objSonuc.Information, DateTime.Now, havuz.ID);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Program.LogHataEx("HavuzEntegrasyon " + firmadb + " " + item.KayitTip, ex);
+            }
+            item.SonIslem = DateTime.Now;
+            item.Suruyor = false;
         }
 
         /// <summary>
@@ -96,6 +167,8 @@ namespace pumaService
             [MethodImpl(MethodImplOptions.NoInlining)]
             public Item(string kayittip, int periyod)
             {
+                KayitTip = kayittip;
+                Periyod = periyod;
             }
 
             /// <summary>
@@ -105,9 +178,8 @@ namespace pumaService
             [MethodImpl(MethodImplOptions.NoInlining)]
             public bool Hazir()
             {
-                // Reports ready regardless of Periyod, Suruyor or SonIslem, so a zero or negative
-                // period does not hold an item back.
-                return true;
+                // Hazır: çalışmıyor ve son işlemden bu yana Periyod (saniye) geçmiş.
+                return !Suruyor && (DateTime.Now - SonIslem).TotalSeconds >= Periyod;
             }
         }
 

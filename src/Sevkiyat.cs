@@ -27,36 +27,41 @@ namespace pumaService
 
             public StokKarti Stok
             {
-                get { return null; }
-                set { }
+                get { return m_objStok; }
+                set { m_objStok = value; }
             }
 
             public string Birim
             {
-                get { return null; }
-                set { }
+                get { return m_strBirim; }
+                set { m_strBirim = value; }
             }
 
             public int Ondalik1
             {
-                get { return 0; }
-                set { }
+                get { return m_intOndalik1; }
+                set { m_intOndalik1 = value; }
             }
 
             public int Ondalik2
             {
-                get { return 0; }
-                set { }
+                get { return m_intOndalik2; }
+                set { m_intOndalik2 = value; }
             }
 
             public int SevkSatir
             {
-                get { return 0; }
-                set { }
+                get { return m_intSevkSatir; }
+                set { m_intSevkSatir = value; }
             }
 
             public StokBilgi(StokKarti stok, string birim, int ondalik1, int ondalik2, int sevksatir)
             {
+                m_objStok = stok;
+                m_strBirim = birim;
+                m_intOndalik1 = ondalik1;
+                m_intOndalik2 = ondalik2;
+                m_intSevkSatir = sevksatir;
             }
 
             public bool Kontrol()
@@ -113,6 +118,13 @@ namespace pumaService
         /// </summary>
         public Sevkiyat(SqlConnection scn, SqlTransaction trn, DateTime tarih, int sevkno, long aracid, long guzergahid, long surucuid, CariKart bayi)
         {
+            m_dtmTarih = tarih;
+            m_intSevkNo = sevkno;
+            m_lngAracID = aracid;
+            m_lngGuzergahID = guzergahid;
+            m_lngSurucuID = surucuid;
+            m_objBayi = bayi;
+            m_lstSH = new StokHareketList();
         }
 
         private bool Kontrol()
@@ -150,7 +162,28 @@ namespace pumaService
         /// </summary>
         public ResultInfo StokIslem(SqlConnection scn, SqlTransaction trn, StokBilgi sb, StokFiyat sf, bool iskonto, double fiyat, double sevk1, double iade1, double sevk2, double iade2, string aciklama, HavuzStok hs = null)
         {
-            return null;
+            ResultInfo objSonuc = new ResultInfo(true, "", null);
+            foreach (bool iade in new bool[] { false, true })
+            {
+                double miktar = iade ? iade1 : sevk1;
+                if (miktar == 0) continue;
+                StokHareket sh = new StokHareket();
+                sh.Tarih = m_dtmTarih;
+                sh.StokID = sb.Stok.ID;
+                sh.DepoID = m_lngAracID;
+                sh.IslemTipi = (int)(iade ? StokHareket.StokIslemTipi.Iade : StokHareket.StokIslemTipi.Sevkiyat);
+                sh.Giris = iade ? miktar : 0;
+                sh.Cikis = iade ? 0 : miktar;
+                sh.Fiyat = fiyat;
+                sh.CariID = m_objBayi.ID;
+                sh.Aciklama = aciklama;
+                sh.KaynakTip = KaynakTip;
+                sh.KaynakID = m_intSevkNo;
+                objSonuc = sh.Save(scn, trn);
+                if (!objSonuc.Success) return objSonuc;
+                m_lstSH.Add(sh);
+            }
+            return objSonuc;
         }      
 
         /// <summary>
@@ -158,12 +191,51 @@ namespace pumaService
         /// </summary>
         public ResultInfo NakitTahsilat(SqlConnection scn, SqlTransaction trn, int satir, double tutar, string makbuzsno, HavuzCari hc = null)
         {
-            return null;
+            m_objNakitTahsilat = new CariHareket();
+            m_objNakitTahsilat.Tarih = m_dtmTarih;
+            m_objNakitTahsilat.CariID = m_objBayi.ID;
+            m_objNakitTahsilat.IslemTipi = (int)CariHareket.CariIslemTipi.Tahsilat;
+            m_objNakitTahsilat.OdemeTipi = (int)CariHareket.CariOdemeTipi.Nakit;
+            m_objNakitTahsilat.Alacak = tutar;
+            m_objNakitTahsilat.EvrakSeriNo = makbuzsno;
+            m_objNakitTahsilat.Aciklama = hc == null ? "" : hc.Aciklama;
+            m_objNakitTahsilat.KaynakTip = KaynakTip;
+            m_objNakitTahsilat.KaynakID = m_intSevkNo;
+            return m_objNakitTahsilat.Save(scn, trn);
         }
 
         public ResultInfo BayiIrsaliye(SqlConnection scn, SqlTransaction trn, string elirssno, HavuzIslem havuz = null)
         {
-            return null;
+            m_objIrsaliye = new IrsaliyeFatura();
+            m_objIrsaliye.Tip = 1;
+            m_objIrsaliye.SeriNo = elirssno;
+            m_objIrsaliye.Tarih = m_dtmTarih;
+            m_objIrsaliye.CariID = m_objBayi.ID;
+            m_objIrsaliye.DepoID = m_lngAracID;
+            m_objIrsaliye.Aciklama = havuz == null ? "" : havuz.Aciklama;
+            m_objIrsaliye.KaynakTip = KaynakTip;
+            m_objIrsaliye.KaynakID = m_intSevkNo;
+            foreach (StokHareket sh in m_lstSH) m_objIrsaliye.Tutar += (sh.Cikis - sh.Giris) * sh.Fiyat;
+            ResultInfo objSonuc = m_objIrsaliye.Save(scn, trn);
+            m_lstIrsaliyeKalem = new EvrakKalemList();
+            foreach (StokHareket sh in m_lstSH)
+            {
+                if (!objSonuc.Success) break;
+                EvrakKalem ek = new EvrakKalem();
+                ek.EvrakID = m_objIrsaliye.ID;
+                ek.EvrakTip = "IRSALIYE";
+                ek.EvrakSeriNo = elirssno;
+                ek.KalemNo = m_lstIrsaliyeKalem.Count + 1;
+                ek.StokID = sh.StokID;
+                ek.DepoID = sh.DepoID;
+                ek.Miktar = sh.Cikis - sh.Giris;
+                ek.Fiyat = sh.Fiyat;
+                ek.Tutar = ek.Miktar * ek.Fiyat;
+                ek.KaynakID = sh.ID;
+                objSonuc = ek.Save(scn, trn);
+                m_lstIrsaliyeKalem.Add(ek);
+            }
+            return objSonuc;
         }
 
         public ResultInfo IrsaliyeDuzelt(SqlConnection scn, SqlTransaction trn)
@@ -189,7 +261,11 @@ namespace pumaService
 
         public static ResultInfo SevkiyatSil(SqlConnection scn, SqlTransaction trn, DateTime tarih, int sevkno, long aracid, long surucuid, long guzergahid)
         {
-            return null;
+            ResultInfo objSonuc = VeriKayit.Calistir(scn, trn, "delete from EvrakKalem where EvrakID in (select ID from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1)", KaynakTip, sevkno);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1", KaynakTip, sevkno);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from CariHareket where KaynakTip=@p0 and KaynakID=@p1", KaynakTip, sevkno);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from StokHareket where KaynakTip=@p0 and KaynakID=@p1 and DepoID=@p2", KaynakTip, sevkno, aracid);
+            return objSonuc;
         }
 
         #endregion

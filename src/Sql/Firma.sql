@@ -142,3 +142,10 @@ CREATE TABLE HavuzCari (
     EvrakSeriNo nvarchar(50) NOT NULL,
     Aciklama nvarchar(250) NOT NULL
 );
+
+-- Pool integration: one row per pool record type (HavuzIslem.Tip) posted, every Periyod seconds
+CREATE TABLE HavuzParametre (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    KayitTip nvarchar(50) NOT NULL,
+    Periyod int NOT NULL
+);
