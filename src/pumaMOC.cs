@@ -124,7 +124,7 @@ namespace pumaService
 
         public static string DblToTxt(double Number)
         {
-            return "";
+            return Number.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static double TxtToDbl(string Number)

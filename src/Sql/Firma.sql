@@ -142,3 +142,26 @@ CREATE TABLE HavuzCari (
     EvrakSeriNo nvarchar(50) NOT NULL,
     Aciklama nvarchar(250) NOT NULL
 );
+
+-- Recipes: Miktar of the product StokID is made from the ReceteDetay lines' materials
+CREATE TABLE Recete (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    StokID bigint NOT NULL,
+    ReceteNo int NOT NULL DEFAULT 0,
+    Miktar float NOT NULL DEFAULT 1
+);
+
+CREATE TABLE ReceteDetay (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    ReceteID bigint NOT NULL,
+    StokID bigint NOT NULL,
+    Miktar float NOT NULL
+);
+
+-- The company's parameters (module, code, value)
+CREATE TABLE Parametre (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Modul nvarchar(50) NOT NULL,
+    Kod nvarchar(50) NOT NULL,
+    Deger nvarchar(250) NOT NULL DEFAULT ''
+);

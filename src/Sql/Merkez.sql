@@ -62,5 +62,12 @@ CREATE TABLE MobilCihaz (
     BayiDurum bit NOT NULL DEFAULT 0,
     AracDurum bit NOT NULL DEFAULT 0,
     FisEntegrasyon bit NOT NULL DEFAULT 0,
-    EntHavuz int NOT NULL DEFAULT 0
+    EntHavuz int NOT NULL DEFAULT 0,
+    HesapKasaID bigint NOT NULL DEFAULT 0,
+    HesapKasaMadeniID bigint NOT NULL DEFAULT 0,
+    UretimNo int NOT NULL DEFAULT 0,
+    MakbuzSeriTahsilat nvarchar(20) NOT NULL DEFAULT '',
+    MakbuzSeriTediye nvarchar(20) NOT NULL DEFAULT '',
+    TSEGSeriAlis nvarchar(20) NOT NULL DEFAULT '',
+    TSEGSeriSatis nvarchar(20) NOT NULL DEFAULT ''
 );

@@ -23,6 +23,14 @@ namespace pumaMerkez
         public bool AracDurum;
         public bool FisEntegrasyon;
         public int EntHavuz;
+        // A branch device's (TIP_SUBE) settings: its cash accounts, recipe number, receipt and TSEG series.
+        public long HesapKasaID;
+        public long HesapKasaMadeniID;
+        public int UretimNo;
+        public string MakbuzSeriTahsilat = "";
+        public string MakbuzSeriTediye = "";
+        public string TSEGSeriAlis = "";
+        public string TSEGSeriSatis = "";
     }
 
     /// <summary>
