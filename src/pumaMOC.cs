@@ -119,6 +119,11 @@ namespace pumaService
 
         public static string GetValue(string Data, string Field)
         {
+            // A record line is "#KIND Field=Value Field=Value ..."; a field it lacks gives "".
+            foreach (string strAlan in Data.Split(' '))
+            {
+                if (strAlan.StartsWith(Field + "=")) return strAlan.Substring(Field.Length + 1);
+            }
             return "";
         }
 
@@ -129,7 +134,9 @@ namespace pumaService
 
         public static double TxtToDbl(string Number)
         {
-            return 0;
+            double dblSayi;
+            double.TryParse(Number, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dblSayi);
+            return dblSayi;
         }
 
         //Servisten Cihaz Bilgilerini Getirm
@@ -185,29 +192,93 @@ namespace pumaService
         /// </summary>
         public static pumaSistem.ResultInfo SaveData(SqlConnection scn, SqlTransaction trn, pumaMerkez.MobilCihaz moc, pumaMOCSevkiyat mocSevkiyat, pumaServiceHavuz havuz, string Data)
         {
-            return null;
+            // One queued record: its lines, one a line, all added first and then saved together.
+            pumaMOCData mocData = new pumaMOCData(moc);
+            pumaSistem.ResultInfo objSonuc;
+            foreach (string strSatir in Data.Trim().Split('\n'))
+            {
+                objSonuc = SaveObject(scn, trn, mocData, mocSevkiyat, havuz, strSatir.Trim());
+                if (!objSonuc.Success) return objSonuc;
+            }
+            objSonuc = mocSevkiyat.Kaydet(scn, trn, mocData);
+            if (objSonuc.Success && !havuz.Kaydet()) objSonuc = new pumaSistem.ResultInfo(false, "Havuz kaydedilemedi", null);
+            return objSonuc;
         }
 
         /// <summary>
         /// Same connection and transaction arguments as SaveData, but with a pumaMOCData in place
-        /// of the device.
+        /// of the device. Adds one record line by its #KIND; the device's depot is its vehicle.
         /// </summary>
         public static pumaSistem.ResultInfo SaveObject(SqlConnection scn, SqlTransaction trn, pumaMOCData mocData, pumaMOCSevkiyat mocSevkiyat, pumaServiceHavuz havuz, string Data)
         {
-            return null;
+            string strTur = Data.Split(' ')[0];
+            if (strTur != "#SEVKIYAT" && strTur != "#TAHSILAT" && strTur != "#ARACSEVK" && strTur != "#TRANSFER" && strTur != "#SIPARIS")
+                return new pumaSistem.ResultInfo(false, "Bilinmeyen kayıt: " + strTur, null);
+
+            DateTime dtmTarih = DateTime.ParseExact(GetValue(Data, "Tarih"), "yyyyMMdd", null);
+            int intSevkNo = (int)Deger(Data, "SevkNo");
+            long lngStokID = Deger(Data, "StokID");
+            double dblMiktar = TxtToDbl(GetValue(Data, "Miktar"));
+            pumaSistem.ResultInfo objSonuc = new pumaSistem.ResultInfo(true, "", null);
+            if (strTur == "#SEVKIYAT" || strTur == "#TAHSILAT")
+            {
+                objSonuc = SevkiyatKayit_Kontrol(scn, trn, dtmTarih, intSevkNo, mocData.DepoID, mocData.KullaniciID, Deger(Data, "GuzergahID"),
+                    Kart<pumaCari.CariKart>(scn, trn, Deger(Data, "CariID")), strTur == "#SEVKIYAT" ? Kart<pumaStok.StokKarti>(scn, trn, lngStokID) : null);
+                if (objSonuc.Success && strTur == "#SEVKIYAT") mocSevkiyat.SevkiyatEkle(scn, trn, mocData, Data);
+                if (objSonuc.Success && strTur == "#TAHSILAT") mocSevkiyat.TahsilatEkle(scn, trn, mocData, Data);
+            }
+            else if (strTur == "#ARACSEVK")
+            {
+                objSonuc = SevkiyatKayit_Kontrol(scn, trn, dtmTarih, intSevkNo, mocData.DepoID, mocData.KullaniciID, 0);
+                pumaStok.StokDepo objDepo = Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "DepoID"));
+                if (objSonuc.Success) havuz.AracSevkTablo(dtmTarih, intSevkNo, objDepo, Kart<pumaStok.StokDepo>(scn, trn, mocData.DepoID)).Ekle(lngStokID, objDepo.ID, dblMiktar, 0, false, "");
+            }
+            else if (strTur == "#TRANSFER")
+            {
+                pumaStok.StokDepo objCikis = Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "CikisDepoID"));
+                havuz.StokTransferTablo(dtmTarih, objCikis, Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "GirisDepoID"))).Ekle(lngStokID, objCikis.ID, dblMiktar, 0, false, "");
+            }
+            else
+            {
+                havuz.Siparis((int)Deger(Data, "Tip"), dtmTarih, Kart<pumaCari.CariKart>(scn, trn, Deger(Data, "CariID")), Kart<pumaStok.StokDepo>(scn, trn, mocData.DepoID),
+                    Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "HedefDepoID")), GetValue(Data, "SeriNo")).Stok.Ekle(lngStokID, mocData.DepoID, dblMiktar, TxtToDbl(GetValue(Data, "Fiyat")), false, "");
+            }
+            return objSonuc;
+        }
+
+        /// <summary>
+        /// A whole-number field of a record line (0 when it lacks it).
+        /// </summary>
+        private static long Deger(string Data, string Field)
+        {
+            return (long)TxtToDbl(GetValue(Data, Field));
+        }
+
+        /// <summary>
+        /// A card loaded by its ID; one not found keeps ID 0.
+        /// </summary>
+        private static T Kart<T>(SqlConnection scn, SqlTransaction trn, long id) where T : pumaSistem.VeriKayit, new()
+        {
+            T objKart = new T();
+            objKart.Load(scn, trn, id);
+            return objKart;
         }
 
         private static pumaSistem.ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID)
         {
-            return null;
+            return SevkiyatKayit_Kontrol(scn, trn, Tarih, SevkNo, AracID, SurucuID, GuzergahID, null, null);
         }
 
         /// <summary>
-        /// Same keys as the overload above, plus a customer card and a stock card.
+        /// Same keys as the overload above, plus a customer card and a stock card. The vehicle
+        /// must be a depot, and a card given (not null) must have been found.
         /// </summary>
         private static pumaSistem.ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, pumaCari.CariKart Cari, pumaStok.StokKarti Stok)
         {
-            return null;
+            if (!new pumaStok.StokDepo().Load(scn, trn, AracID)) return new pumaSistem.ResultInfo(false, "Araç bulunamadı: " + AracID, null);
+            if (Cari != null && Cari.ID == 0) return new pumaSistem.ResultInfo(false, "Cari bulunamadı", null);
+            if (Stok != null && Stok.ID == 0) return new pumaSistem.ResultInfo(false, "Stok bulunamadı", null);
+            return new pumaSistem.ResultInfo(true, "", null);
         }
 
         #endregion

@@ -20,13 +20,56 @@ namespace pumaService
 		private global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<pumaMOCSevkiyat.SevkiyatStok>> m_dicSevkiyatStok;
 		public pumaMOCSevkiyat()
 		{
+			m_dicCari = new global::System.Collections.Generic.Dictionary<long, global::pumaCari.CariKart>();
+			m_dicStok = new global::System.Collections.Generic.Dictionary<long, global::pumaStok.StokKarti>();
+			m_dicFiyat = new global::System.Collections.Generic.Dictionary<long, global::pumaStok.StokFiyatList>();
+			m_dicFiyatZaman = new global::System.Collections.Generic.Dictionary<long, DateTime>();
+			m_dicSevkiyatCari = new global::System.Collections.Generic.Dictionary<string, pumaMOCSevkiyat.SevkiyatCari>();
+			m_dicSevkiyatStok = new global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<pumaMOCSevkiyat.SevkiyatStok>>();
 		}
+		/// <summary>
+		/// Loads the customer card and its price list once; false when there is no such customer.
+		/// </summary>
 		private bool CariFiyatYukle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, long cariid)
 		{
+			if (m_dicCari.ContainsKey(cariid)) return true;
+			global::pumaCari.CariKart cari = new global::pumaCari.CariKart();
+			if (!cari.Load(scn, trn, cariid)) return false;
+			global::pumaStok.StokFiyatList fiyatlar = new global::pumaStok.StokFiyatList();
+			fiyatlar.Load(scn, trn, "CariID=@p0", "StokID", cariid);
+			m_dicCari[cariid] = cari;
+			m_dicFiyat[cariid] = fiyatlar;
+			m_dicFiyatZaman[cariid] = DateTime.Now;
 			return true;
 		}
 		public void Temizle()
 		{
+			m_intSevkSayi = 0;
+			m_dicCari.Clear();
+			m_dicStok.Clear();
+			m_dicFiyat.Clear();
+			m_dicFiyatZaman.Clear();
+			m_dicSevkiyatCari.Clear();
+			m_dicSevkiyatStok.Clear();
+		}
+		/// <summary>
+		/// The key of a record line's customer shipment (Tarih_GuzergahID_SevkNo_CariID), added when new.
+		/// </summary>
+		private string SevkiyatCariEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, string data)
+		{
+			DateTime tarih = DateTime.ParseExact(pumaMOC.GetValue(data, "Tarih"), "yyyyMMdd", null);
+			long guzergahid = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "GuzergahID"));
+			int sevkno = (int)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "SevkNo"));
+			long cariid = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "CariID"));
+			string anahtar = tarih.ToString("yyyyMMdd") + "_" + guzergahid + "_" + sevkno + "_" + cariid;
+			CariFiyatYukle(scn, trn, cariid);
+			if (!m_dicSevkiyatCari.ContainsKey(anahtar))
+			{
+				m_dicSevkiyatCari[anahtar] = new SevkiyatCari(tarih, guzergahid, sevkno, cariid);
+				m_dicSevkiyatStok[anahtar] = new global::System.Collections.Generic.List<SevkiyatStok>();
+				m_intSevkSayi++;
+			}
+			return anahtar;
 		}
 		/// <summary>
 		/// The transaction must belong to scn. SqlClient rejects commands on a connection with a
@@ -34,17 +77,63 @@ namespace pumaService
 		/// </summary>
 		public void TahsilatEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData, string data)
 		{
+			SevkiyatCari sc = m_dicSevkiyatCari[SevkiyatCariEkle(scn, trn, data)];
+			long odemetipi = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "OdemeTipi"));
+			double tutar;
+			sc.Tahsilat.TryGetValue(odemetipi, out tutar);
+			sc.Tahsilat[odemetipi] = tutar + pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "Tutar"));
+			sc.MakbuzSNo = pumaMOC.GetValue(data, "MakbuzSNo");
 		}
+		/// <summary>
+		/// A device without price authority (FiyatYetki) gets the customer's price, else the card's.
+		/// </summary>
 		public void SevkiyatEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData, string data)
 		{
+			string anahtar = SevkiyatCariEkle(scn, trn, data);
+			SevkiyatCari sc = m_dicSevkiyatCari[anahtar];
+			long stokid = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "StokID"));
+			if (!m_dicStok.ContainsKey(stokid))
+			{
+				m_dicStok[stokid] = new global::pumaStok.StokKarti();
+				m_dicStok[stokid].Load(scn, trn, stokid);
+			}
+			double fiyat = pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "Fiyat"));
+			if (!mocData.FiyatYetki)
+			{
+				global::pumaStok.StokFiyat sf = m_dicFiyat[sc.CariID].Find(f => f.StokID == stokid);
+				fiyat = sf != null ? sf.Fiyat : m_dicStok[stokid].Fiyat;
+			}
+			if (pumaMOC.GetValue(data, "IrsaliyeSNo") != "") sc.IrsaliyeSNo = pumaMOC.GetValue(data, "IrsaliyeSNo");
+			m_dicSevkiyatStok[anahtar].Add(new SevkiyatStok(stokid, pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "Sevk")), pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "Iade")), pumaMOC.GetValue(data, "Birim"), fiyat));
 		}
+		/// <summary>
+		/// One pool transaction (Sevkiyat) per customer shipment, KaynakID deviceID_key: its shipped
+		/// and returned stock lines from the device's depot and its collections by payment type.
+		/// </summary>
 		public global::pumaSistem.ResultInfo HavuzKaydet(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData)
 		{
-			return null;
+			global::pumaEntegrasyon.Servis servis = new global::pumaEntegrasyon.Servis(scn, trn, "MOBIL");
+			foreach (global::System.Collections.Generic.KeyValuePair<string, SevkiyatCari> kv in m_dicSevkiyatCari)
+			{
+				global::pumaEntegrasyon.Evrak evrak = servis.Evrak("Sevkiyat", kv.Value.Tarih, mocData.MOC.ID + "_" + kv.Key);
+				evrak.Havuz.CariID = kv.Value.CariID;
+				evrak.Havuz.DepoID = mocData.DepoID;
+				evrak.Havuz.EvrakSeriNo = kv.Value.IrsaliyeSNo;
+				foreach (SevkiyatStok ss in m_dicSevkiyatStok[kv.Key])
+				{
+					if (ss.Sevk1 != 0) evrak.Stok.Ekle(ss.StokID, mocData.DepoID, ss.Sevk1, ss.Fiyat, false, ss.Aciklama);
+					if (ss.Iade1 != 0) evrak.Stok.Ekle(ss.StokID, mocData.DepoID, ss.Iade1, ss.Fiyat, true, ss.Aciklama);
+				}
+				foreach (global::System.Collections.Generic.KeyValuePair<long, double> t in kv.Value.Tahsilat)
+					evrak.Cari.Ekle(kv.Value.CariID, (int)t.Key, t.Value, kv.Value.MakbuzSNo, "");
+			}
+			return servis.Kaydet();
 		}
 		public global::pumaSistem.ResultInfo Kaydet(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData)
 		{
-			return null;
+			global::pumaSistem.ResultInfo sonuc = HavuzKaydet(scn, trn, mocData);
+			Temizle();
+			return sonuc;
 		}
 		private static global::pumaSistem.ResultInfo SevkiyatKayit_Kontrol(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID)
 		{
@@ -75,6 +164,17 @@ namespace pumaService
 			public string MakbuzSNo;
 			public SevkiyatCari(DateTime tarih, long guzergahid, int sevkno, long cariid)
 			{
+				Kayit = DateTime.Now;
+				FiiliSevk = DateTime.Now;
+				Tarih = tarih;
+				GuzergahID = guzergahid;
+				SevkNo = sevkno;
+				CariID = cariid;
+				Tahsilat = new global::System.Collections.Generic.Dictionary<long, double>();
+				IrsaliyeSNo = "";
+				FaturaSNo = "";
+				ETTN = "";
+				MakbuzSNo = "";
 			}
 		}
 		private class SevkiyatStok
@@ -93,6 +193,13 @@ namespace pumaService
 			public double Iade2;
 			public SevkiyatStok(long stokid, double sevk, double iade, string birim, double fiyat)
 			{
+				StokID = stokid;
+				Birim1 = birim;
+				Birim2 = "";
+				Aciklama = "";
+				Sevk1 = sevk;
+				Iade1 = iade;
+				Fiyat = fiyat;
 			}
 		}
 	}

@@ -50,24 +50,55 @@ namespace pumaService
             if (m_dicKalemTablo != null) { m_dicKalemTablo.Clear(); }
         }
 
+        /// <summary>
+        /// The stock lines of the vehicle dispatch from depo to arac on that date and number.
+        /// </summary>
         public StokKalemTablo AracSevkTablo(DateTime tarih, int sevkno, StokDepo depo, StokDepo arac)
         {
-            return null;
+            return KalemTablo("AracSevk", tarih, tarih.ToString("yyyyMMdd") + "_" + sevkno + "_" + depo.ID + "_" + arac.ID, depo.ID, arac.ID);
         }
 
         public StokKalemTablo StokTransferTablo(DateTime tarih, StokDepo cikisdepo, StokDepo girisdepo)
         {
-            return null;
+            return KalemTablo("Transfer", tarih, tarih.ToString("yyyyMMdd") + "_" + cikisdepo.ID + "_" + girisdepo.ID, cikisdepo.ID, girisdepo.ID);
         }
 
+        /// <summary>
+        /// One pool transaction per type and key (its KaynakID), from depoid to hedefdepoid.
+        /// </summary>
+        private StokKalemTablo KalemTablo(string tip, DateTime tarih, string anahtar, long depoid, long hedefdepoid)
+        {
+            if (!m_dicKalemTablo.ContainsKey(tip + "_" + anahtar))
+            {
+                Evrak evrak = m_objServis.Evrak(tip, tarih, anahtar);
+                evrak.Havuz.DepoID = depoid;
+                evrak.Havuz.HedefDepoID = hedefdepoid;
+                m_dicKalemTablo[tip + "_" + anahtar] = evrak.Stok;
+            }
+            return m_dicKalemTablo[tip + "_" + anahtar];
+        }
+
+        /// <summary>
+        /// The order of that type and serial (KaynakID tip_serino), its lines added by the caller.
+        /// </summary>
         public Evrak Siparis(int tip, DateTime tarih, CariKart cari, StokDepo siparisdepo, StokDepo hedefdepo, string serino)
         {
-            return null;
+            string anahtar = tip + "_" + serino;
+            if (!m_dicEvrak.ContainsKey(anahtar))
+            {
+                Evrak evrak = m_objServis.Evrak("Siparis", tarih, anahtar);
+                evrak.Havuz.CariID = cari.ID;
+                evrak.Havuz.DepoID = siparisdepo.ID;
+                evrak.Havuz.HedefDepoID = hedefdepo.ID;
+                evrak.Havuz.EvrakSeriNo = serino;
+                m_dicEvrak[anahtar] = evrak;
+            }
+            return m_dicEvrak[anahtar];
         }
 
         public bool Kaydet()
         {
-            return true;
+            return m_objServis.Kaydet().Success;
         }
     }
 }

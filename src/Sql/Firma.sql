@@ -142,3 +142,11 @@ CREATE TABLE HavuzCari (
     EvrakSeriNo nvarchar(50) NOT NULL,
     Aciklama nvarchar(250) NOT NULL
 );
+
+-- Customer prices of stock cards, read by mobile shipments
+CREATE TABLE StokFiyat (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    StokID bigint NOT NULL,
+    CariID bigint NOT NULL,
+    Fiyat float NOT NULL
+);
