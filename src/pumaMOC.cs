@@ -231,17 +231,21 @@ namespace pumaService
             {
                 objSonuc = SevkiyatKayit_Kontrol(scn, trn, dtmTarih, intSevkNo, mocData.DepoID, mocData.KullaniciID, 0);
                 pumaStok.StokDepo objDepo = Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "DepoID"));
+                if (objDepo.ID == 0) return new pumaSistem.ResultInfo(false, "Depo bulunamadı", null);
                 if (objSonuc.Success) havuz.AracSevkTablo(dtmTarih, intSevkNo, objDepo, Kart<pumaStok.StokDepo>(scn, trn, mocData.DepoID)).Ekle(lngStokID, objDepo.ID, dblMiktar, 0, false, "");
             }
             else if (strTur == "#TRANSFER")
             {
-                pumaStok.StokDepo objCikis = Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "CikisDepoID"));
-                havuz.StokTransferTablo(dtmTarih, objCikis, Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "GirisDepoID"))).Ekle(lngStokID, objCikis.ID, dblMiktar, 0, false, "");
+                pumaStok.StokDepo objCikis = Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "CikisDepoID")), objGiris = Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "GirisDepoID"));
+                if (objCikis.ID == 0 || objGiris.ID == 0) return new pumaSistem.ResultInfo(false, "Depo bulunamadı", null);
+                havuz.StokTransferTablo(dtmTarih, objCikis, objGiris).Ekle(lngStokID, objCikis.ID, dblMiktar, 0, false, "");
             }
             else
             {
-                havuz.Siparis((int)Deger(Data, "Tip"), dtmTarih, Kart<pumaCari.CariKart>(scn, trn, Deger(Data, "CariID")), Kart<pumaStok.StokDepo>(scn, trn, mocData.DepoID),
-                    Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "HedefDepoID")), GetValue(Data, "SeriNo")).Stok.Ekle(lngStokID, mocData.DepoID, dblMiktar, TxtToDbl(GetValue(Data, "Fiyat")), false, "");
+                pumaCari.CariKart objCari = Kart<pumaCari.CariKart>(scn, trn, Deger(Data, "CariID"));
+                pumaStok.StokDepo objHedef = Kart<pumaStok.StokDepo>(scn, trn, Deger(Data, "HedefDepoID"));
+                if (objCari.ID == 0 || objHedef.ID == 0) return new pumaSistem.ResultInfo(false, "Cari ya da depo bulunamadı", null);
+                havuz.Siparis((int)Deger(Data, "Tip"), dtmTarih, objCari, Kart<pumaStok.StokDepo>(scn, trn, mocData.DepoID), objHedef, GetValue(Data, "SeriNo")).Stok.Ekle(lngStokID, mocData.DepoID, dblMiktar, TxtToDbl(GetValue(Data, "Fiyat")), false, "");
             }
             return objSonuc;
         }
