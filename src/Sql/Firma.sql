@@ -172,3 +172,11 @@ CREATE TABLE Parametre (
     Kod nvarchar(50) NOT NULL,
     Deger nvarchar(250) NOT NULL DEFAULT ''
 );
+
+-- Customer prices of stock cards, read by mobile shipments
+CREATE TABLE StokFiyat (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    StokID bigint NOT NULL,
+    CariID bigint NOT NULL,
+    Fiyat float NOT NULL
+);
