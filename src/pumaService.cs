@@ -44,6 +44,7 @@ namespace pumaService
         Thread thrListenEH;
         Thread thrEH;
         Thread thrListenSube;
+        Thread thrSube;
         Thread thrListen;
         Thread thrInit;
         Thread thrCheck;
@@ -507,8 +508,8 @@ namespace pumaService
                         TcpClient OurClient = tcpHostSube.AcceptTcpClient();
                         if (OurClient != null)
                         {
-                            thrListenSube = new Thread(new ParameterizedThreadStart(PUMASube));
-                            thrListenSube.Start(OurClient);
+                            thrSube = new Thread(new ParameterizedThreadStart(PUMASube));
+                            thrSube.Start(OurClient);
                         }
                     }
                     catch { continue; }

@@ -58,7 +58,7 @@ namespace pumaService.SubeServis
         /// </summary>
         public DataIstek(String ID) {
 			Init();
-			Load("ID=" + ID.Quoted() + "");
+			Load(ID);
         }
 
         #endregion

@@ -1,5 +1,6 @@
 // Stand-in for the shared pumaMerkez library's JSON reader (not in this repository), handed on
-// to Newtonsoft.Json. A path is a dotted list of keys; "" is the whole text.
+// to Newtonsoft.Json. A path is a dotted list of keys; "" is the whole text. A missing key reads
+// as a JSON null; an array is read with EvalToJSonArray (EvalToJSonObject and get give null).
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -33,13 +34,9 @@ namespace pumaMerkez.JSON
             return tkn;
         }
 
-        /// <summary>
-        /// null when the path is missing.
-        /// </summary>
         public JSonObject EvalToJSonObject(string yol)
         {
-            JToken tkn = Bul(yol);
-            return tkn == null ? null : new JSonObject(tkn);
+            return JSonObject.Yeni(Bul(yol));
         }
 
         /// <summary>
@@ -61,10 +58,14 @@ namespace pumaMerkez.JSON
             m_objDeger = deger;
         }
 
+        internal static JSonObject Yeni(JToken tkn)
+        {
+            return (tkn is JArray) ? null : new JSonObject(tkn ?? JValue.CreateNull());
+        }
+
         public JSonObject get(string anahtar)
         {
-            JToken tkn = (m_objDeger is JObject) ? m_objDeger[anahtar] : null;
-            return tkn == null ? null : new JSonObject(tkn);
+            return Yeni((m_objDeger is JObject) ? m_objDeger[anahtar] : null);
         }
 
         /// <summary>
