@@ -1,0 +1,138 @@
+using System;
+using System.Data.SqlClient;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using pumaSistem;
+using Xunit;
+
+namespace pumaService.Tests
+{
+    public class SubeTests
+    {
+        class TestServis : pumaService
+        {
+            public void Baslat() { OnStart(new string[0]); }
+            public void Durdur() { OnStop(); }
+            public Thread Dinleyici;
+        }
+
+        const string Firma = "PUMADB_SUBE_2026";
+
+        /// <summary>
+        /// A central database with branch S01 linked to a company with a customer, a cash account,
+        /// a depot and a stock card; the service started on it.
+        /// </summary>
+        static TestServis Baslat()
+        {
+            Ortam.Merkez();
+            Ortam.Exec("pumaDataMerkez", "INSERT INTO ServisFirmaBaglanti (Tip, Kod, Firma, FirmaYil) VALUES (100, 'S01', 'PUMADB_SUBE_', 2026)");
+            Ortam.VeriTabani(Firma, "Firma.sql");
+            Ortam.Exec(Firma, "INSERT INTO CariKart (Kod, Isim) VALUES ('C001', 'Musteri'), ('KASA', 'Kasa')");
+            Ortam.Exec(Firma, "INSERT INTO StokDepo (Kod, Isim) VALUES ('D01', 'Depo')");
+            Ortam.Exec(Firma, "INSERT INTO StokKarti (Kod, Isim) VALUES ('S001', 'Stok')");
+            TestServis servis = new TestServis();
+            servis.Baslat();
+            // The port's listener thread, taken before any request reaches it.
+            FieldInfo fi = typeof(pumaService).GetField("thrListenSube", BindingFlags.NonPublic | BindingFlags.Instance);
+            for (int i = 0; i < 100 && (servis.Dinleyici = (Thread)fi.GetValue(servis)) == null; i++) Thread.Sleep(100);
+            for (int i = 0; i < 100 && Gonder("{}") == null; i++) Thread.Sleep(100);
+            return servis;
+        }
+
+        /// <summary>
+        /// One branch request: a stock line (array) and an account line (single object).
+        /// </summary>
+        static string Istek(string sube, string id)
+        {
+            return ("{'sube_status':{'sube_kod':'" + sube + "'},'istek':{'ID':'" + id + "','Tarih':" + new DateTime(2026, 12, 1, 10, 0, 0).ToBinary() + ",'SiraNo':1},"
+                + "'params':[{'IstekID':'" + id + "','Kod':'Tip','SiraNo':0,'Deger':'Sevkiyat'},{'IstekID':'" + id + "','Kod':'Cari','SiraNo':0,'Deger':'C001'},{'IstekID':'" + id + "','Kod':'Depo','SiraNo':0,'Deger':'D01'}],"
+                + "'stok_kalem':[{'IstekID':'" + id + "','KalemNo':1,'StokKod':'S001','Miktar1':2,'Fiyat':10}],"
+                + "'cari_kalem':{'IstekID':'" + id + "','KalemNo':1,'KasaBankaID':2,'Tutar':20,'OdemeTip':1}}").Replace('\'', '"');
+        }
+
+        static string Gonder(string metin)
+        {
+            try
+            {
+                using (TcpClient tc = new TcpClient("127.0.0.1", 8350))
+                {
+                    NetTools.SendString(tc.GetStream(), metin);
+                    return NetTools.ReceiveString(tc.GetStream());
+                }
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The first row's values, joined by ';'.
+        /// </summary>
+        static string Deger(string db, string sql)
+        {
+            using (SqlConnection scn = new SqlConnection(Ortam.Baglanti(db)))
+            using (SqlCommand scmd = new SqlCommand(sql, scn))
+            {
+                scn.Open();
+                using (SqlDataReader enm = scmd.ExecuteReader())
+                {
+                    if (!enm.Read()) return null;
+                    object[] satir = new object[enm.FieldCount];
+                    enm.GetValues(satir);
+                    return string.Join(";", satir);
+                }
+            }
+        }
+
+        [Fact]
+        public void Sube_IstekKuyrukVeHavuz()
+        {
+            TestServis servis = Baslat();
+            try
+            {
+                Assert.StartsWith("{\"dv\":\"1\"", Gonder(Istek("S01", "I1")));
+                // The same request again, inside a reply envelope: still one row.
+                Assert.StartsWith("{\"dv\":\"1\"", Gonder(new SubeServis.Sonuc(true, "", "", Istek("S01", "I1")).JSON()));
+                Assert.Equal("1", Deger("pumaDataMerkez", "SELECT COUNT(*) FROM ServisEntegrasyon WHERE VeriTabani='" + Firma + "' AND Yer='SubeISU_1_20261201100000_I1'"));
+
+                for (int i = 0; i < 100 && Deger("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon") == "0"; i++) Thread.Sleep(100);
+                Assert.Equal(((int)pumaMerkez.ServisEntegrasyon.Entegrasyon.Tamam).ToString(), Deger("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon"));
+                Assert.Equal("Sevkiyat;1;1", Deger(Firma, "SELECT Tip, CariID, DepoID FROM HavuzIslem WHERE Kaynak='SUBE' AND KaynakID='SubeISU_1_20261201100000_I1'"));
+                Assert.Equal("1;1;2;20", Deger(Firma, "SELECT StokID, DepoID, Miktar, Tutar FROM HavuzStok WHERE HavuzID=1"));
+                Assert.Equal("2;1;20", Deger(Firma, "SELECT CariID, OdemeTipi, Tutar FROM HavuzCari WHERE HavuzID=1"));
+            }
+            finally
+            {
+                servis.Durdur();
+            }
+        }
+
+        [Fact]
+        public void Sube_HataYollari()
+        {
+            TestServis servis = Baslat();
+            try
+            {
+                Assert.Contains("\"dw\":\"NOT BRANCH NO\"", Gonder(Istek("", "I2")));
+                Assert.Contains("\"dw\":\"NOT STATE ID\"", Gonder(Istek("S01", "")));
+                Assert.Contains("\"dw\":\"ERROR #B000002\"", Gonder(Istek("S99", "I3")));
+                Assert.Equal("0", Deger("pumaDataMerkez", "SELECT COUNT(*) FROM ServisEntegrasyon"));
+            }
+            finally
+            {
+                servis.Durdur();
+            }
+        }
+
+        [Fact]
+        public void Sube_DurunceDinleyiciBiter()
+        {
+            TestServis servis = Baslat();
+            Assert.StartsWith("{\"dv\":\"1\"", Gonder(Istek("S01", "I4")));
+            servis.Durdur();
+            Assert.True(servis.Dinleyici.Join(5000));
+        }
+    }
+}
