@@ -23,57 +23,57 @@ namespace pumaService
 
         public long CariID
         {
-            get { return 0; }
-            set { }
+            get { return m_lngCariID; }
+            set { m_lngCariID = value; }
         }
 
         public string ParaBirimi
         {
-            get { return null; }
-            set { }
+            get { return m_strParaBirimi; }
+            set { m_strParaBirimi = value; }
         }
 
         public DateTime Tarih
         {
-            get { return default(DateTime); }
-            set { }
+            get { return m_dtmTarih; }
+            set { m_dtmTarih = value; }
         }
 
         public double ToplamBorc
         {
-            get { return 0; }
-            set { }
+            get { return m_dblToplamBorc; }
+            set { m_dblToplamBorc = value; }
         }
 
         public double ToplamAlacak
         {
-            get { return 0; }
-            set { }
+            get { return m_dblToplamAlacak; }
+            set { m_dblToplamAlacak = value; }
         }
 
         public double ToplamRiskBorc
         {
-            get { return 0; }
-            set { }
+            get { return m_dblToplamRiskBorc; }
+            set { m_dblToplamRiskBorc = value; }
         }
         public double ToplamRiskAlacak
         {
-            get { return 0; }
-            set { }
+            get { return m_dblToplamRiskAlacak; }
+            set { m_dblToplamRiskAlacak = value; }
         }
 
         public DateTime GuncellemeZamani
         {
-            get { return default(DateTime); }
-            set { }
+            get { return m_dtmGuncellemeZamani; }
+            set { m_dtmGuncellemeZamani = value; }
         }
         public double Bakiye
         {
-            get { return 0; }
+            get { return m_dblToplamBorc - m_dblToplamAlacak; }
         }
         public double RiskBakiye
         {
-            get { return 0; }
+            get { return m_dblToplamRiskBorc - m_dblToplamRiskAlacak; }
         }
 
         /// <summary>
@@ -82,6 +82,9 @@ namespace pumaService
         /// </summary>
         public CariDurumData(long cariid, string parabirimi = "TL")
         {
+            m_lngCariID = cariid;
+            m_strParaBirimi = parabirimi;
+            m_dtmTarih = DateTime.Now.Date;
         }
 
         /// <summary>
@@ -90,15 +93,17 @@ namespace pumaService
         /// </summary>
         public static CariDurumData Durum(List<CariDurumData> liste, long cariid, string parabirimi)
         {
-            return null;
+            return liste.Find(c => c.CariID == cariid && c.ParaBirimi == parabirimi);
         }
 
         public static void Sil(List<CariDurumData> liste, long cariid, string parabirimi)
         {
+            liste.RemoveAll(c => c.CariID == cariid && c.ParaBirimi == parabirimi);
         }
 
         public static void Durum(List<CariDurumData> liste, CariDurumData durum)
         {
+            liste.Add(durum);
         }
     }
 }

@@ -160,7 +160,10 @@ namespace pumaService
         /// Yetki kontrol
         /// </summary>
         static public Boolean Yetki(SqlConnection scn, SqlTransaction trn, Int64 KullaniciID, String MenuKod, YetkiIslem Islem) {
-	        return true;
+	        // The user's rights in the central KullaniciYetki: one row per menu and operation allowed.
+	        using (SqlCommand scmd = VeriKayit.Komut(scn, trn, "select count(*) from KullaniciYetki where KullaniciID=@p0 and MenuKod=@p1 and Islem=@p2", KullaniciID, MenuKod, (int)Islem)) {
+	            return convert.cint(scmd.ExecuteScalar()) > 0;
+	        }
         }
 
         /// <summary>

@@ -53,6 +53,16 @@ namespace pumaService
 		/// </summary>
 		private void Init()
 		{
+			m_lngCariID = 0;
+			m_strCariKod = "";
+			m_intCariTip = 0;
+			m_strCariKisaUnvan = "";
+			m_dtmTarih = DateTime.Now.Date;
+			m_strParaBirimi = "TL";
+			m_dblToplamBorc = 0;
+			m_dblToplamAlacak = 0;
+			m_dblToplamRiskBorc = 0;
+			m_dblToplamRiskAlacak = 0;
 		}
 
 		public pumaCariSonDurumView() 
@@ -66,6 +76,9 @@ namespace pumaService
 		public pumaCariSonDurumView(long CariID, DateTime Tarih, string ParaBirimi)
 		{
 			Init();
+			m_lngCariID = CariID;
+			m_dtmTarih = Tarih;
+			m_strParaBirimi = ParaBirimi;
 		}
 
 		//
@@ -74,6 +87,13 @@ namespace pumaService
 		public pumaCariSonDurumView(SqlConnection scn, SqlTransaction trn, long CariID, DateTime Tarih, string ParaBirimi)
 		{
 			Init();
+			// No row with that key leaves a new record with the key set, which Save inserts.
+			if (Load(scn, trn, "CariID=" + CariID.ToString() + " and Tarih=" + Database.SqlDate(Tarih) + " and ParaBirimi=" + ParaBirimi.Quoted()).Tag == null)
+			{
+				m_lngCariID = CariID;
+				m_dtmTarih = Tarih;
+				m_strParaBirimi = ParaBirimi;
+			}
 		}
 
 		//
@@ -81,12 +101,39 @@ namespace pumaService
 		//
 		public ResultInfo Load(SqlConnection scn, SqlTransaction trn, string SqlWhere)
 		{
-			return (new ResultInfo(ResultCode.Successfull));
+			ResultInfo objSonuc = new ResultInfo(ResultCode.Successfull);
+
+			Init();
+			// Tag is true only when a row was found.
+			using (SqlDataReader enm = Database.GetDataReader(scn, trn, "select CariID, CariKod, CariTip, CariKisaUnvan, Tarih, ParaBirimi, ToplamBorc, ToplamAlacak, ToplamRiskBorc, ToplamRiskAlacak from pumaCariSonDurumView" + (SqlWhere == "" ? "" : " where " + SqlWhere)))
+			{
+				if (enm.Read())
+				{
+					objSonuc.Tag = true;
+					m_lngCariID = enm.GetInt64(0);
+					m_strCariKod = enm.GetString(1);
+					m_intCariTip = enm.GetInt32(2);
+					m_strCariKisaUnvan = enm.GetString(3);
+					m_dtmTarih = enm.GetDateTime(4);
+					m_strParaBirimi = enm.GetString(5);
+					m_dblToplamBorc = enm.GetDouble(6);
+					m_dblToplamAlacak = enm.GetDouble(7);
+					m_dblToplamRiskBorc = enm.GetDouble(8);
+					m_dblToplamRiskAlacak = enm.GetDouble(9);
+				}
+			}
+			return objSonuc;
 		}
 
 		public ResultInfo Save(SqlConnection scn, SqlTransaction trn)
 		{
-			return (new ResultInfo(ResultCode.Successfull));
+			// The row under the key (CariID, Tarih, ParaBirimi) is updated, else a new one inserted.
+			ResultInfo objSonuc = VeriKayit.Calistir(scn, trn, "update pumaCariSonDurumView set CariKod=@p3, CariTip=@p4, CariKisaUnvan=@p5, ToplamBorc=@p6, ToplamAlacak=@p7, ToplamRiskBorc=@p8, ToplamRiskAlacak=@p9 where CariID=@p0 and Tarih=@p1 and ParaBirimi=@p2",
+				m_lngCariID, m_dtmTarih, m_strParaBirimi, m_strCariKod, m_intCariTip, m_strCariKisaUnvan, m_dblToplamBorc, m_dblToplamAlacak, m_dblToplamRiskBorc, m_dblToplamRiskAlacak);
+			if (objSonuc.Success && (int)objSonuc.Tag == 0)
+				objSonuc = VeriKayit.Calistir(scn, trn, "insert into pumaCariSonDurumView (CariID, Tarih, ParaBirimi, CariKod, CariTip, CariKisaUnvan, ToplamBorc, ToplamAlacak, ToplamRiskBorc, ToplamRiskAlacak) values (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9)",
+					m_lngCariID, m_dtmTarih, m_strParaBirimi, m_strCariKod, m_intCariTip, m_strCariKisaUnvan, m_dblToplamBorc, m_dblToplamAlacak, m_dblToplamRiskBorc, m_dblToplamRiskAlacak);
+			return objSonuc;
 		}
 
 		public long InUse(SqlConnection scn, SqlTransaction trn)
@@ -96,7 +143,7 @@ namespace pumaService
 
 		public ResultInfo Delete(SqlConnection scn, SqlTransaction trn) 
 		{
-			return (new ResultInfo(ResultCode.Successfull));
+			return VeriKayit.Calistir(scn, trn, "delete from pumaCariSonDurumView where CariID=@p0 and Tarih=@p1 and ParaBirimi=@p2", m_lngCariID, m_dtmTarih, m_strParaBirimi);
 		}
 
 		#endregion

@@ -124,12 +124,14 @@ namespace pumaService
 
         public static string DblToTxt(double Number)
         {
-            return "";
+            // Devices read and write numbers with a dot, whatever the server's culture.
+            return Number.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public static double TxtToDbl(string Number)
         {
-            return 0;
+            double dblSayi;
+            return double.TryParse(Number, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dblSayi) ? dblSayi : 0;
         }
 
         //Servisten Cihaz Bilgilerini Getirm

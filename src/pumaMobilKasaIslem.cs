@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Globalization;
 using System.Data.SqlClient;
 
 using pumaCari;
@@ -45,6 +47,19 @@ namespace pumaService
 		#region METHODS
 		private void Init()
 		{
+			m_strReferans = "";
+			m_strIslemTip = "";
+			m_dtmIslemTarih = DateTimeConv.Sifir;
+			m_dtmIslemZaman = DateTimeConv.Sifir;
+			m_lngCariID = 0;
+			m_lngKarsiCariID = 0;
+			m_lngMasrafMerkeziID = 0;
+			m_lngMasrafID = 0;
+			m_intKalemNo = 0;
+			m_dblBorcTutar = 0;
+			m_dblAlacakTutar = 0;
+			m_objOdemeTipi = CariHareket.CariOdemeTipi.Nakit;
+			m_strAciklama = "";
 		}
 
 		public pumaMobilKasaIslem()
@@ -60,19 +75,19 @@ namespace pumaService
 		/// </summary>
 		public static int Deger(string txt, int varsayilan)
 		{
-			return 0;
+			return pumaMobilSubeIslem.Deger(txt, varsayilan);
 
 		}
 
 		public static long Deger(string txt, long varsayilan)
 		{
-			return 0;
+			return pumaMobilSubeIslem.Deger(txt, varsayilan);
 
 		}
 
 		public static double Deger(string txt, double varsayilan)
 		{
-			return 0;
+			return pumaMobilSubeIslem.Deger(txt, varsayilan);
 		}
 
 		/// <summary>
@@ -81,12 +96,12 @@ namespace pumaService
 		/// </summary>
 		public static DateTime Deger(string txt, bool tarih, bool saat, DateTime varsayilan)
 		{
-			return DateTime.MinValue;
+			return pumaMobilSubeIslem.Deger(txt, tarih, saat, varsayilan);
 		}
 
 		public static bool Deger(string txt, bool varsayilan)
 		{
-			return true;
+			return pumaMobilSubeIslem.Deger(txt, varsayilan);
 		}
 		#endregion
 
@@ -96,7 +111,26 @@ namespace pumaService
 		/// </summary>
 		public static pumaMobilKasaIslem JSON(string data)
 		{
-			return null;
+			// One operation as a JSON object whose names are the properties'; a missing name keeps
+			// Init's value. Text that is not a JSON object gives null.
+			Hashtable ht = pumaSistem.JSON.JsonDecode(data) as Hashtable;
+			if (ht == null) return null;
+			Func<string, string> txt = ad => Convert.ToString(ht[ad], CultureInfo.InvariantCulture);
+			pumaMobilKasaIslem islem = new pumaMobilKasaIslem();
+			islem.Referans = txt("Referans");
+			islem.IslemTip = txt("IslemTip");
+			islem.IslemTarih = Deger(txt("IslemTarih"), true, false, islem.IslemTarih);
+			islem.IslemZaman = Deger(txt("IslemZaman"), true, true, islem.IslemZaman);
+			islem.CariID = Deger(txt("CariID"), 0L);
+			islem.KarsiCariID = Deger(txt("KarsiCariID"), 0L);
+			islem.MasrafMerkeziID = Deger(txt("MasrafMerkeziID"), 0L);
+			islem.MasrafID = Deger(txt("MasrafID"), 0L);
+			islem.KalemNo = Deger(txt("KalemNo"), 0);
+			islem.BorcTutar = Deger(txt("BorcTutar"), 0.0);
+			islem.AlacakTutar = Deger(txt("AlacakTutar"), 0.0);
+			islem.OdemeTipi = (CariHareket.CariOdemeTipi)Deger(txt("OdemeTipi"), 0);
+			islem.Aciklama = txt("Aciklama");
+			return islem;
 		}
 		#endregion
 	}

@@ -142,3 +142,31 @@ CREATE TABLE HavuzCari (
     EvrakSeriNo nvarchar(50) NOT NULL,
     Aciklama nvarchar(250) NOT NULL
 );
+
+-- Each account's totals for a day and currency, written by CariSonDurum
+CREATE TABLE pumaCariSonDurumView (
+    CariID bigint NOT NULL,
+    CariKod nvarchar(50) NOT NULL,
+    CariTip int NOT NULL,
+    CariKisaUnvan nvarchar(250) NOT NULL,
+    Tarih datetime NOT NULL,
+    ParaBirimi nvarchar(10) NOT NULL,
+    ToplamBorc float NOT NULL,
+    ToplamAlacak float NOT NULL,
+    ToplamRiskBorc float NOT NULL,
+    ToplamRiskAlacak float NOT NULL
+);
+
+CREATE TABLE Ajanda (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    KullaniciID bigint NOT NULL,
+    Firma bit NOT NULL,
+    Tip int NOT NULL,
+    Onem int NOT NULL,
+    Baslangic datetime NOT NULL,
+    Bitis datetime NOT NULL,
+    Konu nvarchar(250) NOT NULL,
+    Tutar float NOT NULL,
+    Sonuc int NOT NULL,
+    OnculID bigint NOT NULL
+);

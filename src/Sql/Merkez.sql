@@ -64,3 +64,11 @@ CREATE TABLE MobilCihaz (
     FisEntegrasyon bit NOT NULL DEFAULT 0,
     EntHavuz int NOT NULL DEFAULT 0
 );
+
+-- A user's rights: one row per menu and operation allowed (Islem: pumaMerkez.YetkiIslem)
+CREATE TABLE KullaniciYetki (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    KullaniciID bigint NOT NULL,
+    MenuKod nvarchar(50) NOT NULL,
+    Islem int NOT NULL
+);
