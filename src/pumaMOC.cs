@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.IO;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace pumaService
 {
@@ -124,14 +125,14 @@ namespace pumaService
 
         public static string DblToTxt(double Number)
         {
-            // Devices read and write numbers with a dot, whatever the server's culture.
-            return Number.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            return Number.ToString(CultureInfo.InvariantCulture);
         }
 
         public static double TxtToDbl(string Number)
         {
-            double dblSayi;
-            return double.TryParse(Number, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out dblSayi) ? dblSayi : 0;
+            double dblSonuc;
+            double.TryParse(Number, NumberStyles.Float, CultureInfo.InvariantCulture, out dblSonuc);
+            return dblSonuc;
         }
 
         //Servisten Cihaz Bilgilerini Getirm
