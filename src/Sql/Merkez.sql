@@ -80,3 +80,11 @@ CREATE TABLE DovizKur (
     Alis float NOT NULL,
     Satis float NOT NULL
 );
+
+-- A user's rights: one row per menu and operation allowed (Islem: pumaMerkez.YetkiIslem)
+CREATE TABLE KullaniciYetki (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    KullaniciID bigint NOT NULL,
+    MenuKod nvarchar(50) NOT NULL,
+    Islem int NOT NULL
+);
