@@ -4,6 +4,10 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.IO;
 using System.Data.SqlClient;
+using System.Globalization;
+using System.IO.Compression;
+using System.Text;
+using pumaSistem;
 
 namespace pumaService
 {
@@ -11,14 +15,33 @@ namespace pumaService
     {
         #region Sevkiyat Irsaliye
 
+        /// <summary>
+        /// Data: STOKURL yyyyMMdd; the device depot's waybills of that day, packed.
+        /// </summary>
         public static string SevkiyatIrsaliyeListe(pumaMerkez.MobilCihaz moc, string ConStr, string Data)
         {
-            return "";
+            DateTime dtmTarih;
+            if (!DateTime.TryParseExact(Data.Substring(7).Trim(), "yyyyMMdd", null, DateTimeStyles.None, out dtmTarih)) return "DISCONNECT";
+            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            {
+                scn.Open();
+                return pack(JSON.JsonEncode(VeriKayit.Liste<pumaCari.IrsaliyeFatura>(scn, null, "DepoID=@p0 and Tarih>=@p1 and Tarih<@p2", "SeriNo", moc.DepoID, dtmTarih, dtmTarih.AddDays(1))));
+            }
         }
 
+        /// <summary>
+        /// Data: DETAYURL serial; the waybill with its lines, posted or still in the pool, packed.
+        /// </summary>
         public static string SevkiyatIrsaliyeData(pumaMerkez.MobilCihaz moc, string ConStr, string Data)
         {
-            return "";
+            string strSeriNo = Data.Substring(8).Trim();
+            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            {
+                scn.Open();
+                pumaCari.IrsaliyeFatura irsaliye = new pumaCari.IrsaliyeFatura();
+                DatIrsFat dat = irsaliye.Load(scn, null, "SeriNo=@p0 and DepoID=@p1", strSeriNo, moc.DepoID) ? IrsaliyeData(scn, irsaliye) : IrsaliyeHavuzData(scn, strSeriNo);
+                return dat == null ? "DISCONNECT" : pack(dat.ToJSON());
+            }
         }
 
         /// <summary>
@@ -32,7 +55,7 @@ namespace pumaService
 
             public string ToJSON()
             {
-                return "";
+                return JSON.JsonEncode(this);
             }
         }
 
@@ -77,27 +100,90 @@ namespace pumaService
             /// </summary>
             public static void Ekle(List<DatIrsFatKalem> liste, DatIrsFatKalem kalem)
             {
+                // One line per stock card and price: the shipped and returned amounts add up.
+                DatIrsFatKalem mevcut = liste.Find(k => k.StokID == kalem.StokID && k.Fiyat == kalem.Fiyat);
+                if (mevcut == null)
+                {
+                    liste.Add(kalem);
+                    return;
+                }
+                mevcut.Sevk1 += kalem.Sevk1;
+                mevcut.Sevk2 += kalem.Sevk2;
+                mevcut.Iade1 += kalem.Iade1;
+                mevcut.Iade2 += kalem.Iade2;
+                mevcut.Tutar += kalem.Tutar;
             }
 
+            /// <summary>
+            /// Sets the net amounts (shipped less returned), ordered by stock code.
+            /// </summary>
             public static List<DatIrsFatKalem> Duzenle(List<DatIrsFatKalem> liste)
             {
-                return null;
+                foreach (DatIrsFatKalem kalem in liste)
+                {
+                    kalem.Net1 = kalem.Sevk1 - kalem.Iade1;
+                    kalem.Net2 = kalem.Sevk2 - kalem.Iade2;
+                }
+                liste.Sort((a, b) => string.Compare(a.StokKod, b.StokKod, StringComparison.Ordinal));
+                return liste;
             }
         }
 
         private static DatIrsFat IrsaliyeData(SqlConnection scn, pumaCari.IrsaliyeFatura irsaliye)
         {
-            return null;
+            DatIrsFat dat = new DatIrsFat { Baslik = irsaliye, Kalemler = new List<DatIrsFatKalem>() };
+            foreach (pumaCari.EvrakKalem ek in VeriKayit.Liste<pumaCari.EvrakKalem>(scn, null, "EvrakID=@p0", "KalemNo", irsaliye.ID))
+            {
+                // A negative amount is a return.
+                DatIrsFatKalem.Ekle(dat.Kalemler, Kalem(scn, ek.StokID, ek.Miktar < 0 ? 0 : ek.Miktar, ek.Miktar < 0 ? -ek.Miktar : 0, ek.Fiyat, ek.Tutar));
+            }
+            dat.Kalemler = DatIrsFatKalem.Duzenle(dat.Kalemler);
+            return dat;
         }
 
+        /// <summary>
+        /// A waybill not posted yet: the pool transaction with that serial; null when there is none.
+        /// </summary>
         private static DatIrsFat IrsaliyeHavuzData(SqlConnection scn, string serino)
         {
-            return null;
+            pumaHavuz.HavuzIslem havuz = new pumaHavuz.HavuzIslem();
+            if (!havuz.Load(scn, null, "EvrakSeriNo=@p0 and Iptal=0 and Durum=0", serino)) return null;
+            havuz.KalemYukle(scn, null);
+            DatIrsFat dat = new DatIrsFat { Kalemler = new List<DatIrsFatKalem>() };
+            dat.Baslik = new pumaCari.IrsaliyeFatura { SeriNo = havuz.EvrakSeriNo, Tarih = havuz.Tarih, CariID = havuz.CariID, DepoID = havuz.DepoID, Aciklama = havuz.Aciklama, KaynakTip = havuz.Kaynak };
+            foreach (pumaHavuz.HavuzStok hs in havuz.Stoklar)
+            {
+                DatIrsFatKalem.Ekle(dat.Kalemler, Kalem(scn, hs.StokID, hs.Iade ? 0 : hs.Miktar, hs.Iade ? hs.Miktar : 0, hs.Fiyat, hs.Iade ? -hs.Tutar : hs.Tutar));
+                dat.Baslik.Tutar += hs.Iade ? -hs.Tutar : hs.Tutar;
+            }
+            dat.Kalemler = DatIrsFatKalem.Duzenle(dat.Kalemler);
+            return dat;
         }
 
+        /// <summary>
+        /// One waybill line in the stock card's unit.
+        /// </summary>
+        private static DatIrsFatKalem Kalem(SqlConnection scn, long stokid, double sevk, double iade, double fiyat, double tutar)
+        {
+            pumaStok.StokKarti stok = new pumaStok.StokKarti();
+            stok.Load(scn, null, stokid);
+            return new DatIrsFatKalem { StokID = stokid, StokKod = stok.Kod, StokIsim = stok.Isim, Birim1 = stok.Birim, Birim2 = "", Sevk1 = sevk, Iade1 = iade, Fiyat = fiyat, Tutar = tutar };
+        }
+
+        /// <summary>
+        /// The text gzipped, in Base64.
+        /// </summary>
         private static string pack(string text)
         {
-            return "";
+            using (MemoryStream ms = new MemoryStream())
+            {
+                using (GZipStream gz = new GZipStream(ms, CompressionMode.Compress))
+                {
+                    byte[] veri = Encoding.UTF8.GetBytes(text);
+                    gz.Write(veri, 0, veri.Length);
+                }
+                return Convert.ToBase64String(ms.ToArray());
+            }
         }
 
         #endregion      
@@ -122,14 +208,19 @@ namespace pumaService
             return "";
         }
 
+        /// <summary>
+        /// Numbers travel with a point for decimals, whatever the culture.
+        /// </summary>
         public static string DblToTxt(double Number)
         {
-            return "";
+            return Number.ToString(CultureInfo.InvariantCulture);
         }
 
         public static double TxtToDbl(string Number)
         {
-            return 0;
+            double dblSonuc;
+            double.TryParse(Number, NumberStyles.Float, CultureInfo.InvariantCulture, out dblSonuc);
+            return dblSonuc;
         }
 
         //Servisten Cihaz Bilgilerini Getirm
@@ -152,19 +243,68 @@ namespace pumaService
         /// </summary>
         private static string EIrsaliyeSeriNo(SqlConnection scn, int yil, pumaMerkez.MobilCihaz moc)
         {
-            return "";
+            // The next number of the device's series in that year: series + year + 9 digits.
+            ResultInfo objSonuc = VeriKayit.Calistir(scn, null, "update EIrsaliyeSeri set SonNo=SonNo+1 where Seri=@p0 and Yil=@p1", moc.EIrsaliyeSeri, yil);
+            if (objSonuc.Success && (int)objSonuc.Tag == 0)
+                VeriKayit.Calistir(scn, null, "insert into EIrsaliyeSeri (Seri, Yil, SonNo) values (@p0, @p1, 1)", moc.EIrsaliyeSeri, yil);
+            using (SqlCommand scmd = VeriKayit.Komut(scn, null, "select SonNo from EIrsaliyeSeri where Seri=@p0 and Yil=@p1", moc.EIrsaliyeSeri, yil))
+            {
+                return moc.EIrsaliyeSeri + yil.ToString() + convert.cint(scmd.ExecuteScalar()).ToString("D9");
+            }
         }
 
         public static string EIrsaliyeSeriNo(string ConStr, pumaMerkez.MobilCihaz moc)
         {
-            return "";
+            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            {
+                scn.Open();
+                return EIrsaliyeSeriNo(scn, DateTime.Now.Year, moc);
+            }
+        }
+
+        /// <summary>
+        /// The device's company database: the service's connection string decrypted as
+        /// ServisEntegrasyon.EntegreEt does, with the device's VeriTabani.
+        /// </summary>
+        internal static string FirmaConStr(string ConStr, pumaMerkez.MobilCihaz moc)
+        {
+            return new SqlConnectionStringBuilder(Cryptography.Decrypt(ConStr, false, Program.strConfigKey)) { InitialCatalog = moc.VeriTabani }.ConnectionString;
+        }
+
+        /// <summary>
+        /// The data a device gets, by table: the stock cards with their prices changed since
+        /// degisim and, for all of it (degisim empty), its depot, customer and user too.
+        /// </summary>
+        internal static Hashtable CihazVeri(string ConStrMerkez, string ConStr, pumaMerkez.MobilCihaz moc, DateTime degisim)
+        {
+            pumaMOCData mocData = new pumaMOCData(moc);
+            Hashtable veri = new Hashtable();
+            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            {
+                scn.Open();
+                veri["StokKarti"] = VeriKayit.Liste<pumaStok.StokKarti>(scn, null, "DegisimZamani>=@p0", "Kod", degisim);
+                if (degisim > Tarih.Bos) return veri;
+                veri["StokDepo"] = VeriKayit.Liste<pumaStok.StokDepo>(scn, null, "ID=@p0", "", mocData.DepoID);
+                veri["CariKart"] = VeriKayit.Liste<pumaCari.CariKart>(scn, null, "ID=@p0", "", mocData.CariID);
+            }
+            using (SqlConnection scn = new SqlConnection(ConStrMerkez))
+            {
+                scn.Open();
+                veri["Kullanici"] = VeriKayit.Liste<pumaMerkez.Kullanici>(scn, null, "ID=@p0", "", mocData.KullaniciID);
+            }
+            return veri;
         }
 
         //Servisten Gelen Veriyi Çözme
 
+        /// <summary>
+        /// All the device's data as JSON, by table, with the time to ask for updates from.
+        /// </summary>
         public static string GetResetData(string ConStrMerkez, string ConStr, pumaMerkez.MobilCihaz moc, DateTime ResetDate)
         {
-            return "";
+            Hashtable veri = CihazVeri(ConStrMerkez, ConStr, moc, Tarih.Bos);
+            veri["ResetDate"] = ResetDate.ToString("yyyyMMddHHmmss");
+            return JSON.JsonEncode(veri);
         }
 
         /// <summary>
@@ -172,12 +312,26 @@ namespace pumaService
         /// </summary>
         public static string GetUpdateData(string ConStrMerkez, string ConStr, pumaMerkez.MobilCihaz moc, DateTime UpdateTime, DateTime ResetDate)
         {
-            return "";
+            Hashtable veri = CihazVeri(ConStrMerkez, ConStr, moc, UpdateTime);
+            if (((IList)veri["StokKarti"]).Count == 0) return "";
+            veri["ResetDate"] = ResetDate.ToString("yyyyMMddHHmmss");
+            return JSON.JsonEncode(veri);
         }
 
+        /// <summary>
+        /// The report data: statements filling the device's CariHareket with its customer's
+        /// account movements.
+        /// </summary>
         public static ArrayList GetData(string ConStr, pumaMerkez.MobilCihaz moc)
         {
-            return null;
+            ArrayList data = new ArrayList { "DELETE FROM CariHareket" };
+            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            {
+                scn.Open();
+                foreach (pumaCari.CariHareket ch in VeriKayit.Liste<pumaCari.CariHareket>(scn, null, "CariID=@p0", "Tarih, ID", moc.CariID))
+                    data.Add(pumaMOCAS.Deyim("CariHareket", ch));
+            }
+            return data;
         }
 
         /// <summary>

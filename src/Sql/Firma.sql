@@ -34,7 +34,8 @@ CREATE TABLE StokKarti (
     Isim nvarchar(250) NOT NULL,
     Birim nvarchar(20) NOT NULL DEFAULT '',
     Tip int NOT NULL DEFAULT 0,
-    Fiyat float NOT NULL DEFAULT 0
+    Fiyat float NOT NULL DEFAULT 0,
+    DegisimZamani datetime NOT NULL DEFAULT GETDATE()
 );
 
 CREATE TABLE StokDepo (
@@ -141,4 +142,12 @@ CREATE TABLE HavuzCari (
     Tutar float NOT NULL,
     EvrakSeriNo nvarchar(50) NOT NULL,
     Aciklama nvarchar(250) NOT NULL
+);
+
+-- The last e-waybill number given per series and year (pumaMOC.EIrsaliyeSeriNo)
+CREATE TABLE EIrsaliyeSeri (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Seri nvarchar(3) NOT NULL,
+    Yil int NOT NULL,
+    SonNo int NOT NULL
 );

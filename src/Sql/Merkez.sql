@@ -62,5 +62,14 @@ CREATE TABLE MobilCihaz (
     BayiDurum bit NOT NULL DEFAULT 0,
     AracDurum bit NOT NULL DEFAULT 0,
     FisEntegrasyon bit NOT NULL DEFAULT 0,
-    EntHavuz int NOT NULL DEFAULT 0
+    EntHavuz int NOT NULL DEFAULT 0,
+    SonGuncelleme datetime NOT NULL DEFAULT '1900-01-01 00:00:00.000',
+    EIrsaliyeSeri nvarchar(3) NOT NULL DEFAULT ''
+);
+
+-- The users a mobile device is given (MobilCihaz.KullaniciID)
+CREATE TABLE Kullanici (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Kod nvarchar(50) NOT NULL,
+    Isim nvarchar(250) NOT NULL
 );

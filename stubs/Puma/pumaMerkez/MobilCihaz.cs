@@ -1,5 +1,6 @@
 // Stand-in for the shared pumaMerkez library's mobile devices (not in this repository): one row
 // of the central MobilCihaz table, found by its device number (CihazNo). A new device has ID 0.
+using System;
 using pumaSistem;
 
 namespace pumaMerkez
@@ -23,6 +24,8 @@ namespace pumaMerkez
         public bool AracDurum;
         public bool FisEntegrasyon;
         public int EntHavuz;
+        public DateTime SonGuncelleme;
+        public string EIrsaliyeSeri = "";
     }
 
     /// <summary>
