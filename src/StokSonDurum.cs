@@ -96,6 +96,11 @@ namespace pumaService
 
 		#region İşlemler
 		public StokSonDurum(Int64 depoid, Boolean kiosk, String constr = "") {
+			// Without a connection string the live database is read.
+			m_lngDepoID = depoid;
+			m_strConStr = (constr == "" ? Program.strConStrLive : constr);
+			m_objSonuc = new ResultInfo();
+			m_lstDurum = new List<StokDurumData>();
 		}
 
 		/// <summary>
@@ -110,7 +115,22 @@ namespace pumaService
 		/// Durum Güncelle
 		/// </summary>
 		public Boolean Guncelle(Boolean sifirla, Int64 stokid) {
-			return true;
+			// sifirla: the card's stored status in the depot (pumaStokSonDurumView, fresh and
+			// stale apart) is summed again from its stock movements. The statuses read so far
+			// are dropped either way, so Mevcut reads them anew.
+			if(sifirla) {
+				using(SqlConnection scn = new SqlConnection(m_strConStr)) {
+					scn.Open();
+					m_objSonuc = VeriKayit.Calistir(scn, null, "delete from pumaStokSonDurumView where DepoID=@p0 and StokID=@p1", m_lngDepoID, stokid);
+					if(m_objSonuc.Success) m_objSonuc = VeriKayit.Calistir(scn, null, "insert into pumaStokSonDurumView (StokID, StokKod, StokTip, StokIsim, StokBirim, BayatStok, DepoID, DepoKod, DepoTip, DepoIsim, Tarih, ToplamGiris, ToplamCikis)"
+						+ " select h.StokID, s.Kod, s.Tip, s.Isim, s.Birim, h.BayatStok, h.DepoID, d.Kod, d.Tip, d.Isim, @p2, sum(h.Giris), sum(h.Cikis)"
+						+ " from StokHareket h join StokKarti s on s.ID=h.StokID join StokDepo d on d.ID=h.DepoID where h.DepoID=@p0 and h.StokID=@p1"
+						+ " group by h.StokID, s.Kod, s.Tip, s.Isim, s.Birim, h.BayatStok, h.DepoID, d.Kod, d.Tip, d.Isim", m_lngDepoID, stokid, DateTime.Now.Date);
+				}
+			}
+			StokDurumData.Sil(m_lstDurum, m_lngDepoID, stokid, false);
+			StokDurumData.Sil(m_lstDurum, m_lngDepoID, stokid, true);
+			return m_objSonuc.Success;
 		}
 
 		/// <summary>
@@ -125,11 +145,41 @@ namespace pumaService
 		/// Mevcut Durum
 		/// </summary>
 		public StokDurumData Mevcut(Int64 depoid, Int64 stokid, Boolean bayat, Boolean havuz) {
-            return null;
+			StokDurumData objDurum;
+
+			// A status read once is kept until Guncelle drops it; a card with no status is 0.
+			objDurum = StokDurumData.Durum(m_lstDurum, depoid, stokid, bayat);
+			if(objDurum != null) return objDurum;
+			using(SqlConnection scn = new SqlConnection(m_strConStr)) {
+				scn.Open();
+				objDurum = StokDurumData.Durum(DurumListe(scn, null, depoid, havuz), depoid, stokid, bayat) ?? new StokDurumData(depoid, stokid, bayat);
+			}
+			StokDurumData.Durum(m_lstDurum, objDurum);
+			return objDurum;
 		}
 
+		/// <summary>
+		/// The depot's stored statuses; havuz adds the depot's lines still waiting in the pool to
+		/// the fresh stock (a return in, any other line out).
+		/// </summary>
 		static public List<StokDurumData> DurumListe(SqlConnection scn, SqlTransaction trn, Int64 depoid, Boolean havuz) {
-			return new List<StokDurumData>();
+			List<StokDurumData> lstDurum = new List<StokDurumData>();
+			pumaStokSonDurumViewList lstView = new pumaStokSonDurumViewList();
+			StokDurumData objDurum;
+
+			lstView.Load(scn, trn, "DepoID=" + depoid.ToString(), "StokKod, BayatStok");
+			foreach(pumaStokSonDurumView objView in lstView) {
+				StokDurumData.Durum(lstDurum, new StokDurumData(depoid, objView.StokID, objView.BayatStok) { Tarih = objView.Tarih, ToplamGiris = objView.ToplamGiris, ToplamCikis = objView.ToplamCikis });
+			}
+			if(!havuz) return lstDurum;
+			using(SqlDataReader enm = VeriKayit.Komut(scn, trn, "select hs.StokID, hs.Iade, sum(hs.Miktar) from HavuzStok hs join HavuzIslem h on h.ID=hs.HavuzID where h.Durum=0 and h.Iptal=0 and hs.DepoID=@p0 group by hs.StokID, hs.Iade", depoid).ExecuteReader()) {
+				while(enm.Read()) {
+					objDurum = StokDurumData.Durum(lstDurum, depoid, enm.GetInt64(0), false);
+					if(objDurum == null) StokDurumData.Durum(lstDurum, objDurum = new StokDurumData(depoid, enm.GetInt64(0), false));
+					if(enm.GetBoolean(1)) objDurum.ToplamGiris += enm.GetDouble(2); else objDurum.ToplamCikis += enm.GetDouble(2);
+				}
+			}
+			return lstDurum;
 		}
 		#endregion
 	}

@@ -236,18 +236,21 @@ namespace pumaService
 			Init();
 			objSonuc = new ResultInfo();
 			enm = Database.GetDataReader(scn, trn, " select StokID, StokKod, StokTip, StokIsim, StokBirim, BayatStok, DepoID, DepoKod, DepoTip, DepoIsim, Tarih, ToplamGiris, ToplamCikis from pumaStokSonDurumView " + (SqlWhere == "" ? "" : " where " + SqlWhere) + (SqlOrder == "" ? "" : " order by " + SqlOrder) + "");
+			List<String> lstKosul = new List<String>();
 			while (enm.Read()) {
-				// Each row is re-read with its own query while the outer reader is still open on
-				// the same connection. SqlClient allows this only with MultipleActiveResultSets
-				// enabled.
-				objNesne = new pumaStokSonDurumView();
-				objNesne.Load(scn, trn, "StokID=" + enm.GetInt64(0).ToString() 
+				// Each row is re-read with its own query once the outer reader is closed, as the
+				// connection has no MultipleActiveResultSets.
+				lstKosul.Add("StokID=" + enm.GetInt64(0).ToString() 
                 + " and BayatStok=" + (enm.GetBoolean(5) ? "1" : "0")
                 + " and DepoID=" + enm.GetInt64(6).ToString() 
                 + " and Tarih=" + pumaSistem.Database.SqlDate(enm.GetDateTime(10)) + "");
-                Add(objNesne);
 			}
 			enm.Close();
+			foreach (String strKosul in lstKosul) {
+				objNesne = new pumaStokSonDurumView();
+				objNesne.Load(scn, trn, strKosul);
+                Add(objNesne);
+			}
 
 			return objSonuc;
 		}

@@ -72,7 +72,8 @@ CREATE TABLE StokHareket (
     EvrakSeriNo nvarchar(50) NOT NULL,
     Aciklama nvarchar(250) NOT NULL,
     KaynakTip nvarchar(50) NOT NULL,
-    KaynakID bigint NOT NULL
+    KaynakID bigint NOT NULL,
+    BayatStok bit NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IrsaliyeFatura (

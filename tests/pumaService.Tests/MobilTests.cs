@@ -129,5 +129,42 @@ namespace pumaService.Tests
                 servis.Durdur();
             }
         }
+        static string Hareket(double giris, double cikis, int bayat)
+        {
+            return "INSERT INTO StokHareket (Tarih, StokID, DepoID, IslemTipi, Giris, Cikis, Fiyat, CariID, EvrakSeriNo, Aciklama, KaynakTip, KaynakID, BayatStok) VALUES ('2026-03-05', 1, 1, 1, "
+                + giris.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", " + cikis.ToString(System.Globalization.CultureInfo.InvariantCulture) + ", 0, 0, '', '', '', 0, " + bayat + ")";
+        }
+
+        [Fact]
+        public void MobilDepo_StokDurumu()
+        {
+            TestServis servis = Baslat();
+            try
+            {
+                Ortam.Exec(Firma, Hareket(10, 3, 0));
+                Ortam.Exec(Firma, Hareket(2, 0.5, 1));
+                SubeServis.Sonuc sonuc = new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~1~1"));
+                Assert.True(sonuc.Tamam);
+                ArrayList liste = (ArrayList)JSON.JsonDecode(sonuc.Veri);
+                Assert.Equal(false, ((Hashtable)liste[0])["Bayat"]);
+                Assert.Equal(7.0, Convert.ToDouble(((Hashtable)liste[0])["Mevcut"]));
+                Assert.Equal(true, ((Hashtable)liste[1])["Bayat"]);
+                Assert.Equal(1.5, Convert.ToDouble(((Hashtable)liste[1])["Mevcut"]));
+
+                Ortam.Exec(Firma, Hareket(0, 4, 0));
+                liste = (ArrayList)JSON.JsonDecode(new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~1~1")).Veri);
+                Assert.Equal(3.0, Convert.ToDouble(((Hashtable)liste[0])["Mevcut"]));
+                Assert.Equal(7.0, Convert.ToDouble(((Hashtable)liste[0])["ToplamCikis"]));
+
+                sonuc = new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~~1"));
+                Assert.False(sonuc.Tamam);
+                Assert.Equal("ISTEK", sonuc.HataKod);
+                Assert.Equal("DEPO", new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~99~1")).HataKod);
+            }
+            finally
+            {
+                servis.Durdur();
+            }
+        }
     }
 }

@@ -22,5 +22,6 @@ namespace pumaStok
         public string Aciklama = "";
         public string KaynakTip = "";
         public long KaynakID;
+        public bool BayatStok;
     }
 }
