@@ -69,7 +69,9 @@ CREATE TABLE MobilCihaz (
     MakbuzSeriTahsilat nvarchar(20) NOT NULL DEFAULT '',
     MakbuzSeriTediye nvarchar(20) NOT NULL DEFAULT '',
     TSEGSeriAlis nvarchar(20) NOT NULL DEFAULT '',
-    TSEGSeriSatis nvarchar(20) NOT NULL DEFAULT ''
+    TSEGSeriSatis nvarchar(20) NOT NULL DEFAULT '',
+    SonGuncelleme datetime NOT NULL DEFAULT '1900-01-01 00:00:00.000',
+    EIrsaliyeSeri nvarchar(3) NOT NULL DEFAULT ''
 );
 
 -- The day's exchange rates, written by DovizIslem.GunlukKur_Guncelle
@@ -87,4 +89,11 @@ CREATE TABLE KullaniciYetki (
     KullaniciID bigint NOT NULL,
     MenuKod nvarchar(50) NOT NULL,
     Islem int NOT NULL
+);
+
+-- The users a mobile device is given (MobilCihaz.KullaniciID)
+CREATE TABLE Kullanici (
+    ID bigint IDENTITY(1,1) PRIMARY KEY,
+    Kod nvarchar(50) NOT NULL,
+    Isim nvarchar(250) NOT NULL
 );

@@ -1,5 +1,6 @@
 // Stand-in for the shared pumaMerkez library's mobile devices (not in this repository): one row
 // of the central MobilCihaz table, found by its device number (CihazNo). A new device has ID 0.
+using System;
 using pumaSistem;
 
 namespace pumaMerkez
@@ -31,6 +32,8 @@ namespace pumaMerkez
         public string MakbuzSeriTediye = "";
         public string TSEGSeriAlis = "";
         public string TSEGSeriSatis = "";
+        public DateTime SonGuncelleme;
+        public string EIrsaliyeSeri = "";
     }
 
     /// <summary>
