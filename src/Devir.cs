@@ -40,7 +40,7 @@ namespace pumaService
 
         private static void Devret(string eski, string yeni, int yil)
         {
-            string strBetik = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Sql", "Firma.sql"));
+            string strBetik = File.ReadAllText(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Devir).Assembly.CodeBase).LocalPath), "Sql", "Firma.sql"));
             string strConStr = Cryptography.Decrypt(Program.strConStr, false, Program.strConfigKey);
             using (SqlConnection scn = new SqlConnection(strConStr))
             {
