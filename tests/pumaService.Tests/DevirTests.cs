@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data.SqlClient;
 using System.IO;
 using System.Threading;
 using Xunit;
@@ -9,30 +8,6 @@ namespace pumaService.Tests
 {
     public class DevirTests
     {
-        class TestServis : pumaService
-        {
-            public void Baslat() { OnStart(new string[0]); }
-            public void Durdur() { OnStop(); }
-        }
-
-        static List<string> Satirlar(string veritabani, string sql)
-        {
-            List<string> lst = new List<string>();
-            using (SqlConnection scn = new SqlConnection(Ortam.Baglanti(veritabani)))
-            using (SqlCommand scmd = new SqlCommand(sql, scn))
-            {
-                scn.Open();
-                using (SqlDataReader enm = scmd.ExecuteReader())
-                    while (enm.Read())
-                    {
-                        object[] degerler = new object[enm.FieldCount];
-                        enm.GetValues(degerler);
-                        lst.Add(string.Join("|", degerler));
-                    }
-            }
-            return lst;
-        }
-
         [Fact]
         public void Devir_GecenYilinBakiyeleriAcilisHareketiOlur()
         {
@@ -59,18 +34,18 @@ namespace pumaService.Tests
             Assert.False(Program.blnDevirKontrol);
 
             string tarih = new DateTime(yil, 1, 1).ToString();
-            List<string> cariler = Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID");
+            List<string> cariler = Ortam.Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID");
             Assert.Equal(new[] { "7|" + tarih + "|0|70|0", "8|" + tarih + "|0|0|50" }, cariler);
-            List<string> stoklar = Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket");
+            List<string> stoklar = Ortam.Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket");
             Assert.Equal(new[] { "2|3|" + tarih + "|0|6|0" }, stoklar);
-            Assert.Equal(new[] { "7|C7", "8|C8", "9|C9" }, Satirlar(yeni, "SELECT ID, Kod FROM CariKart ORDER BY ID"));
-            Assert.Equal(new[] { "3|Un" }, Satirlar(yeni, "SELECT ID, Isim FROM StokKarti"));
-            Assert.Equal(new[] { "2|D2" }, Satirlar(yeni, "SELECT ID, Kod FROM StokDepo"));
+            Assert.Equal(new[] { "7|C7", "8|C8", "9|C9" }, Ortam.Satirlar(yeni, "SELECT ID, Kod FROM CariKart ORDER BY ID"));
+            Assert.Equal(new[] { "3|Un" }, Ortam.Satirlar(yeni, "SELECT ID, Isim FROM StokKarti"));
+            Assert.Equal(new[] { "2|D2" }, Ortam.Satirlar(yeni, "SELECT ID, Kod FROM StokDepo"));
             Assert.Contains(eski + " -> " + yeni, File.ReadAllText(Program.strDevirLogFile));
 
             Devir.Kontrol();
-            Assert.Equal(cariler, Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID"));
-            Assert.Equal(stoklar, Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket"));
+            Assert.Equal(cariler, Ortam.Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID"));
+            Assert.Equal(stoklar, Ortam.Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket"));
         }
 
         [Fact]
@@ -80,20 +55,19 @@ namespace pumaService.Tests
             Properties.Settings.Default["KurDosyasi"] = dosya;
             Ortam.Merkez("('ServisCfg', 'TurkLira_Otomatik', 0.02, '')");
             string sql = "SELECT Kod, Alis, Satis FROM DovizKur WHERE Tarih = '" + DateTime.Today.ToString("yyyy-MM-dd") + "' ORDER BY Kod";
-            TestServis servis = new TestServis();
-            servis.Baslat();
+            TestServis servis = Ortam.Servis(6830);
             try
             {
                 Thread.Sleep(3500);
-                Assert.Empty(Satirlar("pumaDataMerkez", "SELECT Kod FROM DovizKur"));
+                Assert.Empty(Ortam.Satirlar("pumaDataMerkez", "SELECT Kod FROM DovizKur"));
 
                 File.WriteAllText(dosya, "USD;34.1250;34.2100\nEUR;36.5;36.62\nBOZUK");
                 Thread.Sleep(3000);
-                Assert.Empty(Satirlar("pumaDataMerkez", "SELECT Kod FROM DovizKur"));
+                Assert.Empty(Ortam.Satirlar("pumaDataMerkez", "SELECT Kod FROM DovizKur"));
 
                 File.WriteAllText(dosya, "USD;34.1250;34.2100\nEUR;36.5;36.62\n");
                 Thread.Sleep(3000);
-                Assert.Equal(new[] { "EUR|36.5|36.62", "USD|34.125|34.21" }, Satirlar("pumaDataMerkez", sql));
+                Assert.Equal(new[] { "EUR|36.5|36.62", "USD|34.125|34.21" }, Ortam.Satirlar("pumaDataMerkez", sql));
             }
             finally
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Data.SqlClient;
 using pumaHavuz;
-using pumaSistem;
 using Xunit;
 
 namespace pumaService.Tests
@@ -18,10 +17,9 @@ namespace pumaService.Tests
         static void Firma(string db, int periyod, params string[] tipler)
         {
             Ortam.Merkez();
-            Ortam.VeriTabani(db, "Firma.sql");
-            Ortam.Exec(db, "INSERT INTO CariKart (Kod, Isim) VALUES ('B1', 'Bayi')");
-            Ortam.Exec(db, "INSERT INTO StokKarti (Kod, Isim, Birim) VALUES ('S1', 'Ekmek', 'AD'), ('S2', 'Simit', 'AD'), ('S3', 'Un', 'KG')");
-            Ortam.Exec(db, "INSERT INTO StokDepo (Kod, Isim) VALUES ('D1', 'Merkez'), ('A1', 'Arac')");
+            Ortam.Firma(db, "INSERT INTO CariKart (Kod, Isim) VALUES ('B1', 'Bayi')",
+                "INSERT INTO StokKarti (Kod, Isim, Birim) VALUES ('S1', 'Ekmek', 'AD'), ('S2', 'Simit', 'AD'), ('S3', 'Un', 'KG')",
+                "INSERT INTO StokDepo (Kod, Isim) VALUES ('D1', 'Merkez'), ('A1', 'Arac')");
             foreach (string tip in tipler) Ortam.Exec(db, "INSERT INTO HavuzParametre (KayitTip, Periyod) VALUES ('" + tip + "', " + periyod + ")");
         }
 
@@ -42,16 +40,6 @@ namespace pumaService.Tests
             return new HavuzStok { StokID = stokid, Miktar = miktar, Fiyat = fiyat, Iade = iade };
         }
 
-        static double Deger(string db, string sql)
-        {
-            using (SqlConnection scn = new SqlConnection(Ortam.Baglanti(db)))
-            using (SqlCommand scmd = new SqlCommand(sql, scn))
-            {
-                scn.Open();
-                return convert.cdbl(scmd.ExecuteScalar());
-            }
-        }
-
         [Fact]
         public void Sevkiyat_EntegreEdilirVeIptalEdilir()
         {
@@ -66,19 +54,19 @@ namespace pumaService.Tests
             HavuzEntegrasyon he = new HavuzEntegrasyon();
             he.Uygula();
 
-            Assert.Equal(1, Deger(db, "SELECT Durum FROM HavuzIslem"));
-            Assert.Equal(2, Deger(db, "SELECT count(*) FROM StokHareket WHERE DepoID=2"));
-            Assert.Equal(10, Deger(db, "SELECT Cikis FROM StokHareket WHERE StokID=1"));
-            Assert.Equal(3, Deger(db, "SELECT Giris FROM StokHareket WHERE StokID=2"));
-            Assert.Equal(13, Deger(db, "SELECT Alacak FROM CariHareket WHERE CariID=1 AND EvrakSeriNo='MKB1'"));
-            Assert.Equal(1, Deger(db, "SELECT count(*) FROM CariHareket"));
-            Assert.Equal(13, Deger(db, "SELECT Tutar FROM IrsaliyeFatura WHERE SeriNo='IRS001' AND CariID=1"));
-            Assert.Equal(2, Deger(db, "SELECT count(*) FROM EvrakKalem"));
+            Assert.Equal(1, Ortam.Sayi(db, "SELECT Durum FROM HavuzIslem"));
+            Assert.Equal(2, Ortam.Sayi(db, "SELECT count(*) FROM StokHareket WHERE DepoID=2"));
+            Assert.Equal(10, Ortam.Sayi(db, "SELECT Cikis FROM StokHareket WHERE StokID=1"));
+            Assert.Equal(3, Ortam.Sayi(db, "SELECT Giris FROM StokHareket WHERE StokID=2"));
+            Assert.Equal(13, Ortam.Sayi(db, "SELECT Alacak FROM CariHareket WHERE CariID=1 AND EvrakSeriNo='MKB1'"));
+            Assert.Equal(1, Ortam.Sayi(db, "SELECT count(*) FROM CariHareket"));
+            Assert.Equal(13, Ortam.Sayi(db, "SELECT Tutar FROM IrsaliyeFatura WHERE SeriNo='IRS001' AND CariID=1"));
+            Assert.Equal(2, Ortam.Sayi(db, "SELECT count(*) FROM EvrakKalem"));
 
             Ortam.Exec(db, "UPDATE HavuzIslem SET Iptal=1");
             he.Uygula();
             foreach (string tablo in new[] { "StokHareket", "CariHareket", "IrsaliyeFatura", "EvrakKalem", "HavuzIslem", "HavuzStok" })
-                Assert.Equal(0, Deger(db, "SELECT count(*) FROM " + tablo));
+                Assert.Equal(0, Ortam.Sayi(db, "SELECT count(*) FROM " + tablo));
         }
 
         [Fact]
@@ -96,10 +84,10 @@ namespace pumaService.Tests
 
             new HavuzEntegrasyon().Uygula();
 
-            Assert.Equal(2, Deger(db, "SELECT count(*) FROM HavuzIslem WHERE Durum=1"));
-            Assert.Equal(-8, Deger(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=3 AND DepoID=1"));
-            Assert.Equal(15, Deger(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=1 AND DepoID=1"));
-            Assert.Equal(5, Deger(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=1 AND DepoID=2"));
+            Assert.Equal(2, Ortam.Sayi(db, "SELECT count(*) FROM HavuzIslem WHERE Durum=1"));
+            Assert.Equal(-8, Ortam.Sayi(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=3 AND DepoID=1"));
+            Assert.Equal(15, Ortam.Sayi(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=1 AND DepoID=1"));
+            Assert.Equal(5, Ortam.Sayi(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=1 AND DepoID=2"));
         }
 
         [Fact]
@@ -112,14 +100,14 @@ namespace pumaService.Tests
             Havuz(db, bozuk);
             HavuzEntegrasyon he = new HavuzEntegrasyon();
             he.Uygula();
-            Assert.Equal(2, Deger(db, "SELECT Durum FROM HavuzIslem WHERE KaynakID='T0'"));
+            Assert.Equal(2, Ortam.Sayi(db, "SELECT Durum FROM HavuzIslem WHERE KaynakID='T0'"));
 
             HavuzIslem transfer = new HavuzIslem { Tip = "Transfer", KaynakID = "T1", DepoID = 1, HedefDepoID = 2 };
             transfer.Stoklar.Add(Stok(1, 5));
             Havuz(db, transfer);
             he.Uygula();
-            Assert.Equal(0, Deger(db, "SELECT Durum FROM HavuzIslem WHERE KaynakID='T1'"));
-            Assert.Equal(0, Deger(db, "SELECT count(*) FROM StokHareket"));
+            Assert.Equal(0, Ortam.Sayi(db, "SELECT Durum FROM HavuzIslem WHERE KaynakID='T1'"));
+            Assert.Equal(0, Ortam.Sayi(db, "SELECT count(*) FROM StokHareket"));
         }
     }
 }

@@ -1,8 +1,5 @@
 using System;
 using System.Collections;
-using System.IO;
-using System.Net.Sockets;
-using System.Threading;
 using pumaSistem;
 using Xunit;
 
@@ -10,12 +7,6 @@ namespace pumaService.Tests
 {
     public class KasaTests
     {
-        class TestServis : pumaService
-        {
-            public void Baslat() { OnStart(new string[0]); }
-            public void Durdur() { OnStop(); }
-        }
-
         const string Firma = "PUMADB_KASA_2026";
 
         /// <summary>
@@ -25,45 +16,12 @@ namespace pumaService.Tests
         static TestServis Baslat()
         {
             Ortam.Merkez();
-            Ortam.VeriTabani(Firma, "Firma.sql");
-            Ortam.Exec(Firma, "INSERT INTO CariKart (Kod, Isim, Tip) VALUES ('M1', 'Musteri', 0), ('KASA', 'Kasa', 1)");
-            Ortam.Exec(Firma, "INSERT INTO CariHareket (Tarih, CariID, IslemTipi, OdemeTipi, Borc, Alacak, EvrakSeriNo, Aciklama, KaynakTip, KaynakID) VALUES "
+            Ortam.Firma(Firma, "INSERT INTO CariKart (Kod, Isim, Tip) VALUES ('M1', 'Musteri', 0), ('KASA', 'Kasa', 1)",
+                "INSERT INTO CariHareket (Tarih, CariID, IslemTipi, OdemeTipi, Borc, Alacak, EvrakSeriNo, Aciklama, KaynakTip, KaynakID) VALUES "
                 + "('" + DateTime.Today.ToString("yyyy-MM-dd") + " 09:00:00', 1, 1, 5, 150, 0, 'F1', '', '', 0), ('" + DateTime.Today.ToString("yyyy-MM-dd") + " 10:00:00', 1, 3, 0, 0, 40, 'T1', '', '', 0)");
             Ortam.Exec("pumaDataMerkez", "INSERT INTO MobilCihaz (CihazNo, Tip, VeriTabani, KullaniciID, CariID) VALUES ('K1', 'KASA', '" + Firma + "', 7, 2), ('K2', 'KASA', '" + Firma + "', 8, 2), ('S1', 'SUBE', '" + Firma + "', 7, 2)");
             Ortam.Exec("pumaDataMerkez", "INSERT INTO KullaniciYetki (KullaniciID, MenuKod, Islem) VALUES (7, 'AJANDA', 0), (7, 'AJANDA', 1), (7, 'AJANDA', 2), (7, 'AJANDA', 3)");
-            TestServis servis = new TestServis();
-            servis.Baslat();
-            for (int i = 0; i < 100; i++)
-            {
-                try { using (new TcpClient("127.0.0.1", 6302)) break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            return servis;
-        }
-
-        /// <summary>
-        /// One request on port 6302; null when the service answers nothing.
-        /// </summary>
-        static string Istek(string metin)
-        {
-            using (TcpClient tc = new TcpClient("127.0.0.1", 6302))
-            {
-                NetworkStream ns = tc.GetStream();
-                NetTools.SendString(ns, metin);
-                try { return NetTools.ReceiveString(ns); }
-                catch (EndOfStreamException) { return null; }
-                catch (IOException) { return null; }
-            }
-        }
-
-        static int Sayi(string db, string sql)
-        {
-            using (var scn = new System.Data.SqlClient.SqlConnection(Ortam.Baglanti(db)))
-            using (var scmd = new System.Data.SqlClient.SqlCommand(sql, scn))
-            {
-                scn.Open();
-                return convert.cint(scmd.ExecuteScalar());
-            }
+            return Ortam.Servis(6302);
         }
 
         [Fact]
@@ -72,19 +30,19 @@ namespace pumaService.Tests
             TestServis servis = Baslat();
             try
             {
-                Hashtable bakiye = (Hashtable)JSON.JsonDecode(Istek("K1~PUMAMOBILKASACARIBAKIYE:{\"CariID\":1}"));
+                Hashtable bakiye = (Hashtable)JSON.JsonDecode(Ortam.Istek(6302, "K1~PUMAMOBILKASACARIBAKIYE:{\"CariID\":1}"));
                 Assert.Equal("110", bakiye["Bakiye"]);
                 Assert.Equal("150", bakiye["ToplamBorc"]);
-                Assert.Equal(1, Sayi(Firma, "SELECT count(*) FROM pumaCariSonDurumView WHERE CariID=1 AND ToplamAlacak=40"));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT count(*) FROM pumaCariSonDurumView WHERE CariID=1 AND ToplamAlacak=40"));
 
-                Hashtable ekstre = (Hashtable)JSON.JsonDecode(Istek("K1~PUMAMOBILKASACARIEKSTRE:{\"CariID\":1}"));
+                Hashtable ekstre = (Hashtable)JSON.JsonDecode(Ortam.Istek(6302, "K1~PUMAMOBILKASACARIEKSTRE:{\"CariID\":1}"));
                 ArrayList satirlar = (ArrayList)ekstre["Ekstre"];
                 Assert.Equal(2, satirlar.Count);
                 Assert.Equal("150", ((Hashtable)satirlar[0])["Bakiye"]);
                 Assert.Equal("110", ((Hashtable)satirlar[1])["Bakiye"]);
                 Assert.Equal("110", ekstre["DonemSonu"]);
 
-                Assert.Null(Istek("S1~PUMAMOBILKASACARIBAKIYE:{\"CariID\":1}"));
+                Assert.Null(Ortam.Istek(6302, "S1~PUMAMOBILKASACARIBAKIYE:{\"CariID\":1}"));
             }
             finally { servis.Durdur(); }
         }
@@ -96,24 +54,24 @@ namespace pumaService.Tests
             try
             {
                 string gun = DateTime.Today.ToString("yyyy-MM-dd");
-                string id = Istek("K1~PUMAMOBILKASAAJANDAKAYIT:{\"ID\":0,\"Tip\":3,\"Onem\":2,\"Baslangic\":\"" + gun + " 10:00:00\",\"Bitis\":\"" + gun + " 11:00:00\",\"Konu\":\"Ziyaret\",\"Tutar\":\"12.5\"}");
+                string id = Ortam.Istek(6302, "K1~PUMAMOBILKASAAJANDAKAYIT:{\"ID\":0,\"Tip\":3,\"Onem\":2,\"Baslangic\":\"" + gun + " 10:00:00\",\"Bitis\":\"" + gun + " 11:00:00\",\"Konu\":\"Ziyaret\",\"Tutar\":\"12.5\"}");
                 Assert.True(long.Parse(id) > 0);
                 string liste = "K1~PUMAMOBILKASAAJANDALISTE:{\"Tarih0\":\"" + gun + " 00:00:00\",\"Tarih1\":\"" + gun + " 23:59:59\"}";
-                ArrayList ajanda = (ArrayList)JSON.JsonDecode(Istek(liste));
+                ArrayList ajanda = (ArrayList)JSON.JsonDecode(Ortam.Istek(6302, liste));
                 Assert.Single(ajanda);
                 Assert.Equal("Ziyaret", ((Hashtable)ajanda[0])["Konu"]);
                 Assert.Equal("12.5", ((Hashtable)ajanda[0])["Tutar"]);
 
                 // Put off to tomorrow: the entry is listed with the new one that follows it.
-                Assert.Equal("Tamam", Istek("K1~PUMAMOBILKASAAJANDASONUCKAYIT:{\"ID\":" + id + ",\"Sonuc\":3,\"Ertele\":\"" + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd") + " 09:00:00\"}"));
-                ajanda = (ArrayList)JSON.JsonDecode(Istek(liste));
+                Assert.Equal("Tamam", Ortam.Istek(6302, "K1~PUMAMOBILKASAAJANDASONUCKAYIT:{\"ID\":" + id + ",\"Sonuc\":3,\"Ertele\":\"" + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd") + " 09:00:00\"}"));
+                ajanda = (ArrayList)JSON.JsonDecode(Ortam.Istek(6302, liste));
                 Assert.Equal(2, ajanda.Count);
                 Assert.Equal(id, ((Hashtable)ajanda[1])["OnculID"].ToString());
 
-                Assert.Equal("Hata!", Istek(liste.Replace("K1~", "K2~")));
-                Assert.Equal("Hata!", Istek("K2~PUMAMOBILKASAAJANDASIL:{\"ID\":" + id + "}"));
-                Assert.Equal("Tamam", Istek("K1~PUMAMOBILKASAAJANDASIL:{\"ID\":" + id + "}"));
-                Assert.Equal(1, Sayi(Firma, "SELECT count(*) FROM Ajanda"));
+                Assert.Equal("Hata!", Ortam.Istek(6302, liste.Replace("K1~", "K2~")));
+                Assert.Equal("Hata!", Ortam.Istek(6302, "K2~PUMAMOBILKASAAJANDASIL:{\"ID\":" + id + "}"));
+                Assert.Equal("Tamam", Ortam.Istek(6302, "K1~PUMAMOBILKASAAJANDASIL:{\"ID\":" + id + "}"));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT count(*) FROM Ajanda"));
             }
             finally { servis.Durdur(); }
         }
@@ -128,24 +86,18 @@ namespace pumaService.Tests
                 string transfer = "K1~PUMAMOBILKASATRANSFER:["
                     + "{\"Referans\":\"K1-1\",\"IslemTip\":\"Makbuz\",\"IslemTarih\":\"" + gun + "\",\"CariID\":1,\"KalemNo\":1,\"AlacakTutar\":30,\"OdemeTipi\":0},"
                     + "{\"Referans\":\"K1-2\",\"IslemTip\":\"Masraf\",\"IslemTarih\":\"" + gun + "\",\"CariID\":2,\"KalemNo\":1,\"AlacakTutar\":5,\"Aciklama\":\"Yakit\"}]";
-                Assert.Equal("Tamam", Istek(transfer));
-                Assert.Equal("Hata!", Istek("K1~PUMAMOBILKASATRANSFER:yok"));
-                Assert.True(Bekle("SELECT count(*) FROM ServisEntegrasyon WHERE Entegrasyon=2", 1));
-                Assert.Equal(1, Sayi(Firma, "SELECT count(*) FROM CariHareket WHERE CariID=1 AND Alacak=30 AND IslemTipi=3 AND EvrakSeriNo='K1-1'"));
-                Assert.Equal(1, Sayi(Firma, "SELECT count(*) FROM CariHareket WHERE CariID=2 AND Borc=30"));
-                Assert.Equal(1, Sayi(Firma, "SELECT count(*) FROM CariHareket WHERE CariID=2 AND Alacak=5 AND IslemTipi=6 AND Aciklama='Yakit'"));
+                Assert.Equal("Tamam", Ortam.Istek(6302, transfer));
+                Assert.Equal("Hata!", Ortam.Istek(6302, "K1~PUMAMOBILKASATRANSFER:yok"));
+                Assert.True(Ortam.Bekle("SELECT count(*) FROM ServisEntegrasyon WHERE Entegrasyon=2", 1));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT count(*) FROM CariHareket WHERE CariID=1 AND Alacak=30 AND IslemTipi=3 AND EvrakSeriNo='K1-1'"));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT count(*) FROM CariHareket WHERE CariID=2 AND Borc=30"));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT count(*) FROM CariHareket WHERE CariID=2 AND Alacak=5 AND IslemTipi=6 AND Aciklama='Yakit'"));
 
-                Assert.Equal("Tamam", Istek(transfer));
-                Assert.True(Bekle("SELECT count(*) FROM ServisEntegrasyon WHERE Entegrasyon=2", 2));
-                Assert.Equal(5, Sayi(Firma, "SELECT count(*) FROM CariHareket"));
+                Assert.Equal("Tamam", Ortam.Istek(6302, transfer));
+                Assert.True(Ortam.Bekle("SELECT count(*) FROM ServisEntegrasyon WHERE Entegrasyon=2", 2));
+                Assert.Equal(5, Ortam.Sayi(Firma, "SELECT count(*) FROM CariHareket"));
             }
             finally { servis.Durdur(); }
-        }
-
-        static bool Bekle(string sql, int sayi)
-        {
-            for (int i = 0; i < 100; i++, Thread.Sleep(100)) if (Sayi("pumaDataMerkez", sql) == sayi) return true;
-            return false;
         }
     }
 }

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Net.Sockets;
-using System.Threading;
 using pumaHavuz;
 using pumaSistem;
 using Xunit;
@@ -11,12 +9,6 @@ namespace pumaService.Tests
 {
     public class MobilStokTests
     {
-        class TestServis : pumaService
-        {
-            public void Baslat() { OnStart(new string[0]); }
-            public void Durdur() { OnStop(); }
-        }
-
         const string Sevkiyat = "#SEVKIYAT Tarih=20261214 SevkNo=1 CariID=1 StokID=1 Birim=AD Sevk=10 IrsaliyeSNo=IRS1";
 
         /// <summary>
@@ -26,23 +18,12 @@ namespace pumaService.Tests
         static void Hazirla(string firma)
         {
             Ortam.Merkez();
-            Ortam.VeriTabani(firma, "Firma.sql");
-            Ortam.Exec(firma, "INSERT INTO StokDepo (Kod, Isim, Tip) VALUES ('ARAC1', 'Araç', 1)");
-            Ortam.Exec(firma, "INSERT INTO CariKart (Kod, Isim) VALUES ('C1', 'Bayi')");
-            Ortam.Exec(firma, "INSERT INTO StokKarti (Kod, Isim, Birim, Fiyat) VALUES ('S1', 'Ekmek', 'AD', 5)");
-            Ortam.Exec(firma, "INSERT INTO StokKarti (Kod, Isim, Birim, Fiyat) VALUES ('S2', 'Simit', 'AD', 3)");
-            Ortam.Exec(firma, "INSERT INTO StokFiyat (StokID, CariID, Fiyat) VALUES (1, 1, 4.5)");
+            Ortam.Firma(firma, "INSERT INTO StokDepo (Kod, Isim, Tip) VALUES ('ARAC1', 'Araç', 1)",
+                "INSERT INTO CariKart (Kod, Isim) VALUES ('C1', 'Bayi')",
+                "INSERT INTO StokKarti (Kod, Isim, Birim, Fiyat) VALUES ('S1', 'Ekmek', 'AD', 5)",
+                "INSERT INTO StokKarti (Kod, Isim, Birim, Fiyat) VALUES ('S2', 'Simit', 'AD', 3)",
+                "INSERT INTO StokFiyat (StokID, CariID, Fiyat) VALUES (1, 1, 4.5)");
             Ortam.Exec("pumaDataMerkez", "INSERT INTO MobilCihaz (CihazNo, Tip, VeriTabani, DepoID) VALUES ('M9', 'STMB', '" + firma + "', 1)");
-        }
-
-        static long Deger(string veritabani, string sql)
-        {
-            using (SqlConnection scn = new SqlConnection(Ortam.Baglanti(veritabani)))
-            using (SqlCommand scmd = new SqlCommand(sql, scn))
-            {
-                scn.Open();
-                return System.Convert.ToInt64(scmd.ExecuteScalar());
-            }
         }
 
         static List<T> Liste<T>(string firma) where T : VeriKayit, new()
@@ -59,32 +40,20 @@ namespace pumaService.Tests
         {
             const string firma = "PUMADB_MOBIL_2026";
             Hazirla(firma);
-            TestServis servis = new TestServis();
-            servis.Baslat();
+            TestServis servis = Ortam.Servis(6302);
             try
             {
-                TcpClient tc = null;
-                for (int i = 0; i < 100 && tc == null; i++)
-                {
-                    try { tc = new TcpClient("127.0.0.1", 6302); }
-                    catch (SocketException) { Thread.Sleep(100); }
-                }
-                using (tc)
-                {
-                    NetworkStream ns = tc.GetStream();
-                    NetTools.SendString(ns, "M9~~PUMAMOBILSTOK1:" + JSON.JsonEncode(new ArrayList { Sevkiyat
-                        + "\n#SEVKIYAT Tarih=20261214 SevkNo=1 CariID=1 StokID=2 Birim=AD Iade=2"
-                        + "\n#TAHSILAT Tarih=20261214 SevkNo=1 CariID=1 OdemeTipi=0 Tutar=39 MakbuzSNo=MK1" }));
-                    Assert.Equal("RECORDCOUNT=1", NetTools.ReceiveString(ns));
-                }
-                Assert.Equal(1L, Deger("pumaDataMerkez", "SELECT count(*) FROM ServisEntegrasyon WHERE Yer LIKE 'STOKURL_1_%'"));
-                for (int i = 0; i < 100 && Deger("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon") < 2; i++) Thread.Sleep(100);
+                Assert.Equal("RECORDCOUNT=1", Ortam.Istek(6302, "M9~~PUMAMOBILSTOK1:" + JSON.JsonEncode(new ArrayList { Sevkiyat
+                    + "\n#SEVKIYAT Tarih=20261214 SevkNo=1 CariID=1 StokID=2 Birim=AD Iade=2"
+                    + "\n#TAHSILAT Tarih=20261214 SevkNo=1 CariID=1 OdemeTipi=0 Tutar=39 MakbuzSNo=MK1" })));
+                Assert.Equal(1L, Ortam.Sayi("pumaDataMerkez", "SELECT count(*) FROM ServisEntegrasyon WHERE Yer LIKE 'STOKURL_1_%'"));
+                Ortam.Bekle("SELECT count(*) FROM ServisEntegrasyon WHERE Entegrasyon<2", 0);
             }
             finally
             {
                 servis.Durdur();
             }
-            Assert.Equal(2L, Deger("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon"));
+            Assert.Equal(2L, Ortam.Sayi("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon"));
 
             HavuzIslem havuz = Assert.Single(Liste<HavuzIslem>(firma));
             Assert.Equal(new object[] { "Sevkiyat", "MOBIL", "1_20261214_0_1_1", 1L, 1L, "IRS1" },
@@ -105,7 +74,7 @@ namespace pumaService.Tests
             Ortam.Exec("pumaDataMerkez", "INSERT INTO ServisEntegrasyon (VeriTabani, Yer, SiraNo, Kayit, Entegrasyon, KayitZamani, EntegrasyonZamani) VALUES ('"
                 + firma + "', 'STOKURL_1_20261214120000', 1, '" + Sevkiyat + "\n#HEDIYE Tarih=20261214 CariID=1', 0, '2026-12-14', '1900-01-01')");
             ServisEntegrasyon.EntegreEt(firma, "");
-            Assert.Equal(3L, Deger("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon"));
+            Assert.Equal(3L, Ortam.Sayi("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon"));
             Assert.Empty(Liste<HavuzIslem>(firma));
             Assert.Empty(Liste<HavuzStok>(firma));
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.IO.Compression;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using pumaSistem;
@@ -16,12 +15,6 @@ namespace pumaService.Tests
     /// </summary>
     public class MobilTests
     {
-        class TestServis : pumaService
-        {
-            public void Baslat() { OnStart(new string[0]); }
-            public void Durdur() { OnStop(); }
-        }
-
         const string Firma = "PUMADB_MOBIL_2026";
 
         static TestServis Baslat()
@@ -29,32 +22,10 @@ namespace pumaService.Tests
             Ortam.Merkez();
             Ortam.Exec("pumaDataMerkez", "INSERT INTO MobilCihaz (CihazNo, Tip, VeriTabani, KullaniciID, DepoID, CariID, EIrsaliyeSeri) VALUES ('M1', 'STMB', '" + Firma + "', 1, 1, 1, 'MOB')");
             Ortam.Exec("pumaDataMerkez", "INSERT INTO Kullanici (Kod, Isim) VALUES ('U1', 'Ali')");
-            Ortam.VeriTabani(Firma, "Firma.sql");
-            Ortam.Exec(Firma, "INSERT INTO StokKarti (Kod, Isim, Birim, Tip, Fiyat) VALUES ('K1', 'Elma', 'KG', 0, 12.5)");
-            Ortam.Exec(Firma, "INSERT INTO StokDepo (Kod, Isim, Tip) VALUES ('D1', 'Depo', 0)");
-            Ortam.Exec(Firma, "INSERT INTO CariKart (Kod, Isim, Tip) VALUES ('C1', 'Bakkal', 0)");
-            TestServis servis = new TestServis();
-            servis.Baslat();
-            for (int i = 0; i < 100; i++)
-            {
-                try { using (new TcpClient("127.0.0.1", 6302)) break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            return servis;
-        }
-
-        /// <summary>
-        /// One request as a device sends it; the answer, or null when the service sends none.
-        /// </summary>
-        static string Mobil(string istek)
-        {
-            using (TcpClient tc = new TcpClient("127.0.0.1", 6302))
-            {
-                NetworkStream ns = tc.GetStream();
-                NetTools.SendString(ns, istek);
-                try { return NetTools.ReceiveString(ns); }
-                catch (EndOfStreamException) { return null; }
-            }
+            Ortam.Firma(Firma, "INSERT INTO StokKarti (Kod, Isim, Birim, Tip, Fiyat) VALUES ('K1', 'Elma', 'KG', 0, 12.5)",
+                "INSERT INTO StokDepo (Kod, Isim, Tip) VALUES ('D1', 'Depo', 0)",
+                "INSERT INTO CariKart (Kod, Isim, Tip) VALUES ('C1', 'Bakkal', 0)");
+            return Ortam.Servis(6302);
         }
 
         static string Ac(string paket)
@@ -70,27 +41,27 @@ namespace pumaService.Tests
             TestServis servis = Baslat();
             try
             {
-                ArrayList data = (ArrayList)JSON.JsonDecode(Mobil("M1~PUMAMOBILCIHAZURL"));
+                ArrayList data = (ArrayList)JSON.JsonDecode(Ortam.Istek(6302, "M1~PUMAMOBILCIHAZURL"));
                 Assert.Contains("INSERT INTO StokKarti (Kod, Isim, Birim, Tip, Fiyat, ID) VALUES ('K1', 'Elma', 'KG', 0, 12.5, 1)", data.ToArray());
                 Assert.Contains("INSERT INTO Kullanici (Kod, Isim, ID) VALUES ('U1', 'Ali', 1)", data.ToArray());
                 Assert.Equal("RECORDCOUNT=" + (data.Count - 1), data[data.Count - 1]);
 
                 // Nothing changed since: an empty update; a changed card comes alone.
-                Assert.Equal("[\"RECORDCOUNT=0\"]", Mobil("M1~PUMAMOBILUPDATEURL"));
+                Assert.Equal("[\"RECORDCOUNT=0\"]", Ortam.Istek(6302, "M1~PUMAMOBILUPDATEURL"));
                 Thread.Sleep(20);
                 Ortam.Exec(Firma, "INSERT INTO StokKarti (Kod, Isim, Birim, Tip, Fiyat) VALUES ('K2', 'Armut', 'KG', 0, 7)");
-                data = (ArrayList)JSON.JsonDecode(Mobil("M1~PUMAMOBILUPDATEURL"));
+                data = (ArrayList)JSON.JsonDecode(Ortam.Istek(6302, "M1~PUMAMOBILUPDATEURL"));
                 Assert.Equal(new object[] { "DELETE FROM StokKarti WHERE ID=2", "INSERT INTO StokKarti (Kod, Isim, Birim, Tip, Fiyat, ID) VALUES ('K2', 'Armut', 'KG', 0, 7, 2)", "RECORDCOUNT=2" }, data.ToArray());
 
-                Hashtable v2 = (Hashtable)JSON.JsonDecode(Mobil("M1~PUMAMOBILCIHAZURL_V2"));
+                Hashtable v2 = (Hashtable)JSON.JsonDecode(Ortam.Istek(6302, "M1~PUMAMOBILCIHAZURL_V2"));
                 Assert.Equal(2, ((ArrayList)v2["StokKarti"]).Count);
                 Assert.Equal("D1", ((Hashtable)((ArrayList)v2["StokDepo"])[0])["Kod"]);
                 Assert.Equal(14, ((string)v2["ResetDate"]).Length);
-                Assert.Equal("DISCONNECT", Mobil("M1~PUMAMOBILUPDATEURL_V2:21000101000000"));
-                Assert.Equal("DISCONNECT", Mobil("M1~PUMAMOBILUPDATEURL_V2:2026-01-01"));
-                Assert.Contains("\"Armut\"", Mobil("M1~PUMAMOBILUPDATEURL_V2:20000101000000"));
+                Assert.Equal("DISCONNECT", Ortam.Istek(6302, "M1~PUMAMOBILUPDATEURL_V2:21000101000000"));
+                Assert.Equal("DISCONNECT", Ortam.Istek(6302, "M1~PUMAMOBILUPDATEURL_V2:2026-01-01"));
+                Assert.Contains("\"Armut\"", Ortam.Istek(6302, "M1~PUMAMOBILUPDATEURL_V2:20000101000000"));
 
-                Assert.Null(Mobil("X9~PUMAMOBILCIHAZURL"));
+                Assert.Null(Ortam.Istek(6302, "X9~PUMAMOBILCIHAZURL"));
             }
             finally
             {
@@ -105,24 +76,24 @@ namespace pumaService.Tests
             try
             {
                 string yil = DateTime.Now.Year.ToString();
-                Assert.Equal("MOB" + yil + "000000001", ((Hashtable)JSON.JsonDecode(Mobil("M1~PUMAMOBILEIRSALIYE")))["SeriNo"]);
-                Assert.Equal("MOB" + yil + "000000002", ((Hashtable)JSON.JsonDecode(Mobil("M1~PUMAMOBILEIRSALIYE")))["SeriNo"]);
+                Assert.Equal("MOB" + yil + "000000001", ((Hashtable)JSON.JsonDecode(Ortam.Istek(6302, "M1~PUMAMOBILEIRSALIYE")))["SeriNo"]);
+                Assert.Equal("MOB" + yil + "000000002", ((Hashtable)JSON.JsonDecode(Ortam.Istek(6302, "M1~PUMAMOBILEIRSALIYE")))["SeriNo"]);
 
                 Ortam.Exec(Firma, "INSERT INTO IrsaliyeFatura (Tip, SeriNo, Tarih, CariID, DepoID, Tutar, Aciklama, KaynakTip, KaynakID) VALUES (1, 'IRS1', '2026-03-05 10:00:00', 1, 1, 112.5, '', '', 0)");
                 Ortam.Exec(Firma, "INSERT INTO EvrakKalem (EvrakID, EvrakTip, EvrakSeriNo, KalemNo, StokID, DepoID, Miktar, Fiyat, Tutar, KaynakID) VALUES (1, 'IRS', 'IRS1', 1, 1, 1, 10, 12.5, 125, 0)");
                 Ortam.Exec(Firma, "INSERT INTO EvrakKalem (EvrakID, EvrakTip, EvrakSeriNo, KalemNo, StokID, DepoID, Miktar, Fiyat, Tutar, KaynakID) VALUES (1, 'IRS', 'IRS1', 2, 1, 1, -1, 12.5, -12.5, 0)");
 
-                ArrayList liste = (ArrayList)JSON.JsonDecode(Ac(Mobil("M1~PUMAMOBILSEVKIYATURL: STOKURL 20260305")));
+                ArrayList liste = (ArrayList)JSON.JsonDecode(Ac(Ortam.Istek(6302, "M1~PUMAMOBILSEVKIYATURL: STOKURL 20260305")));
                 Assert.Equal("IRS1", ((Hashtable)Assert.Single(liste))["SeriNo"]);
-                Assert.Empty((ArrayList)JSON.JsonDecode(Ac(Mobil("M1~PUMAMOBILSEVKIYATURL: STOKURL 20260306"))));
+                Assert.Empty((ArrayList)JSON.JsonDecode(Ac(Ortam.Istek(6302, "M1~PUMAMOBILSEVKIYATURL: STOKURL 20260306"))));
 
-                Hashtable irs = (Hashtable)JSON.JsonDecode(Ac(Mobil("M1~PUMAMOBILSEVKIYATURL: DETAYURL IRS1")));
+                Hashtable irs = (Hashtable)JSON.JsonDecode(Ac(Ortam.Istek(6302, "M1~PUMAMOBILSEVKIYATURL: DETAYURL IRS1")));
                 Hashtable kalem = (Hashtable)Assert.Single((ArrayList)irs["Kalemler"]);
                 Assert.Equal("K1", kalem["StokKod"]);
                 Assert.Equal(10.0, Convert.ToDouble(kalem["Sevk1"]));
                 Assert.Equal(1.0, Convert.ToDouble(kalem["Iade1"]));
                 Assert.Equal(9.0, Convert.ToDouble(kalem["Net1"]));
-                Assert.Equal("DISCONNECT", Mobil("M1~PUMAMOBILSEVKIYATURL: DETAYURL YOK"));
+                Assert.Equal("DISCONNECT", Ortam.Istek(6302, "M1~PUMAMOBILSEVKIYATURL: DETAYURL YOK"));
             }
             finally
             {
@@ -143,7 +114,7 @@ namespace pumaService.Tests
             {
                 Ortam.Exec(Firma, Hareket(10, 3, 0));
                 Ortam.Exec(Firma, Hareket(2, 0.5, 1));
-                SubeServis.Sonuc sonuc = new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~1~1"));
+                SubeServis.Sonuc sonuc = new SubeServis.Sonuc(Ortam.Istek(6302, "PUMAMOBILDEPO:M1~1~1"));
                 Assert.True(sonuc.Tamam);
                 ArrayList liste = (ArrayList)JSON.JsonDecode(sonuc.Veri);
                 Assert.Equal(false, ((Hashtable)liste[0])["Bayat"]);
@@ -152,14 +123,14 @@ namespace pumaService.Tests
                 Assert.Equal(1.5, Convert.ToDouble(((Hashtable)liste[1])["Mevcut"]));
 
                 Ortam.Exec(Firma, Hareket(0, 4, 0));
-                liste = (ArrayList)JSON.JsonDecode(new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~1~1")).Veri);
+                liste = (ArrayList)JSON.JsonDecode(new SubeServis.Sonuc(Ortam.Istek(6302, "PUMAMOBILDEPO:M1~1~1")).Veri);
                 Assert.Equal(3.0, Convert.ToDouble(((Hashtable)liste[0])["Mevcut"]));
                 Assert.Equal(7.0, Convert.ToDouble(((Hashtable)liste[0])["ToplamCikis"]));
 
-                sonuc = new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~~1"));
+                sonuc = new SubeServis.Sonuc(Ortam.Istek(6302, "PUMAMOBILDEPO:M1~~1"));
                 Assert.False(sonuc.Tamam);
                 Assert.Equal("ISTEK", sonuc.HataKod);
-                Assert.Equal("DEPO", new SubeServis.Sonuc(Mobil("PUMAMOBILDEPO:M1~99~1")).HataKod);
+                Assert.Equal("DEPO", new SubeServis.Sonuc(Ortam.Istek(6302, "PUMAMOBILDEPO:M1~99~1")).HataKod);
             }
             finally
             {

@@ -1,9 +1,7 @@
 using System;
-using System.Data.SqlClient;
 using System.IO;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using pumaSistem;
 using Xunit;
 
@@ -11,26 +9,13 @@ namespace pumaService.Tests
 {
     public class RaporEntegrasyonTests
     {
-        class TestServis : pumaService
-        {
-            public void Baslat() { OnStart(new string[0]); }
-            public void Durdur() { OnStop(); }
-        }
-
         const string Firma = "PUMADB_RAPOR_2026";
 
         static TestServis Baslat()
         {
             Ortam.Merkez();
             Ortam.VeriTabani(Firma, "Firma.sql");
-            TestServis servis = new TestServis();
-            servis.Baslat();
-            for (int i = 0; i < 100; i++)
-            {
-                try { using (new TcpClient("127.0.0.1", 5063)) break; }
-                catch (SocketException) { Thread.Sleep(100); }
-            }
-            return servis;
+            return Ortam.Servis(5063);
         }
 
         /// <summary>
@@ -53,16 +38,6 @@ namespace pumaService.Tests
         {
             string cevap = Gonder(3663, istek);
             return CryptoString.DecryptAES(cevap.Substring(6), "PUMA" + cevap.Substring(0, 6));
-        }
-
-        static long Say(string sql)
-        {
-            using (SqlConnection scn = new SqlConnection(Ortam.Baglanti(Firma)))
-            using (SqlCommand scmd = new SqlCommand(sql, scn))
-            {
-                scn.Open();
-                return Convert.ToInt64(scmd.ExecuteScalar());
-            }
         }
 
         [Fact]
@@ -98,14 +73,14 @@ namespace pumaService.Tests
                 Ortam.Exec(Firma, "INSERT INTO StokDepo (Kod, Isim) VALUES ('D1', 'Merkez')");
 
                 Assert.StartsWith("{\"Sonuc\":false", Gonder(5063, "{\"VeriTabani\":\"" + Firma + "\",\"Tip\":"));
-                Assert.Equal(0, Say("SELECT COUNT(*) FROM HavuzIslem"));
+                Assert.Equal(0, Ortam.Sayi(Firma, "SELECT COUNT(*) FROM HavuzIslem"));
 
                 string cevap = Gonder(5063, "{\"VeriTabani\":\"" + Firma + "\",\"Tip\":\"IrsaliyeFatura\",\"Tarih\":\"2026-12-14\",\"KaynakID\":\"A-1\","
                     + "\"CariKod\":\"C1\",\"DepoKod\":\"D1\",\"Stoklar\":[{\"Kod\":\"E1\",\"Miktar\":3,\"Fiyat\":2.5}],\"Cariler\":[{\"Kod\":\"C1\",\"Tutar\":7.5}]}");
                 Assert.StartsWith("{\"Sonuc\":true", cevap);
-                Assert.Equal(1, Say("SELECT COUNT(*) FROM HavuzIslem WHERE Kaynak='API' AND KaynakID='A-1' AND Tip='IrsaliyeFatura' AND CariID=1 AND DepoID=1"));
-                Assert.Equal(1, Say("SELECT COUNT(*) FROM HavuzStok WHERE StokID=1 AND DepoID=1 AND Miktar=3 AND Tutar=7.5"));
-                Assert.Equal(1, Say("SELECT COUNT(*) FROM HavuzCari WHERE CariID=1 AND Tutar=7.5"));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT COUNT(*) FROM HavuzIslem WHERE Kaynak='API' AND KaynakID='A-1' AND Tip='IrsaliyeFatura' AND CariID=1 AND DepoID=1"));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT COUNT(*) FROM HavuzStok WHERE StokID=1 AND DepoID=1 AND Miktar=3 AND Tutar=7.5"));
+                Assert.Equal(1, Ortam.Sayi(Firma, "SELECT COUNT(*) FROM HavuzCari WHERE CariID=1 AND Tutar=7.5"));
             }
             finally
             {

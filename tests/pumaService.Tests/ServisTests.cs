@@ -10,25 +10,7 @@ namespace pumaService.Tests
 {
     public class ServisTests
     {
-        class TestServis : pumaService
-        {
-            public void Baslat() { OnStart(new string[0]); }
-            public void Durdur() { OnStop(); }
-        }
-
         static readonly int[] Portlar = { 6830, 6302, 3663, 5063, 8350 };
-
-        static bool Acik(int port)
-        {
-            try
-            {
-                using (TcpClient tc = new TcpClient("127.0.0.1", port)) return true;
-            }
-            catch (SocketException)
-            {
-                return false;
-            }
-        }
 
         /// <summary>
         /// Starts the service on a new central database and waits for its listeners.
@@ -36,10 +18,7 @@ namespace pumaService.Tests
         static TestServis Baslat(string servisCfg = "")
         {
             Ortam.Merkez(servisCfg);
-            TestServis servis = new TestServis();
-            servis.Baslat();
-            for (int i = 0; i < 100 && !Acik(6830); i++) Thread.Sleep(100);
-            return servis;
+            return Ortam.Servis(6830);
         }
 
         /// <summary>
@@ -69,7 +48,7 @@ namespace pumaService.Tests
             TestServis servis = Baslat();
             try
             {
-                foreach (int port in Portlar) Assert.True(Acik(port), "port " + port);
+                foreach (int port in Portlar) Assert.True(Ortam.Acik(port), "port " + port);
                 using (SqlConnection scn = new SqlConnection(Ortam.Baglanti("PUMADB_KILIT_2026")))
                 using (SqlCommand scmd = new SqlCommand("SELECT Tarih FROM SistemKilit", scn))
                 {
@@ -83,7 +62,7 @@ namespace pumaService.Tests
             {
                 servis.Durdur();
             }
-            foreach (int port in Portlar) Assert.False(Acik(port), "port " + port);
+            foreach (int port in Portlar) Assert.False(Ortam.Acik(port), "port " + port);
             Assert.Equal("DEMO", Program.strMusteriID);
         }
 

@@ -1,21 +1,14 @@
 using System;
-using System.Data.SqlClient;
-using System.Net.Sockets;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
-using pumaSistem;
 using Xunit;
 
 namespace pumaService.Tests
 {
     public class SubeTests
     {
-        class TestServis : pumaService
-        {
-            public void Baslat() { OnStart(new string[0]); }
-            public void Durdur() { OnStop(); }
-            public Thread Dinleyici;
-        }
+        static Thread Dinleyici;
 
         const string Firma = "PUMADB_SUBE_2026";
 
@@ -27,16 +20,12 @@ namespace pumaService.Tests
         {
             Ortam.Merkez();
             Ortam.Exec("pumaDataMerkez", "INSERT INTO ServisFirmaBaglanti (Tip, Kod, Firma, FirmaYil) VALUES (100, 'S01', 'PUMADB_SUBE_', 2026)");
-            Ortam.VeriTabani(Firma, "Firma.sql");
-            Ortam.Exec(Firma, "INSERT INTO CariKart (Kod, Isim) VALUES ('C001', 'Musteri'), ('KASA', 'Kasa')");
-            Ortam.Exec(Firma, "INSERT INTO StokDepo (Kod, Isim) VALUES ('D01', 'Depo')");
-            Ortam.Exec(Firma, "INSERT INTO StokKarti (Kod, Isim) VALUES ('S001', 'Stok')");
-            TestServis servis = new TestServis();
-            servis.Baslat();
+            Ortam.Firma(Firma, "INSERT INTO CariKart (Kod, Isim) VALUES ('C001', 'Musteri'), ('KASA', 'Kasa')",
+                "INSERT INTO StokDepo (Kod, Isim) VALUES ('D01', 'Depo')",
+                "INSERT INTO StokKarti (Kod, Isim) VALUES ('S001', 'Stok')");
+            TestServis servis = Ortam.Servis(8350);
             // The port's listener thread, taken before any request reaches it.
-            FieldInfo fi = typeof(pumaService).GetField("thrListenSube", BindingFlags.NonPublic | BindingFlags.Instance);
-            for (int i = 0; i < 100 && (servis.Dinleyici = (Thread)fi.GetValue(servis)) == null; i++) Thread.Sleep(100);
-            for (int i = 0; i < 100 && Gonder("{}") == null; i++) Thread.Sleep(100);
+            Dinleyici = (Thread)typeof(pumaService).GetField("thrListenSube", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(servis);
             return servis;
         }
 
@@ -51,39 +40,13 @@ namespace pumaService.Tests
                 + "'cari_kalem':{'IstekID':'" + id + "','KalemNo':1,'KasaBankaID':2,'Tutar':20,'OdemeTip':1}}").Replace('\'', '"');
         }
 
-        static string Gonder(string metin)
-        {
-            try
-            {
-                using (TcpClient tc = new TcpClient("127.0.0.1", 8350))
-                {
-                    NetTools.SendString(tc.GetStream(), metin);
-                    return NetTools.ReceiveString(tc.GetStream());
-                }
-            }
-            catch (Exception)
-            {
-                return null;
-            }
-        }
-
         /// <summary>
         /// The first row's values, joined by ';'.
         /// </summary>
         static string Deger(string db, string sql)
         {
-            using (SqlConnection scn = new SqlConnection(Ortam.Baglanti(db)))
-            using (SqlCommand scmd = new SqlCommand(sql, scn))
-            {
-                scn.Open();
-                using (SqlDataReader enm = scmd.ExecuteReader())
-                {
-                    if (!enm.Read()) return null;
-                    object[] satir = new object[enm.FieldCount];
-                    enm.GetValues(satir);
-                    return string.Join(";", satir);
-                }
-            }
+            List<string> satirlar = Ortam.Satirlar(db, sql, ";");
+            return satirlar.Count > 0 ? satirlar[0] : null;
         }
 
         [Fact]
@@ -92,12 +55,12 @@ namespace pumaService.Tests
             TestServis servis = Baslat();
             try
             {
-                Assert.StartsWith("{\"dv\":\"1\"", Gonder(Istek("S01", "I1")));
+                Assert.StartsWith("{\"dv\":\"1\"", Ortam.Istek(8350, Istek("S01", "I1")));
                 // The same request again, inside a reply envelope: still one row.
-                Assert.StartsWith("{\"dv\":\"1\"", Gonder(new SubeServis.Sonuc(true, "", "", Istek("S01", "I1")).JSON()));
+                Assert.StartsWith("{\"dv\":\"1\"", Ortam.Istek(8350, new SubeServis.Sonuc(true, "", "", Istek("S01", "I1")).JSON()));
                 Assert.Equal("1", Deger("pumaDataMerkez", "SELECT COUNT(*) FROM ServisEntegrasyon WHERE VeriTabani='" + Firma + "' AND Yer='SubeISU_1_20261201100000_I1'"));
 
-                for (int i = 0; i < 100 && Deger("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon") == "0"; i++) Thread.Sleep(100);
+                Ortam.Bekle("SELECT count(*) FROM ServisEntegrasyon WHERE Entegrasyon=0", 0);
                 Assert.Equal(((int)pumaMerkez.ServisEntegrasyon.Entegrasyon.Tamam).ToString(), Deger("pumaDataMerkez", "SELECT Entegrasyon FROM ServisEntegrasyon"));
                 Assert.Equal("Sevkiyat;1;1", Deger(Firma, "SELECT Tip, CariID, DepoID FROM HavuzIslem WHERE Kaynak='SUBE' AND KaynakID='SubeISU_1_20261201100000_I1'"));
                 Assert.Equal("1;1;2;20", Deger(Firma, "SELECT StokID, DepoID, Miktar, Tutar FROM HavuzStok WHERE HavuzID=1"));
@@ -115,9 +78,9 @@ namespace pumaService.Tests
             TestServis servis = Baslat();
             try
             {
-                Assert.Contains("\"dw\":\"NOT BRANCH NO\"", Gonder(Istek("", "I2")));
-                Assert.Contains("\"dw\":\"NOT STATE ID\"", Gonder(Istek("S01", "")));
-                Assert.Contains("\"dw\":\"ERROR #B000002\"", Gonder(Istek("S99", "I3")));
+                Assert.Contains("\"dw\":\"NOT BRANCH NO\"", Ortam.Istek(8350, Istek("", "I2")));
+                Assert.Contains("\"dw\":\"NOT STATE ID\"", Ortam.Istek(8350, Istek("S01", "")));
+                Assert.Contains("\"dw\":\"ERROR #B000002\"", Ortam.Istek(8350, Istek("S99", "I3")));
                 Assert.Equal("0", Deger("pumaDataMerkez", "SELECT COUNT(*) FROM ServisEntegrasyon"));
             }
             finally
@@ -130,9 +93,9 @@ namespace pumaService.Tests
         public void Sube_DurunceDinleyiciBiter()
         {
             TestServis servis = Baslat();
-            Assert.StartsWith("{\"dv\":\"1\"", Gonder(Istek("S01", "I4")));
+            Assert.StartsWith("{\"dv\":\"1\"", Ortam.Istek(8350, Istek("S01", "I4")));
             servis.Durdur();
-            Assert.True(servis.Dinleyici.Join(5000));
+            Assert.True(Dinleyici.Join(5000));
         }
     }
 }
