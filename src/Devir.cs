@@ -61,7 +61,7 @@ namespace pumaService
                     try
                     {
                         VeriKayit.Komut(scnYeni, trn, strBetik).ExecuteNonQuery();
-                        foreach (string strTablo in new string[] { "CariKart", "StokKarti", "StokDepo" })
+                        foreach (string strTablo in new string[] { "CariKart", "StokKarti", "StokDepo", "HavuzParametre", "Parametre" })
                             Kopyala(scnEski, scnYeni, trn, strTablo);
 
                         DateTime dteTarih = new DateTime(yil, 1, 1);
@@ -82,7 +82,7 @@ namespace pumaService
                             Kaydet(objCari.Save(scnYeni, trn));
                             intCari++;
                         }
-                        using (SqlDataReader enm = VeriKayit.Komut(scnEski, null, "select DepoID, StokID, sum(Giris - Cikis) from StokHareket group by DepoID, StokID").ExecuteReader())
+                        using (SqlDataReader enm = VeriKayit.Komut(scnEski, null, "select DepoID, StokID, sum(Giris - Cikis), BayatStok from StokHareket group by DepoID, StokID, BayatStok").ExecuteReader())
                         while (enm.Read())
                         {
                             double dblMiktar = Math.Round(Convert.ToDouble(enm[2]), 4);
@@ -91,6 +91,7 @@ namespace pumaService
                             objStok.Tarih = dteTarih;
                             objStok.DepoID = Convert.ToInt64(enm[0]);
                             objStok.StokID = Convert.ToInt64(enm[1]);
+                            objStok.BayatStok = Convert.ToBoolean(enm[3]);
                             objStok.IslemTipi = (int)StokHareket.StokIslemTipi.Devir;
                             objStok.Giris = dblMiktar > 0 ? dblMiktar : 0;
                             objStok.Cikis = dblMiktar < 0 ? -dblMiktar : 0;

@@ -286,7 +286,7 @@ namespace pumaService
         {
             // Gives the same result as the overload without a connection. The transaction does not
             // change the answer.
-            return true;
+            return EntegreDurum(havuz);
         }
 
         /// <summary>
@@ -383,11 +383,19 @@ namespace pumaService
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static bool Kaldir(SqlConnection scn, SqlTransaction trn,long islemid)
         {
-            ResultInfo objSonuc = VeriKayit.Calistir(scn, trn, "delete from EvrakKalem where EvrakID in (select ID from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1)", KaynakHavuz, islemid);
-            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1", KaynakHavuz, islemid);
-            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from CariHareket where KaynakTip=@p0 and KaynakID=@p1", KaynakHavuz, islemid);
-            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from StokHareket where KaynakTip=@p0 and KaynakID=@p1", KaynakHavuz, islemid);
-            return objSonuc.Success;
+            return Kaldir(scn, trn, KaynakHavuz, islemid).Success;
+        }
+
+        /// <summary>
+        /// Bir kaynağın (KaynakTip, KaynakID) yazdığı evrakları ve hareketleri siler.
+        /// </summary>
+        internal static ResultInfo Kaldir(SqlConnection scn, SqlTransaction trn, string kaynaktip, long kaynakid)
+        {
+            ResultInfo objSonuc = VeriKayit.Calistir(scn, trn, "delete from EvrakKalem where EvrakID in (select ID from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1)", kaynaktip, kaynakid);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1", kaynaktip, kaynakid);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from CariHareket where KaynakTip=@p0 and KaynakID=@p1", kaynaktip, kaynakid);
+            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from StokHareket where KaynakTip=@p0 and KaynakID=@p1", kaynaktip, kaynakid);
+            return objSonuc;
         }
 
         /// <summary>
@@ -1022,7 +1030,8 @@ namespace pumaService
 			using (SqlConnection kscn = Baglanti.yeniScn())
 			{
 				IslemKalemList lstKalem = new IslemKalemList();
-				lstKalem.Load(kscn, null, " where Firma=" + scn.Database.Quoted() + " and ID=" + Convert.ToInt64(havuz.KaynakID), " order by KalemNo");
+				objSonuc = lstKalem.Load(kscn, null, " where Firma=" + scn.Database.Quoted() + " and ID=" + Convert.ToInt64(havuz.KaynakID), " order by KalemNo");
+				if (!objSonuc.Success || lstKalem.Count == 0) return new ResultInfo(false, "KIOSK işlemi bulunamadı: " + havuz.KaynakID, null);
 				foreach (IslemKalem ik in lstKalem)
 				{
 					HavuzStok hs = new HavuzStok { StokID = ik.StokID, DepoID = ik.DepoID, Miktar = ik.Miktar1, Fiyat = ik.Fiyat, Tutar = ik.ToplamTutar, Aciklama = ik.Aciklama };
@@ -1032,8 +1041,9 @@ namespace pumaService
 						// sayılan miktar ile depodaki mevcut arasındaki fark
 						using (SqlCommand scmd = VeriKayit.Komut(scn, trn, "select sum(Giris-Cikis) from StokHareket where StokID=@p0 and DepoID=@p1", ik.StokID, ik.DepoID))
 							hs.Miktar = ik.Miktar1 - convert.cdbl(scmd.ExecuteScalar());
-						objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Giris, havuz, hs, hs.Miktar < 0, KaynakHavuz, havuz.ID).Save(scn, trn);
+						bool blnEksik = hs.Miktar < 0;
 						hs.Miktar = Math.Abs(hs.Miktar);
+						objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Giris, havuz, hs, blnEksik, KaynakHavuz, havuz.ID).Save(scn, trn);
 					}
 					if (!iptal && (strTip == "KIOSKSATIS" || strTip == "KIOSKBEDELSIZ"))
 						objSonuc = StokHareket(pumaStok.StokHareket.StokIslemTipi.Satis, havuz, hs, KaynakHavuz, havuz.ID).Save(scn, trn);
@@ -1042,6 +1052,10 @@ namespace pumaService
 					if (!iptal && (strTip == "KIOSKSATISBARKODTAHSILAT" || strTip == "KIOSKKASAISLEM"))
 						objSonuc = CariHareket(ik.BA == "B" ? pumaCari.CariHareket.CariIslemTipi.Odeme : pumaCari.CariHareket.CariIslemTipi.Tahsilat, havuz, hc, KaynakHavuz, havuz.ID).Save(scn, trn);
 					if (!objSonuc.Success) return objSonuc;
+				}
+				// KIOSK kalemleri, firma hareketlerinin hepsi yazıldıktan sonra işaretlenir
+				foreach (IslemKalem ik in lstKalem)
+				{
 					objSonuc = VeriKayit.Calistir(kscn, null, "update IslemKalem set Entegrasyon=@p0, IslemSonucID=@p1 where Firma=@p2 and ID=@p3 and KalemNo=@p4", !iptal, iptal ? 0 : havuz.ID, ik.Firma, ik.ID, ik.KalemNo);
 					if (!objSonuc.Success) return objSonuc;
 				}

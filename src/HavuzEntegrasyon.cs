@@ -122,7 +122,7 @@ namespace pumaService
                             continue;
                         }
                         trn.Rollback();
-                        VeriKayit.Calistir(scn, null, "update HavuzIslem set Durum=2, Hata=@p0, EntegreZamani=@p1 where ID=@p2", objSonuc.Information, DateTime.Now, havuz.ID);
+                        VeriKayit.Calistir(scn, null, "update HavuzIslem set Durum=@p3, Hata=@p0, EntegreZamani=@p1 where ID=@p2", objSonuc.Information, DateTime.Now, havuz.ID, havuz.Iptal ? 1 : 2);
                     }
                 }
             }

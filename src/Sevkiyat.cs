@@ -195,7 +195,7 @@ namespace pumaService
             m_objNakitTahsilat.Tarih = m_dtmTarih;
             m_objNakitTahsilat.CariID = m_objBayi.ID;
             m_objNakitTahsilat.IslemTipi = (int)CariHareket.CariIslemTipi.Tahsilat;
-            m_objNakitTahsilat.OdemeTipi = (int)CariHareket.CariOdemeTipi.Nakit;
+            m_objNakitTahsilat.OdemeTipi = hc == null ? (int)CariHareket.CariOdemeTipi.Nakit : hc.OdemeTipi;
             m_objNakitTahsilat.Alacak = tutar;
             m_objNakitTahsilat.EvrakSeriNo = makbuzsno;
             m_objNakitTahsilat.Aciklama = hc == null ? "" : hc.Aciklama;
@@ -261,11 +261,7 @@ namespace pumaService
 
         public static ResultInfo SevkiyatSil(SqlConnection scn, SqlTransaction trn, DateTime tarih, int sevkno, long aracid, long surucuid, long guzergahid)
         {
-            ResultInfo objSonuc = VeriKayit.Calistir(scn, trn, "delete from EvrakKalem where EvrakID in (select ID from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1)", KaynakTip, sevkno);
-            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from IrsaliyeFatura where KaynakTip=@p0 and KaynakID=@p1", KaynakTip, sevkno);
-            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from CariHareket where KaynakTip=@p0 and KaynakID=@p1", KaynakTip, sevkno);
-            if (objSonuc.Success) objSonuc = VeriKayit.Calistir(scn, trn, "delete from StokHareket where KaynakTip=@p0 and KaynakID=@p1 and DepoID=@p2", KaynakTip, sevkno, aracid);
-            return objSonuc;
+            return Entegrasyon.Kaldir(scn, trn, KaynakTip, sevkno);
         }
 
         #endregion

@@ -159,25 +159,15 @@ namespace pumaService
 		}
 
 		/// <summary>
-		/// The depot's stored statuses; havuz adds the depot's lines still waiting in the pool to
-		/// the fresh stock (a return in, any other line out).
+		/// The depot's stored statuses.
 		/// </summary>
 		static public List<StokDurumData> DurumListe(SqlConnection scn, SqlTransaction trn, Int64 depoid, Boolean havuz) {
 			List<StokDurumData> lstDurum = new List<StokDurumData>();
 			pumaStokSonDurumViewList lstView = new pumaStokSonDurumViewList();
-			StokDurumData objDurum;
 
 			lstView.Load(scn, trn, "DepoID=" + depoid.ToString(), "StokKod, BayatStok");
 			foreach(pumaStokSonDurumView objView in lstView) {
 				StokDurumData.Durum(lstDurum, new StokDurumData(depoid, objView.StokID, objView.BayatStok) { Tarih = objView.Tarih, ToplamGiris = objView.ToplamGiris, ToplamCikis = objView.ToplamCikis });
-			}
-			if(!havuz) return lstDurum;
-			using(SqlDataReader enm = VeriKayit.Komut(scn, trn, "select hs.StokID, hs.Iade, sum(hs.Miktar) from HavuzStok hs join HavuzIslem h on h.ID=hs.HavuzID where h.Durum=0 and h.Iptal=0 and hs.DepoID=@p0 group by hs.StokID, hs.Iade", depoid).ExecuteReader()) {
-				while(enm.Read()) {
-					objDurum = StokDurumData.Durum(lstDurum, depoid, enm.GetInt64(0), false);
-					if(objDurum == null) StokDurumData.Durum(lstDurum, objDurum = new StokDurumData(depoid, enm.GetInt64(0), false));
-					if(enm.GetBoolean(1)) objDurum.ToplamGiris += enm.GetDouble(2); else objDurum.ToplamCikis += enm.GetDouble(2);
-				}
 			}
 			return lstDurum;
 		}

@@ -405,7 +405,7 @@ namespace pumaService
         /// <summary>
         /// A whole-number field of a record line (0 when it lacks it).
         /// </summary>
-        private static long Deger(string Data, string Field)
+        internal static long Deger(string Data, string Field)
         {
             return (long)TxtToDbl(GetValue(Data, Field));
         }

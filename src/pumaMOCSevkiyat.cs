@@ -58,9 +58,9 @@ namespace pumaService
 		private string SevkiyatCariEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, string data)
 		{
 			DateTime tarih = DateTime.ParseExact(pumaMOC.GetValue(data, "Tarih"), "yyyyMMdd", null);
-			long guzergahid = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "GuzergahID"));
-			int sevkno = (int)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "SevkNo"));
-			long cariid = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "CariID"));
+			long guzergahid = pumaMOC.Deger(data, "GuzergahID");
+			int sevkno = (int)pumaMOC.Deger(data, "SevkNo");
+			long cariid = pumaMOC.Deger(data, "CariID");
 			string anahtar = tarih.ToString("yyyyMMdd") + "_" + guzergahid + "_" + sevkno + "_" + cariid;
 			CariFiyatYukle(scn, trn, cariid);
 			if (!m_dicSevkiyatCari.ContainsKey(anahtar))
@@ -78,11 +78,11 @@ namespace pumaService
 		public void TahsilatEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData, string data)
 		{
 			SevkiyatCari sc = m_dicSevkiyatCari[SevkiyatCariEkle(scn, trn, data)];
-			long odemetipi = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "OdemeTipi"));
+			long odemetipi = pumaMOC.Deger(data, "OdemeTipi");
 			double tutar;
 			sc.Tahsilat.TryGetValue(odemetipi, out tutar);
 			sc.Tahsilat[odemetipi] = tutar + pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "Tutar"));
-			sc.MakbuzSNo = pumaMOC.GetValue(data, "MakbuzSNo");
+			if (pumaMOC.GetValue(data, "MakbuzSNo") != "") sc.MakbuzSNo = pumaMOC.GetValue(data, "MakbuzSNo");
 		}
 		/// <summary>
 		/// A device without price authority (FiyatYetki) gets the customer's price, else the card's.
@@ -91,7 +91,7 @@ namespace pumaService
 		{
 			string anahtar = SevkiyatCariEkle(scn, trn, data);
 			SevkiyatCari sc = m_dicSevkiyatCari[anahtar];
-			long stokid = (long)pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "StokID"));
+			long stokid = pumaMOC.Deger(data, "StokID");
 			if (!m_dicStok.ContainsKey(stokid))
 			{
 				m_dicStok[stokid] = new global::pumaStok.StokKarti();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Data.SqlClient;
-using System.Globalization;
 
 using pumaSistem;
 
@@ -47,7 +46,7 @@ namespace pumaService
 		private static string Prm(string prm, string ad)
 		{
 			Hashtable ht = JSON.JsonDecode(prm) as Hashtable;
-			return ht == null ? "" : Convert.ToString(ht[ad], CultureInfo.InvariantCulture);
+			return ht == null ? "" : Convert.ToString(ht[ad]);
 		}
 
 		/// <summary>

@@ -54,10 +54,7 @@ namespace pumaService
 		}
 
 		/// <summary>
-		/// The date range comes as two separate values, tarih0 and tarih1.
-		/// </summary>
-		/// <summary>
-		/// The device user's own and the company's entries starting in the range, each with the
+		/// The date range comes as two separate values, tarih0 and tarih1: the device user's own and the company's entries starting in the range, each with the
 		/// entries it was put off from and to.
 		/// </summary>
 		public static AjandaList Liste(SqlConnection scn, MobilCihaz moc, DateTime tarih0, DateTime tarih1)

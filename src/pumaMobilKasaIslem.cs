@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Globalization;
 using System.Data.SqlClient;
 
 using pumaCari;
@@ -115,7 +114,7 @@ namespace pumaService
 			// Init's value. Text that is not a JSON object gives null.
 			Hashtable ht = pumaSistem.JSON.JsonDecode(data) as Hashtable;
 			if (ht == null) return null;
-			Func<string, string> txt = ad => Convert.ToString(ht[ad], CultureInfo.InvariantCulture);
+			Func<string, string> txt = ad => Convert.ToString(ht[ad]);
 			pumaMobilKasaIslem islem = new pumaMobilKasaIslem();
 			islem.Referans = txt("Referans");
 			islem.IslemTip = txt("IslemTip");

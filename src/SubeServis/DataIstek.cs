@@ -5,8 +5,15 @@ namespace pumaService.SubeServis
 {
     public partial class DataIstek
     {
-        public Boolean Sil { get; set; }
-        public Boolean StatuIletildi { get; set; }
+        #region Üyeler
+        private Boolean m_blnSil;
+        private Boolean m_blnStatuIletildi;
+        #endregion
+
+        #region Özellikler
+        public Boolean Sil { get { return m_blnSil; } set { m_blnSil = value; } }
+        public Boolean StatuIletildi { get { return m_blnStatuIletildi; } set { m_blnStatuIletildi = value; } }
+        #endregion
 
         /// <summary>
         /// Reads the fields from the request's JSON text: its istek object when it has one, else
@@ -23,8 +30,8 @@ namespace pumaService.SubeServis
             m_intSonucTamam = Tools.HTD_Int(ht, "SonucTamam");
             m_strSonucHataKod = Tools.HTD_String(ht, "SonucHataKod");
             m_strSonucHataDetay = Tools.HTD_String(ht, "SonucHataDetay");
-            Sil = Tools.HTD_Bool(ht, "Sil");
-            StatuIletildi = Tools.HTD_Bool(ht, "StatuIletildi");
+            m_blnSil = Tools.HTD_Bool(ht, "Sil");
+            m_blnStatuIletildi = Tools.HTD_Bool(ht, "StatuIletildi");
         }
 
         /// <summary>

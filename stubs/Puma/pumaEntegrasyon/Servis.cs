@@ -1,6 +1,6 @@
 // Stand-in for the shared pumaEntegrasyon library (not in this repository): writes pool
 // transactions (HavuzIslem with HavuzStok and HavuzCari) into one company database, each source
-// record (Kaynak + KaynakID) once.
+// record (Kaynak, KaynakID and Tip) once.
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

@@ -46,7 +46,7 @@ namespace pumaSistem
         /// </summary>
         public static string SqlDate(DateTime tarih)
         {
-            return "'" + tarih.ToString("yyyy-MM-dd HH:mm:ss.fff") + "'";
+            return "'" + tarih.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture) + "'";
         }
 
         public static int ExecuteNonQuerywithLog(this SqlCommand scmd, bool logla, bool hataVer)

@@ -100,7 +100,7 @@ namespace pumaMerkez.JSON
 
         public JSonObject get(int sira)
         {
-            return new JSonObject(m_objDizi[sira]);
+            return new JSonObject(sira < m_objDizi.Count ? m_objDizi[sira] : JValue.CreateNull());
         }
     }
 }
