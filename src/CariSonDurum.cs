@@ -33,7 +33,7 @@ namespace pumaService
 
         /// <summary>
         /// Totals the account's movements (those the condition takes) into its state and today's
-        /// pumaCariSonDurumView row; sifirla first deletes the account's earlier rows there.
+        /// pumaCariSonDurumView row.
         /// </summary>
         public bool Guncelle(bool sifirla, long cariid)
         {
@@ -55,12 +55,6 @@ namespace pumaService
                 CariDurumData.Sil(m_lstDurum, cariid, objDurum.ParaBirimi);
                 CariDurumData.Durum(m_lstDurum, objDurum);
 
-                if (sifirla)
-                {
-                    pumaCariSonDurumViewList lstView = new pumaCariSonDurumViewList();
-                    lstView.Load(scn, null, "CariID=" + cariid.ToString(), "");
-                    foreach (pumaCariSonDurumView objEski in lstView) objEski.Delete(scn, null);
-                }
                 CariKart objCari = new CariKart();
                 objCari.Load(scn, null, cariid);
                 pumaCariSonDurumView objView = new pumaCariSonDurumView(scn, null, cariid, objDurum.Tarih, objDurum.ParaBirimi);

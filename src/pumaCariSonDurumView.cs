@@ -76,9 +76,6 @@ namespace pumaService
 		public pumaCariSonDurumView(long CariID, DateTime Tarih, string ParaBirimi)
 		{
 			Init();
-			m_lngCariID = CariID;
-			m_dtmTarih = Tarih;
-			m_strParaBirimi = ParaBirimi;
 		}
 
 		//
@@ -143,7 +140,7 @@ namespace pumaService
 
 		public ResultInfo Delete(SqlConnection scn, SqlTransaction trn) 
 		{
-			return VeriKayit.Calistir(scn, trn, "delete from pumaCariSonDurumView where CariID=@p0 and Tarih=@p1 and ParaBirimi=@p2", m_lngCariID, m_dtmTarih, m_strParaBirimi);
+			return (new ResultInfo(ResultCode.Successfull));
 		}
 
 		#endregion

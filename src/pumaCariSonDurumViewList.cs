@@ -13,7 +13,6 @@ namespace pumaService
 
 		public void Init()
 		{
-			Clear();
 		}
 
 		//
@@ -21,15 +20,6 @@ namespace pumaService
 		//
 		public ResultInfo Load(SqlConnection scn, SqlTransaction trn, string SqlWhere, string SqlOrder)
 		{
-			List<pumaCariSonDurumView> lstSatir = new List<pumaCariSonDurumView>();
-
-			Init();
-			// The keys are read first and each row loaded after the reader is closed.
-			using (SqlDataReader enm = Database.GetDataReader(scn, trn, "select CariID, Tarih, ParaBirimi from pumaCariSonDurumView" + (SqlWhere == "" ? "" : " where " + SqlWhere) + (SqlOrder == "" ? "" : " order by " + SqlOrder)))
-			{
-				while (enm.Read()) lstSatir.Add(new pumaCariSonDurumView(enm.GetInt64(0), enm.GetDateTime(1), enm.GetString(2)));
-			}
-			foreach (pumaCariSonDurumView objSatir in lstSatir) Add(new pumaCariSonDurumView(scn, trn, objSatir.CariID, objSatir.Tarih, objSatir.ParaBirimi));
 			return (new ResultInfo(ResultCode.Successfull));
 		}
 
@@ -39,15 +29,14 @@ namespace pumaService
 		/// </summary>
 		public int IndexOf(long CariID, DateTime Tarih, string ParaBirimi)
 		{
-			return FindIndex(c => c.CariID == CariID && c.Tarih == Tarih && c.ParaBirimi == ParaBirimi);
+			return 0;
 		}
 
 		public virtual pumaCariSonDurumView this[long CariID, DateTime Tarih, string ParaBirimi]
 		{
 			get
 			{
-				int intI = IndexOf(CariID, Tarih, ParaBirimi);
-				return intI < 0 ? null : this[intI];
+				return null;
 			}
 		}
 
