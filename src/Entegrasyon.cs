@@ -81,9 +81,7 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID)
 		{
-			// Returns null for any date, number or ID, zero included. Callers comparing the result
-			// to null get the same answer for every shipment.
-			return null;
+			return pumaMOC.SevkiyatKayit_Kontrol(scn, trn, Tarih, SevkNo, AracID, SurucuID, GuzergahID, null, null);
 		}
         
 		/// <summary>
@@ -102,9 +100,7 @@ namespace pumaService
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, CariKart Cari, StokKarti Stok)
 		{
-			// This overload also takes the customer and stock cards, but as written it gives the
-			// same null result as the shorter one. Null Cari or Stok arguments do not change it.
-			return null;
+			return pumaMOC.SevkiyatKayit_Kontrol(scn, trn, Tarih, SevkNo, AracID, SurucuID, GuzergahID, Cari, Stok);
 		}
 
         /// <summary>

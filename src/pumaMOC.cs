@@ -429,7 +429,7 @@ namespace pumaService
         /// Same keys as the overload above, plus a customer card and a stock card. The vehicle
         /// must be a depot, and a card given (not null) must have been found.
         /// </summary>
-        private static pumaSistem.ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, pumaCari.CariKart Cari, pumaStok.StokKarti Stok)
+        internal static pumaSistem.ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, pumaCari.CariKart Cari, pumaStok.StokKarti Stok)
         {
             if (!new pumaStok.StokDepo().Load(scn, trn, AracID)) return new pumaSistem.ResultInfo(false, "Araç bulunamadı: " + AracID, null);
             if (Cari != null && Cari.ID == 0) return new pumaSistem.ResultInfo(false, "Cari bulunamadı", null);

@@ -137,14 +137,14 @@ namespace pumaService
 		}
 		private static global::pumaSistem.ResultInfo SevkiyatKayit_Kontrol(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID)
 		{
-			return null;
+			return pumaMOC.SevkiyatKayit_Kontrol(scn, trn, Tarih, SevkNo, AracID, SurucuID, GuzergahID, null, null);
 		}
 		/// <summary>
 		/// Overload of the check above that also receives the customer card and the stock card.
 		/// </summary>
 		private static global::pumaSistem.ResultInfo SevkiyatKayit_Kontrol(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, global::pumaCari.CariKart Cari, global::pumaStok.StokKarti Stok)
 		{
-			return null;
+			return pumaMOC.SevkiyatKayit_Kontrol(scn, trn, Tarih, SevkNo, AracID, SurucuID, GuzergahID, Cari, Stok);
 		}
 		private class SevkiyatCari
 		{
