@@ -69,6 +69,7 @@ namespace pumaService
                 {
                     ResultInfo objSonuc = pumaMOC.SaveData(scn, trn, moc, new pumaMOCSevkiyat(), new pumaServiceHavuz(new pumaEntegrasyon.Servis(scn, trn, "MOBIL")), kse.Kayit);
                     blnSonuc = objSonuc != null && objSonuc.Success;
+                    if (!blnSonuc) Program.LogHata("EntegreEt3 " + kse.Yer, objSonuc == null ? "" : objSonuc.Information);
                 }
                 else if (arrYer[0] == "KASA")
                     blnSonuc = pumaMobilKasa.Kayit(scn, trn, moc, kse.Kayit);
