@@ -81,7 +81,16 @@ namespace pumaService
 			string strKayit = data.Substring(data.IndexOf(':') + 1);
 			if (!(JSON.JsonDecode(strKayit) is ArrayList)) return false;
 
-			string strYer = "KASA_" + moc.ID.ToString() + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
+			return Kuyruk(moc, "KASA", strKayit);
+		}
+
+		/// <summary>
+		/// Writes the device's operations for its company as the next SiraNo of the central
+		/// ServisEntegrasyon row Yer tip_deviceID_time, for EntegreEt3 to post.
+		/// </summary>
+		internal static bool Kuyruk(pumaMerkez.MobilCihaz moc, string tip, string kayit)
+		{
+			string strYer = tip + "_" + moc.ID.ToString() + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
 			using (SqlConnection scn = new SqlConnection(Program.strConStrMerkez))
 			{
 				scn.Open();
@@ -91,7 +100,7 @@ namespace pumaService
 					lngSiraNo = convert.cint(scmd.ExecuteScalar()) + 1;
 				}
 				pumaMerkez.ServisEntegrasyon kse = new pumaMerkez.ServisEntegrasyon(scn, null, moc.VeriTabani, strYer, lngSiraNo);
-				kse.Kayit = strKayit;
+				kse.Kayit = kayit;
 				kse.Entegrason = pumaMerkez.ServisEntegrasyon.Entegrasyon.Kuyruk;
 				return kse.Save(scn, null).Success;
 			}

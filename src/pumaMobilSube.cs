@@ -314,20 +314,7 @@ namespace pumaService
 		{
 			int idx = data.IndexOf(':');
 			if (idx < 0) return false;
-			string strYer = "MOBSUBE_" + m_objMOC.ID.ToString() + "_" + DateTime.Now.ToString("yyyyMMddHHmmss");
-			using (SqlConnection scn = new SqlConnection(Program.strConStrMerkez))
-			{
-				scn.Open();
-				long lngSiraNo;
-				using (SqlCommand scmd = VeriKayit.Komut(scn, null, "select count(*) from ServisEntegrasyon where VeriTabani=@p0 and Yer=@p1", m_objMOC.VeriTabani, strYer))
-				{
-					lngSiraNo = Convert.ToInt64(scmd.ExecuteScalar()) + 1;
-				}
-				pumaMerkez.ServisEntegrasyon kse = new pumaMerkez.ServisEntegrasyon(scn, null, m_objMOC.VeriTabani, strYer, lngSiraNo);
-				kse.Kayit = data.Substring(idx + 1);
-				kse.Entegrason = pumaMerkez.ServisEntegrasyon.Entegrasyon.Kuyruk;
-				return kse.Save(scn, null).Success;
-			}
+			return pumaMobilKasa.Kuyruk(m_objMOC, "MOBSUBE", data.Substring(idx + 1));
 		}
 		/// <summary>
 		/// True when the device's record id is already posted: the table has rows of the condition
