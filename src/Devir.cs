@@ -48,12 +48,9 @@ namespace pumaService
                 VeriKayit.Komut(scn, null, "CREATE DATABASE [" + yeni + "]").ExecuteNonQuery();
             }
 
-            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(strConStr);
-            csb.InitialCatalog = eski;
-            using (SqlConnection scnEski = new SqlConnection(csb.ConnectionString))
+            using (SqlConnection scnEski = new SqlConnection(Program.FirmaConStr(eski)))
             {
-                csb.InitialCatalog = yeni;
-                using (SqlConnection scnYeni = new SqlConnection(csb.ConnectionString))
+                using (SqlConnection scnYeni = new SqlConnection(Program.FirmaConStr(yeni)))
                 {
                     scnEski.Open();
                     scnYeni.Open();

@@ -59,8 +59,7 @@ namespace pumaService
             pumaMerkez.MobilCihaz moc = new pumaMerkez.MobilCihaz();
             if (arrYer.Length < 2 || !moc.Load(scnMerkez, null, convert.cint(arrYer[1]))) return false;
 
-            SqlConnectionStringBuilder scsb = new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = firma };
-            using (SqlConnection scn = new SqlConnection(scsb.ConnectionString))
+            using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(firma)))
             {
                 scn.Open();
                 SqlTransaction trn = scn.BeginTransaction();

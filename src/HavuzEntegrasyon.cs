@@ -44,7 +44,7 @@ namespace pumaService
                 List<Item> lstItem = new List<Item>();
                 try
                 {
-                    using (SqlConnection scn = new SqlConnection(new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = strFirma }.ConnectionString))
+                    using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(strFirma)))
                     {
                         scn.Open();
                         using (SqlCommand scmd = VeriKayit.Komut(scn, null, "select KayitTip, Periyod from HavuzParametre"))
@@ -98,7 +98,7 @@ namespace pumaService
             item.Suruyor = true;
             try
             {
-                using (SqlConnection scn = new SqlConnection(new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = firmadb }.ConnectionString))
+                using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(firmadb)))
                 {
                     scn.Open();
                     HavuzIslemList lstHavuz = new HavuzIslemList();

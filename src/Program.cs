@@ -93,6 +93,14 @@ namespace pumaService
             pumaRapor.Servis.Sunucu = pumaEntegrasyonAPI.API.Sunucu = strConStrLive;
         }
 
+        /// <summary>
+        /// A company database's connection string on the service's server.
+        /// </summary>
+        public static string FirmaConStr(string firma)
+        {
+            return new SqlConnectionStringBuilder(strConStrMerkez) { InitialCatalog = firma }.ConnectionString;
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public static void LogBilgi(string kaynak, string bilgi, Boolean devir = false)
         {

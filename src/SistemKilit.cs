@@ -23,9 +23,7 @@ namespace pumaService
 
         public SistemKilit(string firma)
         {
-            SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder(Cryptography.Decrypt(Program.strConStr, false, Program.strConfigKey));
-            csb.InitialCatalog = firma;
-            m_strCS = csb.ConnectionString;
+            m_strCS = Program.FirmaConStr(firma);
             m_intGun = 0;
             m_dtmKontrol = DateTime.MinValue;
         }

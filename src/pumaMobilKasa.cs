@@ -37,7 +37,7 @@ namespace pumaService
 		/// </summary>
 		private static string Baglanti(pumaMerkez.MobilCihaz moc)
 		{
-			return new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = moc.VeriTabani }.ConnectionString;
+			return Program.FirmaConStr(moc.VeriTabani);
 		}
 
 		/// <summary>

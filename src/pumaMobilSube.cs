@@ -381,8 +381,7 @@ namespace pumaService
 		private string Veri(string prm)
 		{
 			ArrayList lstVeri = new ArrayList();
-			SqlConnectionStringBuilder scsb = new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = m_objMOC.VeriTabani };
-			using (SqlConnection scn = new SqlConnection(scsb.ConnectionString))
+			using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(m_objMOC.VeriTabani)))
 			{
 				scn.Open();
 				switch (prm)

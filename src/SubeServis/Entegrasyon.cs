@@ -20,8 +20,7 @@ namespace pumaService.SubeServis
             try
             {
                 Istek istek = new Istek(kse.Kayit);
-                SqlConnectionStringBuilder scsb = new SqlConnectionStringBuilder(Program.strConStrMerkez) { InitialCatalog = sfb.Firma + sfb.FirmaYil.ToString() };
-                using (SqlConnection scn = new SqlConnection(scsb.ConnectionString))
+                using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(sfb.Firma + sfb.FirmaYil.ToString())))
                 {
                     scn.Open();
                     SqlTransaction trn = scn.BeginTransaction();
