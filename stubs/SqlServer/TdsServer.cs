@@ -2,7 +2,6 @@
 // Listens on a loopback port and speaks enough TDS 7.4 for System.Data.SqlClient; each database is a SQLite file.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -16,8 +15,6 @@ namespace SqlServer
         readonly string dataFolder;
         readonly int requestedPort;
         TcpListener listener;
-        Thread acceptThread;
-        readonly List<TcpClient> clients = new List<TcpClient>();
 
         public TdsServer(string dataFolder, int port)
         {
@@ -34,15 +31,7 @@ namespace SqlServer
             listener = new TcpListener(IPAddress.Loopback, requestedPort);
             listener.Start();
             Port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "TdsServer accept" };
-            acceptThread.Start();
-        }
-
-        public void Stop()
-        {
-            listener?.Stop();
-            lock (clients) { foreach (var c in clients) try { c.Close(); } catch (Exception) { } clients.Clear(); }
-            acceptThread?.Join(2000);
+            new Thread(AcceptLoop) { IsBackground = true, Name = "TdsServer accept" }.Start();
         }
 
         /// <summary>Makes (or replaces) the database &lt;dataFolder&gt;/&lt;database&gt;.sqlite from a T-SQL schema script.</summary>
@@ -59,11 +48,10 @@ namespace SqlServer
                 try { client = listener.AcceptTcpClient(); }
                 catch (Exception) { return; }
                 client.NoDelay = true;
-                lock (clients) clients.Add(client);
                 new Thread(() =>
                 {
                     try { new Session(client, dataFolder).Run(); }
-                    finally { lock (clients) clients.Remove(client); client.Close(); }
+                    finally { client.Close(); }
                 }) { IsBackground = true, Name = "TdsServer session" }.Start();
             }
         }
@@ -88,10 +76,9 @@ namespace SqlServer
             {
                 while (true)
                 {
-                    var msg = ReadMessage(out byte type, out byte status);
+                    var msg = ReadMessage(out byte type);
                     if (msg == null) return;
                     var w = new TdsWriter();
-                    if ((status & 0x08) != 0 && db != null && db.TranCount > 0) db.Rollback(null); // connection reset by the pool
                     switch (type)
                     {
                         case 0x12: PreLogin(w); break;
@@ -99,7 +86,6 @@ namespace SqlServer
                         case 0x01: Batch(msg, w); break;
                         case 0x03: Rpc(msg, w); break;
                         case 0x0E: TransactionRequest(msg, w); break;
-                        case 0x06: w.Done(TdsWriter.TokDone, TdsWriter.DoneAttn, 0, 0); break;
                         default: w.Error(50000, 16, "Unsupported TDS message type " + type); w.Done(TdsWriter.TokDone, TdsWriter.DoneError, 0, 0); break;
                     }
                     Send(w);
@@ -114,15 +100,15 @@ namespace SqlServer
 
         void Send(TdsWriter w) => w.Send(net, packetSize, ref packetId);
 
-        byte[] ReadMessage(out byte type, out byte status)
+        byte[] ReadMessage(out byte type)
         {
             var body = new MemoryStream(); var h = new byte[8];
-            type = status = 0;
+            type = 0;
             bool first = true;
             while (true)
             {
                 if (!ReadExactly(h, 8)) { if (first) return null; throw new IOException("connection closed"); }
-                if (first) { type = h[0]; status = h[1]; first = false; }
+                if (first) { type = h[0]; first = false; }
                 int len = (h[2] << 8 | h[3]) - 8;
                 var b = new byte[len];
                 if (!ReadExactly(b, len)) throw new IOException("connection closed");
@@ -186,15 +172,11 @@ namespace SqlServer
 
         void Rpc(byte[] m, TdsWriter w)
         {
-            var r = new Reader(m) { Pos = SkipHeaders(m) };
-            int nameLen = r.U16();
-            string proc = nameLen == 0xFFFF ? (r.U16() == 10 ? "sp_executesql" : "#proc") : r.Ucs(nameLen);
-            r.U16(); // option flags
+            // SqlClient calls sp_executesql by its procedure ID: 0xFFFF, the ID, then the option flags.
+            var r = new Reader(m) { Pos = SkipHeaders(m) + 6 };
             var args = new List<KeyValuePair<string, object>>();
             try
             {
-                if (!proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase) && !proc.EndsWith(".sp_executesql", StringComparison.OrdinalIgnoreCase))
-                    throw new TdsException(2812, $"Could not find stored procedure '{proc}'.");
                 while (r.Pos < m.Length && m[r.Pos] != 0x80 && m[r.Pos] != 0xFF)
                 {
                     string name = r.Ucs(r.U8());
@@ -234,36 +216,22 @@ namespace SqlServer
             if (rpc) { w.U8(0x79); w.I32(0); w.Done(TdsWriter.TokDoneProc, 0, 0, 0); }
         }
 
+        /// <summary>SqlTransaction's requests: 5 begin, 7 commit, 8 rollback (unnamed).</summary>
         void TransactionRequest(byte[] m, TdsWriter w)
         {
-            var r = new Reader(m) { Pos = SkipHeaders(m) };
-            int request = r.U16();
+            int request = BitConverter.ToUInt16(m, SkipHeaders(m));
             try
             {
-                switch (request)
+                if (request == 5)
                 {
-                    case 5: // begin
-                        db.Begin();
-                        transaction = Interlocked.Increment(ref lastTransaction);
-                        w.EnvChange(8, BitConverter.GetBytes(transaction), new byte[0]);
-                        break;
-                    case 7: // commit
-                    case 8: // rollback
-                        string name = r.Pos < m.Length ? r.Ucs(r.U8()) : "";
-                        if (request == 7) db.Commit(); else db.Rollback(name);
-                        if (db.TranCount == 0) w.EnvChange((byte)(request == 7 ? 9 : 10), new byte[0], BitConverter.GetBytes(transaction));
-                        if (r.Pos < m.Length && (r.U8() & 1) != 0) // begin a new transaction right away
-                        {
-                            db.Begin();
-                            transaction = Interlocked.Increment(ref lastTransaction);
-                            w.EnvChange(8, BitConverter.GetBytes(transaction), new byte[0]);
-                        }
-                        break;
-                    case 9: // save
-                        db.Save(r.Ucs(r.U8()));
-                        break;
-                    default:
-                        throw new TdsException(50000, "Unsupported transaction manager request " + request);
+                    db.Begin();
+                    transaction = Interlocked.Increment(ref lastTransaction);
+                    w.EnvChange(8, BitConverter.GetBytes(transaction), new byte[0]);
+                }
+                else
+                {
+                    if (request == 7) db.Commit(); else db.Rollback();
+                    w.EnvChange((byte)(request == 7 ? 9 : 10), new byte[0], BitConverter.GetBytes(transaction));
                 }
                 w.Done(TdsWriter.TokDone, 0, 0, 0);
             }
@@ -291,71 +259,36 @@ namespace SqlServer
 
         static readonly DateTime Epoch1900 = new DateTime(1900, 1, 1);
 
-        /// <summary>One parameter value after its name and flags: TYPE_INFO then the data, as a SQLite-bindable value.</summary>
+        /// <summary>One parameter value after its name and flags: TYPE_INFO then the data, as a SQLite-bindable value.
+        /// SqlClient sends this project's long and int as intn, bool as bitn, double as floatn, DateTime as
+        /// datetimen and string as nvarchar (PLP beyond 4000 characters).</summary>
         public object Value()
         {
             byte type = U8();
             switch (type)
             {
-                case 0x30: return (long)U8();                       // tinyint
-                case 0x34: return (long)(short)U16();               // smallint
-                case 0x38: return (long)I32();                      // int
-                case 0x7F: return I64();                            // bigint
-                case 0x32: return (long)U8();                       // bit
-                case 0x3B: return (double)BitConverter.ToSingle(Bytes(4), 0);
-                case 0x3E: return BitConverter.Int64BitsToDouble(I64());
-                case 0x3D: return DateTime8();
-                case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
+                case 0x26: case 0x68: case 0x6D: case 0x6F:
                     {
                         U8(); int len = U8();
                         if (len == 0) return null;
                         switch (type)
                         {
-                            case 0x26: return len == 1 ? U8() : len == 2 ? (short)U16() : len == 4 ? I32() : I64();
+                            case 0x26: return len == 4 ? I32() : I64();
                             case 0x68: return (long)U8();
-                            case 0x6D: return len == 4 ? (double)BitConverter.ToSingle(Bytes(4), 0) : BitConverter.Int64BitsToDouble(I64());
-                            case 0x6E: return len == 4 ? I32() / 10000.0 : (double)(((long)I32() << 32 | (uint)I32()) / 10000m);
-                            case 0x24: return new Guid(Bytes(16)).ToString();
-                            default: return len == 4 ? Translator.FormatDate(Epoch1900.AddDays(U16()).AddMinutes(U16())) : DateTime8();
+                            case 0x6D: return BitConverter.Int64BitsToDouble(I64());
+                            default: return DateTime8();
                         }
                     }
-                case 0x6A: case 0x6C: // decimal / numeric
-                    {
-                        U8(); U8(); int scale = U8(); int len = U8();
-                        if (len == 0) return null;
-                        bool positive = U8() == 1;
-                        var mag = new byte[16]; Array.Copy(b, Pos, mag, 0, len - 1); Pos += len - 1;
-                        decimal d = new decimal(BitConverter.ToInt32(mag, 0), BitConverter.ToInt32(mag, 4), BitConverter.ToInt32(mag, 8), !positive, (byte)scale);
-                        return (double)d;
-                    }
-                case 0x28: case 0x29: case 0x2A: case 0x2B: // date, time, datetime2, datetimeoffset
-                    {
-                        int scale = type == 0x28 ? 0 : U8(); int len = U8();
-                        if (len == 0) return null;
-                        int timeLen = type == 0x28 ? 0 : scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
-                        long units = 0;
-                        for (int i = 0; i < timeLen; i++) units |= (long)U8() << (8 * i);
-                        var time = TimeSpan.FromTicks(units * (long)Math.Pow(10, 7 - scale));
-                        if (type == 0x29) return time.ToString("c", CultureInfo.InvariantCulture);
-                        int days = U8() | U8() << 8 | U8() << 16;
-                        var dt = new DateTime(1, 1, 1).AddDays(days) + time;
-                        if (type == 0x2B) dt = dt.AddMinutes((short)U16());
-                        return Translator.FormatDate(dt);
-                    }
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD: // (n)var/char, var/binary
+                case 0xE7:
                     {
                         int max = U16();
-                        if (type != 0xA5 && type != 0xAD) Pos += 5; // collation
+                        Pos += 5; // collation
                         byte[] data;
                         if (max == 0xFFFF) data = Plp();
                         else { int len = U16(); data = len == 0xFFFF ? null : Bytes(len); }
-                        return Decode(type, data);
-                    }
-                case 0x63: case 0x23: case 0x22: // ntext, text, image
-                    {
-                        I32(); if (type != 0x22) Pos += 5; // max length, collation
-                        int len = I32();
-                        return Decode(type, len < 0 ? null : Bytes(len));
+                        if (data == null) return null;
+                        string s = Encoding.Unicode.GetString(data);
+                        return Translator.NormalizeDate(s) ?? s;
                     }
                 default: throw new TdsException(8016, $"Unsupported parameter data type 0x{type:X2}.");
             }
@@ -374,21 +307,6 @@ namespace SqlServer
             var ms = new MemoryStream();
             for (int n; (n = I32()) != 0;) ms.Write(Bytes(n), 0, n);
             return ms.ToArray();
-        }
-
-        static object Decode(byte type, byte[] data)
-        {
-            if (data == null) return null;
-            if (type == 0xA5 || type == 0xAD || type == 0x22) return data;
-            string s;
-            if (type == 0xE7 || type == 0xEF || type == 0x63) s = Encoding.Unicode.GetString(data);
-            else
-            {
-                Encoding enc; // varchar: assume the default collation's code page
-                try { enc = Encoding.GetEncoding(1252); } catch (Exception) { enc = Encoding.UTF8; }
-                s = enc.GetString(data);
-            }
-            return Translator.NormalizeDate(s) ?? s;
         }
     }
 }

@@ -8,11 +8,11 @@ using System.Text;
 
 namespace SqlServer
 {
-    enum ColType { Int1, Int2, Int4, Int8, Bit, Float, Decimal, DateTime, NVarChar, NVarCharMax }
+    enum ColType { Int4, Int8, Bit, Float, DateTime, NVarChar, NVarCharMax }
 
     sealed class Column
     {
-        public string Name; public ColType Type; public byte Precision = 18, Scale;
+        public string Name; public ColType Type;
     }
 
     sealed class Result
@@ -31,7 +31,7 @@ namespace SqlServer
 
     sealed class TdsWriter
     {
-        public const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttn = 0x20;
+        public const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10;
         public const byte TokDone = 0xFD, TokDoneProc = 0xFE, TokDoneInProc = 0xFF;
         static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
         static readonly DateTime Epoch1900 = new DateTime(1900, 1, 1);
@@ -99,51 +99,33 @@ namespace SqlServer
             Done(doneToken, (more ? DoneMore : 0) | (r.Count >= 0 ? DoneCount : 0), r.CurCmd, Math.Max(r.Count, 0));
         }
 
-        static int DecimalLength(byte precision) => precision <= 9 ? 5 : precision <= 19 ? 9 : precision <= 28 ? 13 : 17;
-
         void TypeInfo(Column c)
         {
             switch (c.Type)
             {
-                case ColType.Int1: U8(0x26); U8(1); break;
-                case ColType.Int2: U8(0x26); U8(2); break;
                 case ColType.Int4: U8(0x26); U8(4); break;
                 case ColType.Int8: U8(0x26); U8(8); break;
                 case ColType.Bit: U8(0x68); U8(1); break;
                 case ColType.Float: U8(0x6D); U8(8); break;
                 case ColType.DateTime: U8(0x6F); U8(8); break;
-                case ColType.Decimal: U8(0x6A); U8(DecimalLength(c.Precision)); U8(c.Precision); U8(c.Scale); break;
                 case ColType.NVarChar: U8(0xE7); U16(8000); Raw(Collation); break;
                 case ColType.NVarCharMax: U8(0xE7); U16(0xFFFF); Raw(Collation); break;
             }
         }
 
-        /// <summary>The value as the CLR type written for the column (null when it does not convert).</summary>
+        /// <summary>The value as the CLR type written for the column.</summary>
         static object Normalize(Column c, object v)
         {
             if (v == null || v is DBNull) return null;
             var inv = CultureInfo.InvariantCulture;
-            try
+            switch (c.Type)
             {
-                switch (c.Type)
-                {
-                    case ColType.Int1: case ColType.Int2: case ColType.Int4: case ColType.Int8:
-                        long l = Convert.ToInt64(v, inv);
-                        long max = c.Type == ColType.Int1 ? byte.MaxValue : c.Type == ColType.Int2 ? short.MaxValue : c.Type == ColType.Int4 ? int.MaxValue : long.MaxValue;
-                        return l > max || l < (c.Type == ColType.Int1 ? 0 : -max - 1) ? null : (object)l;
-                    case ColType.Bit: return v is bool b ? b : Convert.ToInt64(v, inv) != 0;
-                    case ColType.Float: return Convert.ToDouble(v, inv);
-                    case ColType.DateTime: return v is DateTime dt ? dt : DateTime.Parse(Convert.ToString(v, inv), inv);
-                    case ColType.Decimal:
-                        decimal d = Math.Round(Convert.ToDecimal(v, inv), c.Scale, MidpointRounding.AwayFromZero);
-                        decimal.Truncate(Math.Abs(d) * (decimal)Math.Pow(10, c.Scale)); // throws on overflow
-                        return d;
-                    default:
-                        return v is DateTime t ? Translator.FormatDate(t) : v is bool bo ? (bo ? "1" : "0")
-                            : v is double f ? f.ToString("R", inv) : Convert.ToString(v, inv);
-                }
+                case ColType.Int4: case ColType.Int8: return Convert.ToInt64(v, inv);
+                case ColType.Bit: return Convert.ToBoolean(v, inv);
+                case ColType.Float: return Convert.ToDouble(v, inv);
+                case ColType.DateTime: return Convert.ToDateTime(v, inv);
+                default: return Convert.ToString(v, inv);
             }
-            catch (Exception) { return null; }
         }
 
         void Value(Column c, object raw)
@@ -158,8 +140,6 @@ namespace SqlServer
             }
             switch (c.Type)
             {
-                case ColType.Int1: U8(1); U8((int)(long)v); break;
-                case ColType.Int2: U8(2); U16((int)(long)v); break;
                 case ColType.Int4: U8(4); I32((int)(long)v); break;
                 case ColType.Int8: U8(8); I64((long)v); break;
                 case ColType.Bit: U8(1); U8((bool)v ? 1 : 0); break;
@@ -171,15 +151,6 @@ namespace SqlServer
                         long t = (long)Math.Round(d.TimeOfDay.Ticks * 300.0 / TimeSpan.TicksPerSecond);
                         if (t >= 300L * 86400) { days++; t -= 300L * 86400; }
                         U8(8); I32(days); I32((int)t);
-                        break;
-                    }
-                case ColType.Decimal:
-                    {
-                        var d = (decimal)v;
-                        int[] bits = decimal.GetBits(decimal.Truncate(Math.Abs(d) * (decimal)Math.Pow(10, c.Scale)));
-                        int len = DecimalLength(c.Precision);
-                        U8(len); U8(d < 0 ? 0 : 1);
-                        for (int i = 0; i < (len - 1) / 4; i++) I32(i < 3 ? bits[i] : 0);
                         break;
                     }
                 default:

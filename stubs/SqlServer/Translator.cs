@@ -20,7 +20,7 @@ namespace SqlServer
         public bool W(string s) => (K == TK.Word || K == TK.Ident) && U == s;
     }
 
-    enum StmtKind { Query, Insert, Update, Delete, Ddl, Begin, Commit, Rollback, Save, Ignore, Other, CreateDatabase }
+    enum StmtKind { Query, Insert, Update, Delete, Other, Ignore, CreateDatabase }
 
     sealed class Stmt
     {
@@ -31,11 +31,7 @@ namespace SqlServer
     static class Translator
     {
         public const string DateFormat = "yyyy-MM-dd HH:mm:ss.fff";
-        const string NowExpr = "strftime('%Y-%m-%d %H:%M:%f','now','localtime')";
         static readonly Regex DateRx = new Regex(@"^(\d{4})-(\d{2})-(\d{2})(?:[ T](\d{2}):(\d{2})(?::(\d{2})(?:\.(\d{1,7}))?)?)?$");
-        static readonly HashSet<string> Starters = new HashSet<string> {
-            "CREATE", "DROP", "ALTER", "INSERT", "UPDATE", "DELETE", "TRUNCATE", "SET", "USE", "PRINT",
-            "COMMIT", "ROLLBACK", "BEGIN", "SAVE", "DECLARE", "EXEC", "EXECUTE" };
 
         /// <summary>Returns the canonical 'yyyy-MM-dd HH:mm:ss.fff' form of a date-looking string, or null.</summary>
         public static string NormalizeDate(string s)
@@ -61,8 +57,6 @@ namespace SqlServer
                 char c = s[i];
                 if (char.IsWhiteSpace(c)) { i++; continue; }
                 if (c == '-' && i + 1 < n && s[i + 1] == '-') { while (i < n && s[i] != '\n') i++; continue; }
-                if (c == '/' && i + 1 < n && s[i + 1] == '*') { int e = s.IndexOf("*/", i + 2); i = e < 0 ? n : e + 2; continue; }
-                if ((c == 'N' || c == 'n') && i + 1 < n && s[i + 1] == '\'') { i++; c = '\''; }
                 if (c == '\'')
                 {
                     var sb = new StringBuilder(); i++;
@@ -71,10 +65,11 @@ namespace SqlServer
                     r.Add(new Tok(TK.Str, "'" + v.Replace("'", "''") + "'", v));
                     continue;
                 }
-                if (c == '[' || c == '"')
+                if (c == '[')
                 {
-                    char close = c == '[' ? ']' : '"'; var sb = new StringBuilder(); i++;
-                    while (i < n) { if (s[i] == close) { if (i + 1 < n && s[i + 1] == close) { sb.Append(close); i += 2; continue; } i++; break; } sb.Append(s[i++]); }
+                    var sb = new StringBuilder(); i++;
+                    while (i < n && s[i] != ']') sb.Append(s[i++]);
+                    i++;
                     r.Add(new Tok(TK.Ident, "\"" + sb.ToString().Replace("\"", "\"\"") + "\"", sb.ToString().ToUpperInvariant()));
                     continue;
                 }
@@ -87,51 +82,29 @@ namespace SqlServer
                 }
                 if (char.IsDigit(c) || (c == '.' && i + 1 < n && char.IsDigit(s[i + 1])))
                 {
-                    while (i < n && (char.IsLetterOrDigit(s[i]) || s[i] == '.' ||
-                        ((s[i] == '+' || s[i] == '-') && (s[i - 1] == 'e' || s[i - 1] == 'E')))) i++;
+                    while (i < n && (char.IsLetterOrDigit(s[i]) || s[i] == '.')) i++;
                     r.Add(new Tok(TK.Num, s.Substring(st, i - st)));
                     continue;
                 }
                 string two = i + 1 < n ? s.Substring(i, 2) : "";
-                if (two == "<=" || two == ">=" || two == "<>" || two == "!=" || two == "||") { r.Add(new Tok(TK.Sym, two)); i += 2; continue; }
+                if (two == "<=" || two == ">=" || two == "<>" || two == "!=") { r.Add(new Tok(TK.Sym, two)); i += 2; continue; }
                 r.Add(new Tok(TK.Sym, c.ToString())); i++;
             }
             return r;
         }
 
         // ---------------------------------------------------------------- splitting
-        /// <summary>Splits a batch/script into statements: GO lines, ';' and statement keywords at top level.</summary>
+        /// <summary>Splits a batch/script into its statements at each ';'.</summary>
         public static List<List<Tok>> Split(string sql)
         {
-            var res = new List<List<Tok>>();
-            foreach (var chunk in Regex.Split(sql, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+            var res = new List<List<Tok>> { new List<Tok>() };
+            foreach (var t in Tokenize(sql))
             {
-                var cur = new List<Tok>(); int depth = 0; bool values = false;
-                void Flush() { if (cur.Count > 0) res.Add(cur); cur = new List<Tok>(); values = false; }
-                foreach (var t in Tokenize(chunk))
-                {
-                    if (depth == 0 && t.Is(";")) { Flush(); continue; }
-                    if (depth == 0 && cur.Count > 0 && StartsNew(cur, t, values)) Flush();
-                    if (t.Is("(")) depth++; else if (t.Is(")") && depth > 0) depth--;
-                    if (depth == 0 && t.W("VALUES")) values = true;
-                    cur.Add(t);
-                }
-                Flush();
+                if (!t.Is(";")) res[res.Count - 1].Add(t);
+                else if (res[res.Count - 1].Count > 0) res.Add(new List<Tok>());
             }
+            if (res[res.Count - 1].Count == 0) res.RemoveAt(res.Count - 1);
             return res;
-        }
-
-        static bool StartsNew(List<Tok> cur, Tok t, bool values)
-        {
-            if (t.K != TK.Word) return false;
-            string prev = cur[cur.Count - 1].U, first = cur[0].U;
-            bool ddl = first == "CREATE" || first == "ALTER";
-            if (t.U == "SELECT")
-                return !(prev == "UNION" || prev == "ALL" || prev == "EXCEPT" || prev == "INTERSECT" || prev == "AS" || prev == "(")
-                    && !(first == "INSERT" && !values) && first != "WITH" && !ddl;
-            if (!Starters.Contains(t.U)) return false;
-            if (ddl && (prev == "ON" || prev == "OF" || prev == "INSTEAD" || t.U == "SET")) return false;
-            return t.U != "SET" || first != "UPDATE";
         }
 
         // ---------------------------------------------------------------- translation
@@ -141,25 +114,16 @@ namespace SqlServer
             string first = toks[0].U, second = toks.Count > 1 ? toks[1].U : "";
             switch (first)
             {
-                case "SELECT": case "WITH": st.Kind = StmtKind.Query; break;
+                case "SELECT": st.Kind = StmtKind.Query; break;
                 case "INSERT": st.Kind = StmtKind.Insert; break;
                 case "UPDATE": st.Kind = StmtKind.Update; break;
                 case "DELETE": st.Kind = StmtKind.Delete; break;
-                case "CREATE" when second == "DATABASE" && toks.Count > 2:
-                    st.Kind = StmtKind.CreateDatabase; st.Name = toks[2].K == TK.Ident ? toks[2].T.Trim('"') : toks[2].T; return st;
-                case "CREATE": case "DROP": case "ALTER": st.Kind = StmtKind.Ddl; break;
-                case "SET": case "USE": case "PRINT": st.Kind = StmtKind.Ignore; return st;
-                case "TRUNCATE": st.Kind = StmtKind.Delete; st.Sql = "DELETE FROM " + Join(Rewrite(toks.Skip(2).ToList(), dataFolder)); return st;
-                case "BEGIN": case "COMMIT": case "ROLLBACK": case "SAVE":
-                    bool tran = second == "TRAN" || second == "TRANSACTION" || second == "WORK";
-                    if (first == "BEGIN" && !tran && toks.Count > 1) break;
-                    st.Kind = first == "BEGIN" ? StmtKind.Begin : first == "COMMIT" ? StmtKind.Commit : first == "SAVE" ? StmtKind.Save : StmtKind.Rollback;
-                    int ni = tran ? 2 : 1;
-                    if (ni < toks.Count && toks[ni].K != TK.Sym) st.Name = toks[ni].T.Trim('"');
-                    return st;
+                case "CREATE" when second == "DATABASE":
+                    st.Kind = StmtKind.CreateDatabase; st.Name = toks[2].T.Trim('"'); return st;
+                case "SET": st.Kind = StmtKind.Ignore; return st; // SET IDENTITY_INSERT: SQLite takes explicit IDs as they are
                 default: st.Kind = StmtKind.Other; break;
             }
-            var o = Rewrite(RewriteConvert(toks), dataFolder);
+            var o = Rewrite(toks, dataFolder);
             if (o.Count > 2 && o[0].U == "CREATE" && o[1].U == "TABLE") o = CreateTable(o, st.After);
             st.Sql = Join(o);
             return st;
@@ -187,75 +151,24 @@ namespace SqlServer
             throw new FormatException("Incorrect syntax: missing ')'.");
         }
 
-        static bool IsDateType(List<Tok> type) => type.Count > 0 &&
-            (type[0].U == "DATETIME" || type[0].U == "DATE" || type[0].U == "SMALLDATETIME" || type[0].U == "DATETIME2");
-
-        /// <summary>CONVERT(type, x[, style]) and CAST(x AS type): date types become the bare value, others a CAST.</summary>
-        static List<Tok> RewriteConvert(List<Tok> t)
-        {
-            t = new List<Tok>(t);
-            for (int i = 0; i < t.Count - 1; i++)
-            {
-                if (!((t[i].W("CONVERT") || t[i].W("CAST")) && t[i + 1].Is("("))) continue;
-                int j = Close(t, i + 1);
-                var args = new List<List<Tok>> { new List<Tok>() };
-                for (int k = i + 2, d = 0; k < j; k++)
-                {
-                    if (t[k].Is("(")) d++; else if (t[k].Is(")")) d--;
-                    if (d == 0 && (t[i].W("CONVERT") ? t[k].Is(",") : t[k].W("AS"))) args.Add(new List<Tok>());
-                    else args[args.Count - 1].Add(t[k]);
-                }
-                if (args.Count < 2) continue;
-                List<Tok> type = t[i].W("CONVERT") ? args[0] : args[1], expr = t[i].W("CONVERT") ? args[1] : args[0];
-                var rep = new List<Tok>();
-                if (IsDateType(type))
-                {
-                    rep.Add(new Tok(TK.Sym, "("));
-                    if (type[0].U == "DATE") rep.Add(new Tok(TK.Word, "substr")); // date: keep only the day part
-                    rep.Add(new Tok(TK.Sym, "(")); rep.AddRange(expr);
-                    rep.AddRange(Tokenize(type[0].U == "DATE" ? ",1,10) || ' 00:00:00.000')" : "))"));
-                }
-                else if (t[i].W("CONVERT"))
-                {
-                    rep.Add(new Tok(TK.Word, "CAST")); rep.Add(new Tok(TK.Sym, "(")); rep.AddRange(expr);
-                    rep.Add(new Tok(TK.Word, "AS")); rep.AddRange(type); rep.Add(new Tok(TK.Sym, ")"));
-                }
-                else continue;
-                t.RemoveRange(i, j - i + 1); t.InsertRange(i, rep); i--;
-            }
-            return t;
-        }
-
         static List<Tok> Rewrite(List<Tok> t, string dataFolder)
         {
-            var o = new List<Tok>(); var limits = new Dictionary<int, string>(); int depth = 0;
+            var o = new List<Tok>(); string limit = null;
             Tok At(int k) => k < t.Count ? t[k] : new Tok(TK.Sym, "");
             for (int i = 0; i < t.Count; i++)
             {
                 Tok c = t[i], n = At(i + 1);
-                if (c.W("DBO") && n.Is(".")) { i++; continue; }
                 if (c.K == TK.Word)
                 {
                     switch (c.U)
                     {
-                        case "ISNULL": o.Add(new Tok(TK.Word, "IFNULL")); continue;
-                        case "LEN": o.Add(new Tok(TK.Word, "LENGTH")); continue;
                         case "SCOPE_IDENTITY": o.Add(new Tok(TK.Word, "last_insert_rowid")); continue;
-                        case "GETDATE": case "SYSDATETIME": case "GETUTCDATE":
+                        case "GETDATE": // a column's DEFAULT GETDATE()
                             if (!n.Is("(") || !At(i + 2).Is(")")) break;
-                            string now = c.U == "GETUTCDATE" ? NowExpr.Replace(",'localtime'", "") : NowExpr;
-                            o.Add(new Tok(TK.Word, o.Count > 0 && o[o.Count - 1].U == "DEFAULT" ? "(" + now + ")" : now));
+                            o.Add(new Tok(TK.Word, "(strftime('%Y-%m-%d %H:%M:%f','now','localtime'))"));
                             i += 2; continue;
                         case "TOP":
-                            if (n.K == TK.Num) { limits[depth] = n.T; i++; continue; }
-                            if (n.Is("(") && At(i + 3).Is(")")) { limits[depth] = At(i + 2).T; i += 3; continue; }
-                            break;
-                        case "WITH": case "INCLUDE":
-                            if (n.Is("(")) { i = Close(t, i + 1); continue; }
-                            break;
-                        case "CLUSTERED": case "NONCLUSTERED": continue;
-                        case "ON": case "TEXTIMAGE_ON":
-                            if (n.W("PRIMARY") || c.U == "TEXTIMAGE_ON") { i++; continue; }
+                            if (n.K == TK.Num) { limit = n.T; i++; continue; }
                             break;
                         case "MAX":
                             if (o.Count > 0 && o[o.Count - 1].Is("(") && n.Is(")")) { o.Add(new Tok(TK.Num, "-1")); continue; }
@@ -265,31 +178,17 @@ namespace SqlServer
                             break;
                     }
                 }
-                if (c.K == TK.Var)
-                {
-                    if (c.U == "@@IDENTITY") { o.Add(new Tok(TK.Word, "last_insert_rowid()")); continue; }
-                    if (c.U == "@@ROWCOUNT") { o.Add(new Tok(TK.Word, "changes()")); continue; }
-                    o.Add(new Tok(TK.Var, c.T.ToLowerInvariant())); continue;
-                }
-                if (c.Is("(")) depth++;
-                if (c.Is(")"))
-                {
-                    if (limits.TryGetValue(depth, out var lim)) { o.Add(new Tok(TK.Word, "LIMIT " + lim)); limits.Remove(depth); }
-                    depth--;
-                }
+                if (c.K == TK.Var) { o.Add(new Tok(TK.Var, c.T.ToLowerInvariant())); continue; }
                 o.Add(c);
             }
-            if (limits.TryGetValue(0, out var l0)) o.Add(new Tok(TK.Word, "LIMIT " + l0));
+            if (limit != null) o.Add(new Tok(TK.Word, "LIMIT " + limit));
             return o;
         }
 
         /// <summary>SQLite stand-in for sys.databases: one row per *.sqlite file of the data folder.</summary>
         static string Databases(string dataFolder)
         {
-            var names = Directory.Exists(dataFolder ?? "")
-                ? Directory.GetFiles(dataFolder, "*.sqlite").Select(Path.GetFileNameWithoutExtension).OrderBy(x => x).ToList()
-                : new List<string>();
-            if (names.Count == 0) return "(SELECT NULL AS name WHERE 0)";
+            var names = Directory.GetFiles(dataFolder, "*.sqlite").Select(Path.GetFileNameWithoutExtension).OrderBy(x => x).ToList();
             return "(" + string.Join(" UNION ALL ", names.Select(x => "SELECT '" + x.Replace("'", "''") + "' AS name")) + ")";
         }
 
