@@ -1,3 +1,4 @@
+using pumaCari;
 using pumaSistem;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,10 @@ using pumaCari;
 using pumaStok;
 using pumaHavuz;
 using pumaSistem;
+using pumaPOS;
+using pumaPersonel;
 using pumaArac;
+using pumaMaliyet;
 
 namespace pumaService
 {

@@ -1,5 +1,9 @@
 using pumaCari;
+using pumaEDevlet;
 using pumaEntegrasyon;
+using pumaMagaza;
+using pumaPersonel;
+using pumaPOS;
 using pumaSistem;
 using System;
 using System.Collections.Generic;

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 
 using pumaSistem;
 using pumaCari;
+using db = pumaSistem.DBQuery;
 
 namespace pumaService
 {

@@ -22,7 +22,7 @@ namespace pumaService
         {
             DateTime dtmTarih;
             if (!DateTime.TryParseExact(Data.Substring(7).Trim(), "yyyyMMdd", null, DateTimeStyles.None, out dtmTarih)) return "DISCONNECT";
-            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(moc.VeriTabani)))
             {
                 scn.Open();
                 return pack(JSON.JsonEncode(VeriKayit.Liste<pumaCari.IrsaliyeFatura>(scn, null, "DepoID=@p0 and Tarih>=@p1 and Tarih<@p2", "SeriNo", moc.DepoID, dtmTarih, dtmTarih.AddDays(1))));
@@ -35,7 +35,7 @@ namespace pumaService
         public static string SevkiyatIrsaliyeData(pumaMerkez.MobilCihaz moc, string ConStr, string Data)
         {
             string strSeriNo = Data.Substring(8).Trim();
-            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(moc.VeriTabani)))
             {
                 scn.Open();
                 pumaCari.IrsaliyeFatura irsaliye = new pumaCari.IrsaliyeFatura();
@@ -260,20 +260,11 @@ namespace pumaService
 
         public static string EIrsaliyeSeriNo(string ConStr, pumaMerkez.MobilCihaz moc)
         {
-            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(moc.VeriTabani)))
             {
                 scn.Open();
                 return EIrsaliyeSeriNo(scn, DateTime.Now.Year, moc);
             }
-        }
-
-        /// <summary>
-        /// The device's company database: the service's connection string decrypted as
-        /// ServisEntegrasyon.EntegreEt does, with the device's VeriTabani.
-        /// </summary>
-        internal static string FirmaConStr(string ConStr, pumaMerkez.MobilCihaz moc)
-        {
-            return new SqlConnectionStringBuilder(Cryptography.Decrypt(ConStr, false, Program.strConfigKey)) { InitialCatalog = moc.VeriTabani }.ConnectionString;
         }
 
         /// <summary>
@@ -284,7 +275,7 @@ namespace pumaService
         {
             pumaMOCData mocData = new pumaMOCData(moc);
             Hashtable veri = new Hashtable();
-            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(moc.VeriTabani)))
             {
                 scn.Open();
                 veri["StokKarti"] = VeriKayit.Liste<pumaStok.StokKarti>(scn, null, "DegisimZamani>=@p0", "Kod", degisim);
@@ -330,7 +321,7 @@ namespace pumaService
         public static ArrayList GetData(string ConStr, pumaMerkez.MobilCihaz moc)
         {
             ArrayList data = new ArrayList { "DELETE FROM CariHareket" };
-            using (SqlConnection scn = new SqlConnection(FirmaConStr(ConStr, moc)))
+            using (SqlConnection scn = new SqlConnection(Program.FirmaConStr(moc.VeriTabani)))
             {
                 scn.Open();
                 foreach (pumaCari.CariHareket ch in VeriKayit.Liste<pumaCari.CariHareket>(scn, null, "CariID=@p0", "Tarih, ID", moc.CariID))

@@ -7,6 +7,7 @@ using pumaSistem;
 using pumaCari;
 using pumaStok;
 using pumaArac;
+using db = pumaSistem.DBQuery;
 
 namespace pumaService
 {

@@ -2,6 +2,7 @@ using System;
 using System.Data.SqlClient;
 
 using pumaSistem;
+using db = pumaSistem.DBQuery;
 using pumaMerkez;
 using pumaCari;
 

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 
+using db = pumaSistem.DBQuery;
 using pumaStok;
 
 namespace pumaService

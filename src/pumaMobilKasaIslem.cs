@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data.SqlClient;
 
 using pumaCari;
+using db = pumaSistem.DBQuery;
 
 namespace pumaService
 {

@@ -6,6 +6,9 @@ using pumaSistem;
 using pumaCari;
 using pumaStok;
 using pumaHavuz;
+using pumaMagaza;
+using pumaPOS;
+using pumaPersonel;
 
 namespace pumaService
 {

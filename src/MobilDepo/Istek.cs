@@ -35,7 +35,7 @@ namespace pumaService.MobilDepo
 
             pumaMerkez.MobilCihaz moc = pumaMOC.SelectMOC(Program.strConStrMerkez, arrIstek[0], "");
             if (moc.ID == 0) return new Sonuc(false, "CIHAZ", arrIstek[0], "");
-            string strConStr = pumaMOC.FirmaConStr(Program.strConStr, moc);
+            string strConStr = Program.FirmaConStr(moc.VeriTabani);
             using (SqlConnection scn = new SqlConnection(strConStr))
             {
                 scn.Open();

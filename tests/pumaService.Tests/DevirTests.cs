@@ -29,23 +29,29 @@ namespace pumaService.Tests
             Ortam.Exec(eski, stok + "1, 10, 0, 2, 0, '', '', '', 0)");
             Ortam.Exec(eski, stok + "8, 0, 4, 2, 0, '', '', '', 0)");
 
-            Program.blnDevirKontrol = true;
-            Devir.Kontrol();
-            Assert.False(Program.blnDevirKontrol);
+            File.Delete(Program.strDevirLogFile);
+            TestServis servis = Ortam.Servis(6830);
+            try
+            {
+                Assert.True(Ortam.Bekle(() => File.Exists(Program.strDevirLogFile) && File.ReadAllText(Program.strDevirLogFile).Contains(eski + " -> " + yeni)));
+                string tarih = new DateTime(yil, 1, 1).ToString();
+                List<string> cariler = Ortam.Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID");
+                Assert.Equal(new[] { "7|" + tarih + "|0|70|0", "8|" + tarih + "|0|0|50" }, cariler);
+                List<string> stoklar = Ortam.Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket");
+                Assert.Equal(new[] { "2|3|" + tarih + "|0|6|0" }, stoklar);
+                Assert.Equal(new[] { "7|C7", "8|C8", "9|C9" }, Ortam.Satirlar(yeni, "SELECT ID, Kod FROM CariKart ORDER BY ID"));
+                Assert.Equal(new[] { "3|Un" }, Ortam.Satirlar(yeni, "SELECT ID, Isim FROM StokKarti"));
+                Assert.Equal(new[] { "2|D2" }, Ortam.Satirlar(yeni, "SELECT ID, Kod FROM StokDepo"));
 
-            string tarih = new DateTime(yil, 1, 1).ToString();
-            List<string> cariler = Ortam.Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID");
-            Assert.Equal(new[] { "7|" + tarih + "|0|70|0", "8|" + tarih + "|0|0|50" }, cariler);
-            List<string> stoklar = Ortam.Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket");
-            Assert.Equal(new[] { "2|3|" + tarih + "|0|6|0" }, stoklar);
-            Assert.Equal(new[] { "7|C7", "8|C8", "9|C9" }, Ortam.Satirlar(yeni, "SELECT ID, Kod FROM CariKart ORDER BY ID"));
-            Assert.Equal(new[] { "3|Un" }, Ortam.Satirlar(yeni, "SELECT ID, Isim FROM StokKarti"));
-            Assert.Equal(new[] { "2|D2" }, Ortam.Satirlar(yeni, "SELECT ID, Kod FROM StokDepo"));
-            Assert.Contains(eski + " -> " + yeni, File.ReadAllText(Program.strDevirLogFile));
-
-            Devir.Kontrol();
-            Assert.Equal(cariler, Ortam.Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID"));
-            Assert.Equal(stoklar, Ortam.Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket"));
+                // The timer checks again each second: this year's database is there, nothing more is carried.
+                Thread.Sleep(2500);
+                Assert.Equal(cariler, Ortam.Satirlar(yeni, "SELECT CariID, Tarih, IslemTipi, Borc, Alacak FROM CariHareket ORDER BY CariID"));
+                Assert.Equal(stoklar, Ortam.Satirlar(yeni, "SELECT DepoID, StokID, Tarih, IslemTipi, Giris, Cikis FROM StokHareket"));
+            }
+            finally
+            {
+                servis.Durdur();
+            }
         }
 
         [Fact]

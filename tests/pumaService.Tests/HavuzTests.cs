@@ -6,7 +6,8 @@ using Xunit;
 namespace pumaService.Tests
 {
     /// <summary>
-    /// Pool transactions put into a company database, posted by the timer's HavuzEntegrasyon.Uygula.
+    /// Pool transactions put into a company database, posted by HavuzEntegrasyon.Uygula (the timer's
+    /// in UretimVeTransfer_StokHareketleri).
     /// </summary>
     public class HavuzTests
     {
@@ -82,9 +83,15 @@ namespace pumaService.Tests
             transfer.Stoklar.Add(Stok(1, 5));
             Havuz(db, transfer);
 
-            new HavuzEntegrasyon().Uygula();
-
-            Assert.Equal(2, Ortam.Sayi(db, "SELECT count(*) FROM HavuzIslem WHERE Durum=1"));
+            TestServis servis = Ortam.Servis(6830);
+            try
+            {
+                Assert.True(Ortam.Bekle(() => Ortam.Sayi(db, "SELECT count(*) FROM HavuzIslem WHERE Durum=1") == 2));
+            }
+            finally
+            {
+                servis.Durdur();
+            }
             Assert.Equal(-8, Ortam.Sayi(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=3 AND DepoID=1"));
             Assert.Equal(15, Ortam.Sayi(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=1 AND DepoID=1"));
             Assert.Equal(5, Ortam.Sayi(db, "SELECT sum(Giris-Cikis) FROM StokHareket WHERE StokID=1 AND DepoID=2"));

@@ -158,7 +158,15 @@ namespace pumaService.Tests
         /// </summary>
         public static bool Bekle(string sql, double sayi)
         {
-            for (int i = 0; i < 100; i++, Thread.Sleep(100)) if (Sayi("pumaDataMerkez", sql) == sayi) return true;
+            return Bekle(() => Sayi("pumaDataMerkez", sql) == sayi);
+        }
+
+        /// <summary>
+        /// Waits up to 10 s for kosul to hold.
+        /// </summary>
+        public static bool Bekle(Func<bool> kosul)
+        {
+            for (int i = 0; i < 100; i++, Thread.Sleep(100)) if (kosul()) return true;
             return false;
         }
     }

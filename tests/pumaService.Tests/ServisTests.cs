@@ -45,7 +45,10 @@ namespace pumaService.Tests
         {
             Ortam.VeriTabani("PUMADB_KILIT_2026", "Firma.sql");
             Ortam.Exec("PUMADB_KILIT_2026", "INSERT INTO SistemKilit (Gun, Tarih, Aktif) VALUES (5, '2020-01-01', 0)");
-            TestServis servis = Baslat();
+            Ortam.Merkez();
+            File.Delete(Program.strLogFile);
+            Program.strMusteriID = "";
+            TestServis servis = Ortam.Servis(6830);
             try
             {
                 foreach (int port in Portlar) Assert.True(Ortam.Acik(port), "port " + port);
@@ -57,13 +60,13 @@ namespace pumaService.Tests
                 }
                 Thread.Sleep(1500);
                 Assert.Contains("Firma : PUMADB_KILIT_2026", File.ReadAllText(Program.strLogFile));
+                Assert.Equal("DEMO", Program.strMusteriID);
             }
             finally
             {
                 servis.Durdur();
             }
             foreach (int port in Portlar) Assert.False(Ortam.Acik(port), "port " + port);
-            Assert.Equal("DEMO", Program.strMusteriID);
         }
 
         [Fact]

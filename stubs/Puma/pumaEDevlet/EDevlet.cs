@@ -1,0 +1,8 @@
+// Stand-in for the shared pumaEDevlet library (not in this repository): the service names its namespace
+// in a using but calls nothing of it, so it holds one empty class.
+namespace pumaEDevlet
+{
+    internal static class EDevlet
+    {
+    }
+}
