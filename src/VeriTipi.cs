@@ -8,6 +8,7 @@ using pumaSistem;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
 
 namespace pumaService
 {
@@ -153,8 +154,8 @@ namespace pumaService
                 + ", DepoKod=" + m_strDepoKod.Quoted() 
                 + ", DepoTip=" + m_intDepoTip.ToString() 
                 + ", DepoIsim=" + m_strDepoIsim.Quoted() 
-                + ", ToplamGiris=" + m_dblToplamGiris.ToString() 
-                + ", ToplamCikis=" + m_dblToplamCikis.ToString() 
+                + ", ToplamGiris=" + m_dblToplamGiris.ToString(CultureInfo.InvariantCulture) 
+                + ", ToplamCikis=" + m_dblToplamCikis.ToString(CultureInfo.InvariantCulture) 
                 + " where StokID=" + m_lngStokID.ToString() 
                 + " and BayatStok=" + (m_blnBayatStok? "1" : "0")
                 + " and DepoID=" + m_lngDepoID.ToString() 
@@ -188,8 +189,8 @@ namespace pumaService
                 + "," + m_intDepoTip.ToString()
                 + "," + m_strDepoIsim.Quoted()
                 + "," + pumaSistem.Database.SqlDate(m_dtmTarih)
-                + "," + m_dblToplamGiris.ToString()
-                + "," + m_dblToplamCikis.ToString()
+                + "," + m_dblToplamGiris.ToString(CultureInfo.InvariantCulture)
+                + "," + m_dblToplamCikis.ToString(CultureInfo.InvariantCulture)
                 + ")");
 			}
 			return objSonuc;

@@ -114,8 +114,11 @@ namespace pumaService
             tmrService.Enabled = false;
             blnOnline = false;
             EntHavuzAPI.Durdur();
-            dttClients.Rows.Clear();
-            dttClients.AcceptChanges();
+            lock (dttClients)
+            {
+                dttClients.Rows.Clear();
+                dttClients.AcceptChanges();
+            }
 
             if (blnStart) return;
 
@@ -352,6 +355,11 @@ namespace pumaService
             catch (Exception ex)
             {
                 blnOnline = false;
+                tcpHost.Stop();
+                tcpHostMobile.Stop();
+                tcpHostRapor.Stop();
+                tcpHostEH.Stop();
+                tcpHostSube.Stop();
                 Program.LogHataEx("PUMA SERVICE SYSTEM ERROR", ex, false);
                 return false;
             }
@@ -533,123 +541,126 @@ namespace pumaService
                 NetworkStream ClientStream = OurClient.GetStream();
                 result = pumaSistem.NetTools.ReceiveString(ClientStream);
                 result = pumaSistem.CryptoString.DecryptAES(result.Substring(12), result.Substring(0, 12));
-                if (result == "DISCONNECT")
+                lock (dttClients)
                 {
-                    string strJSON = "";
-                    DataSet dataSet = new DataSet();
-                    dataSet.Tables.Add(dttClients);
-                    using (StringWriter writer = new StringWriter())
+                    if (result == "DISCONNECT")
                     {
-                        dataSet.WriteXml(writer);
-                        strJSON = writer.ToString();
-                    }
-                    dataSet.Tables.Clear();
-                    dataSet.Dispose();
-                    pumaSistem.NetTools.SendString(ClientStream, strJSON);
-                    OurClient.Client.Disconnect(false);
-                    return;
-                } // Client Disconnect
-
-                if (result.StartsWith("CRACK:") && (result.Length >= 26))
-                {
-                    OurClient.Client.Disconnect(false);
-
-                    IPAddress ip = null;
-                    IPAddress.TryParse(result.Substring(19).Trim(), out ip);
-                    if (ip != null)
-                    {
-                        string strIP = ip.ToString();
-
-                        if (lstBlockIP.IndexOf(strIP) < 0)
+                        string strJSON = "";
+                        DataSet dataSet = new DataSet();
+                        dataSet.Tables.Add(dttClients);
+                        using (StringWriter writer = new StringWriter())
                         {
-                            lstBlockIP.Add(strIP);
+                            dataSet.WriteXml(writer);
+                            strJSON = writer.ToString();
+                        }
+                        dataSet.Tables.Clear();
+                        dataSet.Dispose();
+                        pumaSistem.NetTools.SendString(ClientStream, strJSON);
+                        OurClient.Client.Disconnect(false);
+                        return;
+                    } // Client Disconnect
+
+                    if (result.StartsWith("CRACK:") && (result.Length >= 26))
+                    {
+                        OurClient.Client.Disconnect(false);
+
+                        IPAddress ip = null;
+                        IPAddress.TryParse(result.Substring(19).Trim(), out ip);
+                        if (ip != null)
+                        {
+                            string strIP = ip.ToString();
+
+                            if (lstBlockIP.IndexOf(strIP) < 0)
+                            {
+                                lstBlockIP.Add(strIP);
+                            }
+                        }
+                    } // Client Clack Process
+
+                    string[] arrClientInfo = result.Split(';');
+                    if (arrClientInfo.Length < 6)
+                    {
+                        OurClient.Client.Disconnect(false);
+                        return;
+                    } // Null OR Empty client infos
+                    if (arrClientInfo[5] == "SERVISEXIT")
+                    {
+                        string strFilter = "IP='" + FilterLiteral(arrClientInfo[0]) + "' and Programci = '" + FilterLiteral(arrClientInfo[3]) + "' and MusteriID='" + FilterLiteral(arrClientInfo[4]) + "'";
+                        RemoveClientRows(strFilter);
+                        OurClient.Client.Disconnect(false);
+                        return;
+                    } // Servis exit
+
+                    if (lstBlockIP.IndexOf(arrClientInfo[0]) >= 0)
+                    {
+                        lstBlockIP.Remove(arrClientInfo[0]);
+                        OurClient.Client.Disconnect(false);
+                        return;
+                    } // Client blocked disconnect
+
+                    DataRow FirmaRow = null;
+                    List<string> lstProcs = new List<string>();
+                    foreach (DataRow dr in dttClients.Rows)
+                    {
+                        if (dr["IP"].ToString() == arrClientInfo[0] &&
+                            dr["Programci"].ToString() == arrClientInfo[3] && dr["MusteriID"].ToString() == arrClientInfo[4])
+                        {
+                            FirmaRow = dr;
+                        }
+                        string strIP = dr["IP"].ToString();
+                        if ((lstProcs.IndexOf(strIP) < 0) && (strIP != arrClientInfo[0]))
+                        {
+                            lstProcs.Add(strIP);
+                        }
+                    } // check client is it already in the list OR this ip in the list
+
+                    pumaLYSData MusteriLisans = pumaLYS.Lisans();
+                    string LicKey = MusteriLisans.PLData(true);
+
+                    int intFirmalar = Program.FirmaSayi();
+                    if ((intFirmalar < 0) || (intFirmalar > 10))
+                    {
+                        if (lstProcs.Count >= 1)
+                        {
+                            pumaSistem.NetTools.SendString(ClientStream, "");
+                        }
+                        else
+                        {
+                            pumaSistem.NetTools.SendString(ClientStream, LicKey);
                         }
                     }
-                } // Client Clack Process
-
-                string[] arrClientInfo = result.Split(';');
-                if (arrClientInfo.Length < 6)
-                {
-                    OurClient.Client.Disconnect(false);
-                    return;
-                } // Null OR Empty client infos
-                if (arrClientInfo[5] == "SERVISEXIT")
-                {
-                    string strFilter = "IP='" + FilterLiteral(arrClientInfo[0]) + "' and Programci = '" + FilterLiteral(arrClientInfo[3]) + "' and MusteriID='" + FilterLiteral(arrClientInfo[4]) + "'";
-                    RemoveClientRows(strFilter);
-                    OurClient.Client.Disconnect(false);
-                    return;
-                } // Servis exit
-
-                if (lstBlockIP.IndexOf(arrClientInfo[0]) >= 0)
-                {
-                    lstBlockIP.Remove(arrClientInfo[0]);
-                    OurClient.Client.Disconnect(false);
-                    return;
-                } // Client blocked disconnect
-
-                DataRow FirmaRow = null;
-                List<string> lstProcs = new List<string>();
-                foreach (DataRow dr in dttClients.Rows)
-                {
-                    if (dr["IP"].ToString() == arrClientInfo[0] &&
-                        dr["Programci"].ToString() == arrClientInfo[3] && dr["MusteriID"].ToString() == arrClientInfo[4])
-                    {
-                        FirmaRow = dr;
-                    }
-                    string strIP = dr["IP"].ToString();
-                    if ((lstProcs.IndexOf(strIP) < 0) && (strIP != arrClientInfo[0]))
-                    {
-                        lstProcs.Add(strIP);
-                    }
-                } // check client is it already in the list OR this ip in the list
-
-                pumaLYSData MusteriLisans = pumaLYS.Lisans();
-                string LicKey = MusteriLisans.PLData(true);
-
-                int intFirmalar = Program.FirmaSayi();
-                if ((intFirmalar < 0) || (intFirmalar > 10))
-                {
-                    if (lstProcs.Count >= 1)
-                    {
-                        pumaSistem.NetTools.SendString(ClientStream, "");
-                    }
                     else
                     {
-                        pumaSistem.NetTools.SendString(ClientStream, LicKey);
+                        int Terminaller = MusteriLisans.Terminal();
+                        if (lstProcs.Count >= Terminaller)
+                        {
+                            pumaSistem.NetTools.SendString(ClientStream, "");
+                        }
+                        else
+                        {
+                            pumaSistem.NetTools.SendString(ClientStream, LicKey);
+                        }
                     }
-                }
-                else
-                {
-                    int Terminaller = MusteriLisans.Terminal();
-                    if (lstProcs.Count >= Terminaller)
+
+                    DateTime ClientUpdateTime = DateTime.Now;
+                    if (FirmaRow == null)
                     {
-                        pumaSistem.NetTools.SendString(ClientStream, "");
-                    }
+                        FirmaRow = dttClients.NewRow();
+                        FirmaRow["Tarih"] = ClientUpdateTime;
+                        FirmaRow["IP"] = arrClientInfo[0];
+                        FirmaRow["ProgramID"] = arrClientInfo[1];
+                        FirmaRow["FirmaID"] = arrClientInfo[2];
+                        FirmaRow["Programci"] = arrClientInfo[3];
+                        FirmaRow["MusteriID"] = arrClientInfo[4];
+                        FirmaRow["GirisTarih"] = ClientUpdateTime;
+                        dttClients.Rows.Add(FirmaRow);
+                        dttClients.AcceptChanges();
+                    } // Add Client in the list
                     else
                     {
-                        pumaSistem.NetTools.SendString(ClientStream, LicKey);
-                    }
+                        FirmaRow["GirisTarih"] = ClientUpdateTime;
+                    } // Update Client in the list
                 }
-
-                DateTime ClientUpdateTime = DateTime.Now;
-                if (FirmaRow == null)
-                {
-                    FirmaRow = dttClients.NewRow();
-                    FirmaRow["Tarih"] = ClientUpdateTime;
-                    FirmaRow["IP"] = arrClientInfo[0];
-                    FirmaRow["ProgramID"] = arrClientInfo[1];
-                    FirmaRow["FirmaID"] = arrClientInfo[2];
-                    FirmaRow["Programci"] = arrClientInfo[3];
-                    FirmaRow["MusteriID"] = arrClientInfo[4];
-                    FirmaRow["GirisTarih"] = ClientUpdateTime;
-                    dttClients.Rows.Add(FirmaRow);
-                    dttClients.AcceptChanges();
-                } // Add Client in the list
-                else
-                {
-                    FirmaRow["GirisTarih"] = ClientUpdateTime;
-                } // Update Client in the list
             }
             catch (Exception ex)
             {
@@ -658,6 +669,7 @@ namespace pumaService
                 return;
             }
             OurClient.Client.Disconnect(false);
+            OurClient.Close();
         }
 
         /// <summary>
@@ -1044,6 +1056,7 @@ namespace pumaService
                 if (!Sonuc.Tamam)
                 {
                     pumaSistem.NetTools.SendString(ClientStream, Sonuc.JSON());
+                    OurClient.Client.Disconnect(false);
                     return;
                 }
   
@@ -1085,6 +1098,10 @@ namespace pumaService
                         {
                             Sonuc = SubeServis.Sonuc.ResultInfo(ResSaveIns, "SUCCESS", "");
                         }
+                        else
+                        {
+                            Sonuc = SubeServis.Sonuc.ResultInfo(ResSaveIns, "ERROR #B000003", "");
+                        }
                     }
                 }
 
@@ -1119,18 +1136,21 @@ namespace pumaService
 
             DateTime Now = DateTime.Now;
             List<DataRow> lstRows = new List<DataRow>();
-            foreach (DataRow DataRow in dttClients.Rows)
+            lock (dttClients)
             {
-                DateTime CheckTime = (DateTime)DataRow["GirisTarih"];
-                if ((Now - CheckTime).TotalSeconds >= prmCheckCl.SayisalDeger)
+                foreach (DataRow DataRow in dttClients.Rows)
                 {
-                    lstRows.Add(DataRow);
-                }
-            } // Check all PUMA Client
-            foreach (DataRow DataRow in lstRows)
-            {
-                dttClients.Rows.Remove(DataRow);
-            } // ClientChecklist
+                    DateTime CheckTime = (DateTime)DataRow["GirisTarih"];
+                    if ((Now - CheckTime).TotalSeconds >= prmCheckCl.SayisalDeger)
+                    {
+                        lstRows.Add(DataRow);
+                    }
+                } // Check all PUMA Client
+                foreach (DataRow DataRow in lstRows)
+                {
+                    dttClients.Rows.Remove(DataRow);
+                } // ClientChecklist
+            }
         }
 
         //Gunluk doviz kurlarini gunceller

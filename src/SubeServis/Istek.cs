@@ -129,11 +129,11 @@ namespace pumaService.SubeServis
                 ja = (new JSONPath(veri)).EvalToJSonArray("istek");
                 if ((ja != null))
                 {
-                    json = ja.get(0).toJSONString();
                     try
                     {
                         if ((ja.Length > 0))
                         {
+                            json = ja.get(0).toJSONString();
                             objIstek = new DataIstek(json);
                         }
                         else
@@ -162,7 +162,7 @@ namespace pumaService.SubeServis
                 {
                     // Both a single object and an array of objects are accepted. Entries without
                     // an IstekID are dropped.
-                    if (!(string.IsNullOrEmpty(jso.get("IstekID").getString)))
+                    if (!(string.IsNullOrEmpty(JsonDeger(jso.toJSONString(), "IstekID"))))
                         lstParam.Add(ParametreOku(jso.toJSONString()));
                 }
                 else if ((jso == null))
@@ -173,7 +173,7 @@ namespace pumaService.SubeServis
                         for (i = 0; (i < ja.Length); i++)
                         {
                             json = ja.get(i).toJSONString();
-                            if (!(string.IsNullOrEmpty(new JSONPath(json).EvalToJSonObject("IstekID").getString)))
+                            if (!(string.IsNullOrEmpty(JsonDeger(json, "IstekID"))))
                                 lstParam.Add(ParametreOku(json));
                         }
                     }
@@ -186,7 +186,7 @@ namespace pumaService.SubeServis
                 jso = new pumaMerkez.JSON.JSONPath(veri).EvalToJSonObject("stok_kalem");
                 if ((jso != null))
                 {
-                    if (!(string.IsNullOrEmpty(jso.get("IstekID").getString)))
+                    if (!(string.IsNullOrEmpty(JsonDeger(jso.toJSONString(), "IstekID"))))
                         lstStokKalem.Add(StokKalemOku(jso.toJSONString()));
                 }
                 else if ((jso == null))
@@ -197,7 +197,7 @@ namespace pumaService.SubeServis
                         for (i = 0; (i < ja.Length); i++)
                         {
                             json = ja.get(i).toJSONString();
-                            if (!(string.IsNullOrEmpty(new JSONPath(json).EvalToJSonObject("IstekID").getString)))
+                            if (!(string.IsNullOrEmpty(JsonDeger(json, "IstekID"))))
                                 lstStokKalem.Add(StokKalemOku(json));
                         }
                     }
@@ -212,7 +212,7 @@ namespace pumaService.SubeServis
                 {
                     // As with istek, a single cari_kalem object is built from the whole text
                     // rather than from that object.
-                    if (!(string.IsNullOrEmpty(jso.get("IstekID").getString)))
+                    if (!(string.IsNullOrEmpty(JsonDeger(jso.toJSONString(), "IstekID"))))
                         lstCariKalem.Add(new DataIstekCariKalem(veri));
                 }
                 else if ((jso == null))
@@ -223,7 +223,7 @@ namespace pumaService.SubeServis
                         for (i = 0; (i < ja.Length); i++)
                         {
                             json = ja.get(i).toJSONString();
-                            if (!(string.IsNullOrEmpty(new JSONPath(json).EvalToJSonObject("IstekID").getString)))
+                            if (!(string.IsNullOrEmpty(JsonDeger(json, "IstekID"))))
                                 lstCariKalem.Add(new DataIstekCariKalem(json));
                         }
                     }
@@ -329,7 +329,7 @@ namespace pumaService.SubeServis
         {
             DataIstekParametre prm = lstParam[Tanim.ID, kod, sno];
             if ((prm != null))
-                return Convert.ToBoolean(prm.Deger);
+                return prm.Deger == "1" || string.Equals(prm.Deger, "true", StringComparison.OrdinalIgnoreCase);
             else
                 return varsayilan;
         }
@@ -372,9 +372,8 @@ namespace pumaService.SubeServis
             if (prm != null)
             {
                 double res;
-                // Parsed with the current culture, unlike JsonDouble, so how "12.5" reads depends
-                // on the machine's decimal separator.
-                if ((double.TryParse(prm.Deger, out res)))
+                // Invariant culture, as in JsonDouble, so "12.5" is 12.5 under any machine locale.
+                if ((double.TryParse(prm.Deger, NumberStyles.Float, CultureInfo.InvariantCulture, out res)))
                     return res;
             }
 

@@ -102,12 +102,12 @@ namespace pumaService.SubeServis
 
         public string JSON()
         {
-            // Double quotes in the error texts are escaped so they stay inside their JSON string
-            // values.
-            return "{\"dv\":\"{0}\",\"dw\":\"{1}\",\"dx\":\"{2}\",\"dy\":\"{3}\"}"
+            // The error texts are written as JSON strings, their quotes, backslashes and control
+            // characters escaped.
+            return "{\"dv\":\"{0}\",\"dw\":{1},\"dx\":{2},\"dy\":\"{3}\"}"
             .Replace("{0}", Tamam ? "1" : "0")
-            .Replace("{1}", HataKod.Replace("\"", "\\\""))
-            .Replace("{2}", HataDetay.Replace("\"", "\\\""))
+            .Replace("{1}", pumaSistem.JSON.JsonEncode(HataKod))
+            .Replace("{2}", pumaSistem.JSON.JsonEncode(HataDetay))
             .Replace("{3}", Hex.Comp(Veri, Hex.Force.COMP));
         }
 

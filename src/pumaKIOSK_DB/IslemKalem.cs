@@ -43,11 +43,12 @@ namespace pumaKIOSK_DB
         //
         //		Class Constructor
         //
-        public IslemKalem(SqlConnection scn, SqlTransaction trn, string Firma, string KaynakTip, long KaynakID,
+        public IslemKalem(SqlConnection scn, SqlTransaction trn, long ID, string Firma, string KaynakTip, long KaynakID,
                           long KullaniciID, DateTime IslemZamani, string IslemKod, int KalemNo)
         {
             Init();
 
+            m_lngID = ID;
             m_strFirma = Firma;
             m_strKaynakTip = KaynakTip;
             m_lngKaynakID = KaynakID;
@@ -1061,6 +1062,7 @@ namespace pumaKIOSK_DB
         public ResultInfo Save(SqlConnection scn, SqlTransaction trn)
         {
             ResultInfo oResult = new ResultInfo();
+            SqlConnection scnYeni = null;
 
             try
             {
@@ -1081,7 +1083,7 @@ namespace pumaKIOSK_DB
                               " ( @Firma,@ID,@KaynakTip,@KaynakID,@KullaniciID,@IslemZamani,@IslemKonum,@IslemTarih,@IslemGurup,@IslemKod,@IslemIsim,@KalemNo,@IslemBarkod,@KalemBarkod,@CariID,@BA,@KarsiCariID,@DepoID,@GC,@KarsiDepoID,@StokID,@BayatStok,@Miktar1,@Birim1,@Miktar2,@Birim2,@DFiyat,@ParaBirimi,@Kur,@Fiyat,@IskontoYuzde,@DIskontoTutar,@IskontoTutar,@KDVYuzde,@KDVDahil,@DKDVTutar,@KDVTutar,@DTutar,@Tutar,@ToplamTutar,@OdemeTipi,@OdemeBilgi,@Aciklama,@VadeTarihi,@Entegrasyon,@IslemSonucID,@KayitTip,@KayitID,@GuzergahID,@MasrafMerkeziID,@MasrafID,@MasrafGun,@EvrakTip,@EvrakTarih,@EvrakSeriNo,@EvrakID,@Kod1,@Kod2,@Kod3,@Kod4,@IslemKriter1,@IslemKriter2,@IslemKriter3,@IslemKriter4,@IslemKriter5,@IslemKriter6,@IslemKriter7,@IslemKriter8,@IslemKriter9,@IslemKriter10,@IslemBarkodKasa,@POSID,@POSFisReferans )";
                 oResult.sLastSqlStatement = sSql;
 
-                if (scn == null) scn = Baglanti.yeniScn();
+                if (scn == null) scn = scnYeni = Baglanti.yeniScn();
 
                 SqlCommand scmd = new SqlCommand(sSql, scn);
                 scmd.CommandTimeout = 900;
@@ -1165,6 +1167,10 @@ namespace pumaKIOSK_DB
                 oResult.sMessage = oException.Message;
                 oResult.bResult = false;
                 return oResult;
+            }
+            finally
+            {
+                if (scnYeni != null) scnYeni.Dispose();
             }
         }
 

@@ -131,6 +131,7 @@ namespace pumaService.Tests
                 Assert.False(sonuc.Tamam);
                 Assert.Equal("ISTEK", sonuc.HataKod);
                 Assert.Equal("DEPO", new SubeServis.Sonuc(Ortam.Istek(6302, "PUMAMOBILDEPO:M1~99~1")).HataKod);
+                Assert.Equal("StokID 1\\", new SubeServis.Sonuc(Ortam.Istek(6302, "PUMAMOBILDEPO:M1~1~1\\")).HataDetay);
             }
             finally
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using pumaSistem;
@@ -48,9 +49,16 @@ namespace pumaService.Tests
             Ortam.Merkez();
             File.Delete(Program.strLogFile);
             Program.strMusteriID = "";
-            TestServis servis = Ortam.Servis(6830);
+            // The branch port is taken at the first try; the start is tried again once it is free.
+            TcpListener dolu = new TcpListener(IPAddress.Any, 8350);
+            dolu.Start();
+            TestServis servis = new TestServis();
+            servis.Baslat();
+            Thread.Sleep(1500);
+            dolu.Stop();
             try
             {
+                Assert.True(Ortam.Bekle(() => Ortam.Acik(8350)));
                 foreach (int port in Portlar) Assert.True(Ortam.Acik(port), "port " + port);
                 using (SqlConnection scn = new SqlConnection(Ortam.Baglanti("PUMADB_KILIT_2026")))
                 using (SqlCommand scmd = new SqlCommand("SELECT Tarih FROM SistemKilit", scn))

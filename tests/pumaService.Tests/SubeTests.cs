@@ -82,6 +82,9 @@ namespace pumaService.Tests
                 Assert.Contains("\"dw\":\"NOT STATE ID\"", Ortam.Istek(8350, Istek("S01", "")));
                 Assert.Contains("\"dw\":\"ERROR #B000002\"", Ortam.Istek(8350, Istek("S99", "I3")));
                 Assert.Equal("0", Deger("pumaDataMerkez", "SELECT COUNT(*) FROM ServisEntegrasyon"));
+                // The queue can be read but not written: the branch is told so.
+                Ortam.Exec("pumaDataMerkez", "ALTER TABLE ServisEntegrasyon RENAME TO Kuyruk; CREATE VIEW ServisEntegrasyon AS SELECT * FROM Kuyruk");
+                Assert.Contains("\"dw\":\"ERROR #B000003\"", Ortam.Istek(8350, Istek("S01", "I5")));
             }
             finally
             {
