@@ -320,18 +320,18 @@ namespace pumaService
 
             HavuzEntegre.XMLKoru = false;
 
-            DateTime ServiceStatTime = DateTime.Now;
+            DateTime ServiceStartTime = DateTime.Now;
 
             dicTimes.Clear();
             foreach (MerkezParametre prm in ServiceParams)
             {
-                dicTimes.Add(prm.Kod, ServiceStatTime);
+                dicTimes.Add(prm.Kod, ServiceStartTime);
             }
-            dicTimes.Add("ClientChecklistZaman", ServiceStatTime);
+            dicTimes.Add("ClientChecklistZaman", ServiceStartTime);
             MerkezParametre prmSub = ServiceParams["ServisCfg", "ServisEntDurum"];
-            dicTimes[prmSub.Kod] = ServiceStatTime.AddMinutes(prmSub.SayisalDeger * (-1));
+            dicTimes[prmSub.Kod] = ServiceStartTime.AddMinutes(prmSub.SayisalDeger * (-1));
             prmSub = ServiceParams["ServisCfg", "TurkLira_Kontrol"];
-            dicTimes[prmSub.Kod] = ServiceStatTime;
+            dicTimes[prmSub.Kod] = ServiceStartTime;
 
             Program.GetIDs();
 
@@ -545,17 +545,17 @@ namespace pumaService
                 {
                     if (result == "DISCONNECT")
                     {
-                        string strJSON = "";
+                        string strXML = "";
                         DataSet dataSet = new DataSet();
                         dataSet.Tables.Add(dttClients);
                         using (StringWriter writer = new StringWriter())
                         {
                             dataSet.WriteXml(writer);
-                            strJSON = writer.ToString();
+                            strXML = writer.ToString();
                         }
                         dataSet.Tables.Clear();
                         dataSet.Dispose();
-                        pumaSistem.NetTools.SendString(ClientStream, strJSON);
+                        pumaSistem.NetTools.SendString(ClientStream, strXML);
                         OurClient.Client.Disconnect(false);
                         return;
                     } // Client Disconnect
@@ -1138,17 +1138,17 @@ namespace pumaService
             List<DataRow> lstRows = new List<DataRow>();
             lock (dttClients)
             {
-                foreach (DataRow DataRow in dttClients.Rows)
+                foreach (DataRow dr in dttClients.Rows)
                 {
-                    DateTime CheckTime = (DateTime)DataRow["GirisTarih"];
+                    DateTime CheckTime = (DateTime)dr["GirisTarih"];
                     if ((Now - CheckTime).TotalSeconds >= prmCheckCl.SayisalDeger)
                     {
-                        lstRows.Add(DataRow);
+                        lstRows.Add(dr);
                     }
                 } // Check all PUMA Client
-                foreach (DataRow DataRow in lstRows)
+                foreach (DataRow dr in lstRows)
                 {
-                    dttClients.Rows.Remove(DataRow);
+                    dttClients.Rows.Remove(dr);
                 } // ClientChecklist
             }
         }
@@ -1238,18 +1238,18 @@ namespace pumaService
             if (MaxDays == null) return;
             if (MaxDays.SayisalDeger <= 0) return;
 
-            string strIns = "DELETE FROM Log WHERE Tarih < @Tarih";
+            string strSil = "DELETE FROM Log WHERE Tarih < @Tarih";
             DateTime LogTime = DateTime.Now.AddDays(MaxDays.SayisalDeger * (-1));
 
-            SqlCommand scmIns = new SqlCommand(strIns, scn, null);
-            scmIns.Parameters.AddWithValue("@Tarih", LogTime);
+            SqlCommand scmSil = new SqlCommand(strSil, scn, null);
+            scmSil.Parameters.AddWithValue("@Tarih", LogTime);
             try
             {
-                scmIns.ExecuteNonQuery();
+                scmSil.ExecuteNonQuery();
             }
             finally
             {
-                scmIns.Dispose();
+                scmSil.Dispose();
             }
         }
         #endregion

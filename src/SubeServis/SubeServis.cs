@@ -56,9 +56,9 @@ namespace pumaService.SubeServis
         /// <summary>
         /// Init runs before Load, so the fields keep these defaults if Load finds nothing.
         /// </summary>
-        public DataIstek(String ID) {
+        public DataIstek(String json) {
 			Init();
-			Load(ID);
+			Load(json);
         }
 
         #endregion

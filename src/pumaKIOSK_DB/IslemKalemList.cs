@@ -172,21 +172,21 @@ namespace pumaKIOSK_DB
         public int IndexOf(string Firma, string KaynakTip, long KaynakID, long KullaniciID, DateTime IslemZamani,
                            string IslemKod, int KalemNo)
         {
-            int iRowCount = -1;
+            int iRowIndex = -1;
 
             try
             {
-                iRowCount = 0;
-                while (iRowCount < Count)
+                iRowIndex = 0;
+                while (iRowIndex < Count)
                 {
-                    if (Firma.CompareTo(this[iRowCount].Firma) == 0 && KaynakTip.CompareTo(this[iRowCount].KaynakTip) == 0 &&
-                        KaynakID == this[iRowCount].KaynakID && KullaniciID == this[iRowCount].KullaniciID &&
-                        IslemZamani == this[iRowCount].IslemZamani && IslemKod.CompareTo(this[iRowCount].IslemKod) == 0 &&
-                        KalemNo == this[iRowCount].KalemNo)
+                    if (Firma.CompareTo(this[iRowIndex].Firma) == 0 && KaynakTip.CompareTo(this[iRowIndex].KaynakTip) == 0 &&
+                        KaynakID == this[iRowIndex].KaynakID && KullaniciID == this[iRowIndex].KullaniciID &&
+                        IslemZamani == this[iRowIndex].IslemZamani && IslemKod.CompareTo(this[iRowIndex].IslemKod) == 0 &&
+                        KalemNo == this[iRowIndex].KalemNo)
                         break;
-                    iRowCount++;
+                    iRowIndex++;
                 }
-                return iRowCount < Count ? iRowCount : -1;
+                return iRowIndex < Count ? iRowIndex : -1;
             }
             catch
             {
