@@ -16,11 +16,11 @@ namespace pumaService
 		/// Both builders take the central connection string, a second connection string and the
 		/// device, and return an untyped ArrayList.
 		/// </summary>
-		public static global::System.Collections.ArrayList GetResetDataSQL(string ConStrMerkez, string ConStr, global::pumaMerkez.MobilCihaz moc)
+		public static ArrayList GetResetDataSQL(string ConStrMerkez, string ConStr, pumaMerkez.MobilCihaz moc)
 		{
 			return VeriSQL(ConStrMerkez, ConStr, moc, Tarih.Bos);
 		}
-		public static global::System.Collections.ArrayList GetUpdateDataSQL(string ConStrMerkez, string ConStr, global::pumaMerkez.MobilCihaz moc)
+		public static ArrayList GetUpdateDataSQL(string ConStrMerkez, string ConStr, pumaMerkez.MobilCihaz moc)
 		{
 			return VeriSQL(ConStrMerkez, ConStr, moc, moc.SonGuncelleme);
 		}
@@ -33,7 +33,7 @@ namespace pumaService
 		/// database: all of it replaces its tables, an update replaces the changed rows. The
 		/// device's SonGuncelleme becomes now.
 		/// </summary>
-		private static ArrayList VeriSQL(string ConStrMerkez, string ConStr, global::pumaMerkez.MobilCihaz moc, DateTime degisim)
+		private static ArrayList VeriSQL(string ConStrMerkez, string ConStr, pumaMerkez.MobilCihaz moc, DateTime degisim)
 		{
 			DateTime dtmSimdi = DateTime.Now;
 			Hashtable veri = pumaMOC.CihazVeri(ConStrMerkez, ConStr, moc, degisim);

@@ -1,41 +1,46 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using pumaCari;
+using pumaSistem;
+using pumaStok;
 namespace pumaService
 {
 	public class pumaMOCSevkiyat
 	{
 		private int m_intSevkSayi;
-		private global::System.Collections.Generic.Dictionary<long, global::pumaCari.CariKart> m_dicCari;
-		private global::System.Collections.Generic.Dictionary<long, global::pumaStok.StokKarti> m_dicStok;
-		private global::System.Collections.Generic.Dictionary<long, global::pumaStok.StokFiyatList> m_dicFiyat;
+		private Dictionary<long, CariKart> m_dicCari;
+		private Dictionary<long, StokKarti> m_dicStok;
+		private Dictionary<long, StokFiyatList> m_dicFiyat;
 		/// <summary>
 		/// Uses the same long key type as m_dicFiyat, so a time entry can be looked up with the
 		/// same key as a price list.
 		/// </summary>
-		private global::System.Collections.Generic.Dictionary<long, DateTime> m_dicFiyatZaman;
-		private global::System.Collections.Generic.Dictionary<string, pumaMOCSevkiyat.SevkiyatCari> m_dicSevkiyatCari;
+		private Dictionary<long, DateTime> m_dicFiyatZaman;
+		private Dictionary<string, pumaMOCSevkiyat.SevkiyatCari> m_dicSevkiyatCari;
 		/// <summary>
 		/// Uses the same string key type as m_dicSevkiyatCari. Each key maps to a list, so one key
 		/// can hold many stock lines.
 		/// </summary>
-		private global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<pumaMOCSevkiyat.SevkiyatStok>> m_dicSevkiyatStok;
+		private Dictionary<string, List<pumaMOCSevkiyat.SevkiyatStok>> m_dicSevkiyatStok;
 		public pumaMOCSevkiyat()
 		{
-			m_dicCari = new global::System.Collections.Generic.Dictionary<long, global::pumaCari.CariKart>();
-			m_dicStok = new global::System.Collections.Generic.Dictionary<long, global::pumaStok.StokKarti>();
-			m_dicFiyat = new global::System.Collections.Generic.Dictionary<long, global::pumaStok.StokFiyatList>();
-			m_dicFiyatZaman = new global::System.Collections.Generic.Dictionary<long, DateTime>();
-			m_dicSevkiyatCari = new global::System.Collections.Generic.Dictionary<string, pumaMOCSevkiyat.SevkiyatCari>();
-			m_dicSevkiyatStok = new global::System.Collections.Generic.Dictionary<string, global::System.Collections.Generic.List<pumaMOCSevkiyat.SevkiyatStok>>();
+			m_dicCari = new Dictionary<long, CariKart>();
+			m_dicStok = new Dictionary<long, StokKarti>();
+			m_dicFiyat = new Dictionary<long, StokFiyatList>();
+			m_dicFiyatZaman = new Dictionary<long, DateTime>();
+			m_dicSevkiyatCari = new Dictionary<string, pumaMOCSevkiyat.SevkiyatCari>();
+			m_dicSevkiyatStok = new Dictionary<string, List<pumaMOCSevkiyat.SevkiyatStok>>();
 		}
 		/// <summary>
 		/// Loads the customer card and its price list once; false when there is no such customer.
 		/// </summary>
-		private bool CariFiyatYukle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, long cariid)
+		private bool CariFiyatYukle(SqlConnection scn, SqlTransaction trn, long cariid)
 		{
 			if (m_dicCari.ContainsKey(cariid)) return true;
-			global::pumaCari.CariKart cari = new global::pumaCari.CariKart();
+			CariKart cari = new CariKart();
 			if (!cari.Load(scn, trn, cariid)) return false;
-			global::pumaStok.StokFiyatList fiyatlar = new global::pumaStok.StokFiyatList();
+			StokFiyatList fiyatlar = new StokFiyatList();
 			fiyatlar.Load(scn, trn, "CariID=@p0", "StokID", cariid);
 			m_dicCari[cariid] = cari;
 			m_dicFiyat[cariid] = fiyatlar;
@@ -55,7 +60,7 @@ namespace pumaService
 		/// <summary>
 		/// The key of a record line's customer shipment (Tarih_GuzergahID_SevkNo_CariID), added when new.
 		/// </summary>
-		private string SevkiyatCariEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, string data)
+		private string SevkiyatCariEkle(SqlConnection scn, SqlTransaction trn, string data)
 		{
 			DateTime tarih = DateTime.ParseExact(pumaMOC.GetValue(data, "Tarih"), "yyyyMMdd", null);
 			long guzergahid = pumaMOC.Deger(data, "GuzergahID");
@@ -66,7 +71,7 @@ namespace pumaService
 			if (!m_dicSevkiyatCari.ContainsKey(anahtar))
 			{
 				m_dicSevkiyatCari[anahtar] = new SevkiyatCari(tarih, guzergahid, sevkno, cariid);
-				m_dicSevkiyatStok[anahtar] = new global::System.Collections.Generic.List<SevkiyatStok>();
+				m_dicSevkiyatStok[anahtar] = new List<SevkiyatStok>();
 				m_intSevkSayi++;
 			}
 			return anahtar;
@@ -75,7 +80,7 @@ namespace pumaService
 		/// The transaction must belong to scn. SqlClient rejects commands on a connection with a
 		/// pending local transaction unless that transaction is attached to them.
 		/// </summary>
-		public void TahsilatEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData, string data)
+		public void TahsilatEkle(SqlConnection scn, SqlTransaction trn, pumaMOCData mocData, string data)
 		{
 			SevkiyatCari sc = m_dicSevkiyatCari[SevkiyatCariEkle(scn, trn, data)];
 			long odemetipi = pumaMOC.Deger(data, "OdemeTipi");
@@ -87,20 +92,20 @@ namespace pumaService
 		/// <summary>
 		/// A device without price authority (FiyatYetki) gets the customer's price, else the card's.
 		/// </summary>
-		public void SevkiyatEkle(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData, string data)
+		public void SevkiyatEkle(SqlConnection scn, SqlTransaction trn, pumaMOCData mocData, string data)
 		{
 			string anahtar = SevkiyatCariEkle(scn, trn, data);
 			SevkiyatCari sc = m_dicSevkiyatCari[anahtar];
 			long stokid = pumaMOC.Deger(data, "StokID");
 			if (!m_dicStok.ContainsKey(stokid))
 			{
-				m_dicStok[stokid] = new global::pumaStok.StokKarti();
+				m_dicStok[stokid] = new StokKarti();
 				m_dicStok[stokid].Load(scn, trn, stokid);
 			}
 			double fiyat = pumaMOC.TxtToDbl(pumaMOC.GetValue(data, "Fiyat"));
 			if (!mocData.FiyatYetki)
 			{
-				global::pumaStok.StokFiyat sf = m_dicFiyat[sc.CariID].Find(f => f.StokID == stokid);
+				StokFiyat sf = m_dicFiyat[sc.CariID].Find(f => f.StokID == stokid);
 				fiyat = sf != null ? sf.Fiyat : m_dicStok[stokid].Fiyat;
 			}
 			if (pumaMOC.GetValue(data, "IrsaliyeSNo") != "") sc.IrsaliyeSNo = pumaMOC.GetValue(data, "IrsaliyeSNo");
@@ -110,12 +115,12 @@ namespace pumaService
 		/// One pool transaction (Sevkiyat) per customer shipment, KaynakID deviceID_key: its shipped
 		/// and returned stock lines from the device's depot and its collections by payment type.
 		/// </summary>
-		public global::pumaSistem.ResultInfo HavuzKaydet(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData)
+		public ResultInfo HavuzKaydet(SqlConnection scn, SqlTransaction trn, pumaMOCData mocData)
 		{
-			global::pumaEntegrasyon.Servis servis = new global::pumaEntegrasyon.Servis(scn, trn, "MOBIL");
-			foreach (global::System.Collections.Generic.KeyValuePair<string, SevkiyatCari> kv in m_dicSevkiyatCari)
+			pumaEntegrasyon.Servis servis = new pumaEntegrasyon.Servis(scn, trn, "MOBIL");
+			foreach (KeyValuePair<string, SevkiyatCari> kv in m_dicSevkiyatCari)
 			{
-				global::pumaEntegrasyon.Evrak evrak = servis.Evrak("Sevkiyat", kv.Value.Tarih, mocData.MOC.ID + "_" + kv.Key);
+				pumaEntegrasyon.Evrak evrak = servis.Evrak("Sevkiyat", kv.Value.Tarih, mocData.MOC.ID + "_" + kv.Key);
 				evrak.Havuz.CariID = kv.Value.CariID;
 				evrak.Havuz.DepoID = mocData.DepoID;
 				evrak.Havuz.EvrakSeriNo = kv.Value.IrsaliyeSNo;
@@ -124,25 +129,25 @@ namespace pumaService
 					if (ss.Sevk1 != 0) evrak.Stok.Ekle(ss.StokID, mocData.DepoID, ss.Sevk1, ss.Fiyat, false, ss.Aciklama);
 					if (ss.Iade1 != 0) evrak.Stok.Ekle(ss.StokID, mocData.DepoID, ss.Iade1, ss.Fiyat, true, ss.Aciklama);
 				}
-				foreach (global::System.Collections.Generic.KeyValuePair<long, double> t in kv.Value.Tahsilat)
+				foreach (KeyValuePair<long, double> t in kv.Value.Tahsilat)
 					evrak.Cari.Ekle(kv.Value.CariID, (int)t.Key, t.Value, kv.Value.MakbuzSNo, "");
 			}
 			return servis.Kaydet();
 		}
-		public global::pumaSistem.ResultInfo Kaydet(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, global::pumaService.pumaMOCData mocData)
+		public ResultInfo Kaydet(SqlConnection scn, SqlTransaction trn, pumaMOCData mocData)
 		{
-			global::pumaSistem.ResultInfo sonuc = HavuzKaydet(scn, trn, mocData);
+			ResultInfo sonuc = HavuzKaydet(scn, trn, mocData);
 			Temizle();
 			return sonuc;
 		}
-		private static global::pumaSistem.ResultInfo SevkiyatKayit_Kontrol(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID)
+		private static ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID)
 		{
 			return pumaMOC.SevkiyatKayit_Kontrol(scn, trn, Tarih, SevkNo, AracID, SurucuID, GuzergahID, null, null);
 		}
 		/// <summary>
 		/// Overload of the check above that also receives the customer card and the stock card.
 		/// </summary>
-		private static global::pumaSistem.ResultInfo SevkiyatKayit_Kontrol(global::System.Data.SqlClient.SqlConnection scn, global::System.Data.SqlClient.SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, global::pumaCari.CariKart Cari, global::pumaStok.StokKarti Stok)
+		private static ResultInfo SevkiyatKayit_Kontrol(SqlConnection scn, SqlTransaction trn, DateTime Tarih, int SevkNo, long AracID, long SurucuID, long GuzergahID, CariKart Cari, StokKarti Stok)
 		{
 			return pumaMOC.SevkiyatKayit_Kontrol(scn, trn, Tarih, SevkNo, AracID, SurucuID, GuzergahID, Cari, Stok);
 		}
@@ -157,7 +162,7 @@ namespace pumaService
 			/// <summary>
 			/// Holds one double per long key, because a dictionary cannot hold the same key twice.
 			/// </summary>
-			public global::System.Collections.Generic.Dictionary<long, double> Tahsilat;
+			public Dictionary<long, double> Tahsilat;
 			public string IrsaliyeSNo;
 			public string FaturaSNo;
 			public string ETTN;
@@ -170,7 +175,7 @@ namespace pumaService
 				GuzergahID = guzergahid;
 				SevkNo = sevkno;
 				CariID = cariid;
-				Tahsilat = new global::System.Collections.Generic.Dictionary<long, double>();
+				Tahsilat = new Dictionary<long, double>();
 				IrsaliyeSNo = "";
 				FaturaSNo = "";
 				ETTN = "";

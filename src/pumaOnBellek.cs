@@ -1,4 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using pumaCari;
+using pumaStok;
 namespace pumaService
 {
 	/// <summary>
@@ -7,17 +11,17 @@ namespace pumaService
 	/// </summary>
 	public class pumaOnBellek
 	{
-		private static global::System.Data.DataTable m_datStokGurup;
-		private static global::System.Data.DataTable m_datStok;
-		private static global::System.Data.DataTable m_datCari;
-		private static global::System.Data.DataTable m_datDepo;
-		private static global::System.Data.DataTable m_datGuzergah;
-		private static global::System.Data.DataTable m_datNesneIslem;
-		private static global::System.Data.DataTable m_datKartKod;
-		private static global::pumaStok.StokFiyatList m_lstFiyat;
-		private static global::pumaStok.StokDurumList m_lstStokDurum;
-		private static global::pumaCari.CariDurumList m_lstCariDurum;
-		private static global::pumaStok.StokIslemPlanList m_lstSIP;
+		private static DataTable m_datStokGurup;
+		private static DataTable m_datStok;
+		private static DataTable m_datCari;
+		private static DataTable m_datDepo;
+		private static DataTable m_datGuzergah;
+		private static DataTable m_datNesneIslem;
+		private static DataTable m_datKartKod;
+		private static StokFiyatList m_lstFiyat;
+		private static StokDurumList m_lstStokDurum;
+		private static CariDurumList m_lstCariDurum;
+		private static StokIslemPlanList m_lstSIP;
 		/// <summary>
 		/// Tables start as null, but the lists start as empty instances. Code that reads a table
 		/// before it is loaded must allow for null, while the lists can be read straight away.
@@ -31,15 +35,15 @@ namespace pumaService
 			m_datGuzergah = null;
 			m_datNesneIslem = null;
 			m_datKartKod = null;
-			m_lstFiyat = new global::pumaStok.StokFiyatList();
-			m_lstStokDurum = new global::pumaStok.StokDurumList();
-			m_lstCariDurum = new global::pumaCari.CariDurumList();
-			m_lstSIP = new global::pumaStok.StokIslemPlanList();
+			m_lstFiyat = new StokFiyatList();
+			m_lstStokDurum = new StokDurumList();
+			m_lstCariDurum = new CariDurumList();
+			m_lstSIP = new StokIslemPlanList();
 		}
 		public pumaOnBellek()
 		{
 		}
-		private static void setDefaultValue(global::System.Data.DataTable dat)
+		private static void setDefaultValue(DataTable dat)
 		{
 		}
 		private static void KartKodTemizle()
@@ -88,21 +92,21 @@ namespace pumaService
 		public static void CariYukle()
 		{
 		}
-		public static global::System.Data.DataTable Liste(string Tablo, string Kosul, string Siralama)
+		public static DataTable Liste(string Tablo, string Kosul, string Siralama)
 		{
 			return null;
 		}
 		public static void FiyatYukle()
 		{
 		}
-		public static global::pumaStok.StokFiyatList FiyatListe(long CariID, long StokID)
+		public static StokFiyatList FiyatListe(long CariID, long StokID)
 		{
 			return null;
 		}
 		public static void StokDurumYukle()
 		{
 		}
-		public static global::pumaStok.StokDurumList StokDurumListe(long StokID, long DepoID)
+		public static StokDurumList StokDurumListe(long StokID, long DepoID)
 		{
 			return null;
 		}
@@ -113,18 +117,18 @@ namespace pumaService
 		public static void StokIslemPlanYukle()
 		{
 		}
-		public static global::pumaStok.StokIslemPlanList StokIslemPlanListe(long DepoID, string Islem, int IslemGun, int IslemNo)
+		public static StokIslemPlanList StokIslemPlanListe(long DepoID, string Islem, int IslemGun, int IslemNo)
 		{
 			return null;
 		}
-		public static global::pumaStok.StokKartiList DepoStokListe(long DepoID, string Islem, DateTime Tarih, int IslemNo, string Kosul, string Siralama)
+		public static StokKartiList DepoStokListe(long DepoID, string Islem, DateTime Tarih, int IslemNo, string Kosul, string Siralama)
 		{
 			return null;
 		}
 		public static void CariDurumYukle()
 		{
 		}
-		public static global::pumaCari.CariDurumList CariDurumListe(long CariID, string ParaBirimi)
+		public static CariDurumList CariDurumListe(long CariID, string ParaBirimi)
 		{
 			return null;
 		}
@@ -136,39 +140,39 @@ namespace pumaService
 		{
 			return 0;
 		}
-		public static global::pumaStok.StokGurupTanimList StokGurupListe()
+		public static StokGurupTanimList StokGurupListe()
 		{
 			return null;
 		}
-		public static global::pumaStok.StokGurupTanimList StokAltGurupListe(long GurupID)
+		public static StokGurupTanimList StokAltGurupListe(long GurupID)
 		{
 			return null;
 		}
-		public static global::pumaStok.StokKartiList StokListe(string Kosul, string Siralama)
+		public static StokKartiList StokListe(string Kosul, string Siralama)
 		{
 			return null;
 		}
-		public static global::pumaStok.StokDepoList DepoListe(string Kosul, string Siralama)
+		public static StokDepoList DepoListe(string Kosul, string Siralama)
 		{
 			return null;
 		}
-		public static global::pumaArac.AracGuzergahList GuzergahListe(string Kosul, string Siralama)
+		public static pumaArac.AracGuzergahList GuzergahListe(string Kosul, string Siralama)
 		{
 			return null;
 		}
-		public static global::pumaCari.CariKartList CariListe(string Kosul, string Siralama)
+		public static CariKartList CariListe(string Kosul, string Siralama)
 		{
 			return null;
 		}
-		public static global::pumaSistem.NesneIslemList NesneIslemListe(string Kosul, string Siralama)
+		public static pumaSistem.NesneIslemList NesneIslemListe(string Kosul, string Siralama)
 		{
 			return null;
 		}
-		public static global::System.Collections.Generic.List<string> KartKodListe(string Tablo, long ID, string Saha)
+		public static List<string> KartKodListe(string Tablo, long ID, string Saha)
 		{
 			return null;
 		}
-		public static global::System.Collections.Generic.List<string> HareketKodListe(string Tablo, long ID, string Saha)
+		public static List<string> HareketKodListe(string Tablo, long ID, string Saha)
 		{
 			return null;
 		}

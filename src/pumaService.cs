@@ -690,8 +690,8 @@ namespace pumaService
                 {
                     if (strRequest.StartsWith("PUMAMOBILDEPO:"))
                     {
-                        global::pumaService.MobilDepo.Istek Istek = new global::pumaService.MobilDepo.Istek(strRequest);
-                        global::pumaService.MobilDepo.Sonuc Sonuc = Istek.Cevap();
+                        MobilDepo.Istek Istek = new MobilDepo.Istek(strRequest);
+                        MobilDepo.Sonuc Sonuc = Istek.Cevap();
                         pumaSistem.NetTools.SendString(ClientStream, Sonuc.JSON());
                         OurClient.Client.Disconnect(false);
                         return;
