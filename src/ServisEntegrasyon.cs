@@ -14,7 +14,6 @@ namespace pumaService
 		static public void EntegreEt() {
 			SqlConnection scn;
 			String strConStr;
-            ResultInfo objSonuc;
 
 			strConStr = Cryptography.Decrypt(Program.strConStr, false, Program.strConfigKey);
 

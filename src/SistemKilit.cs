@@ -65,7 +65,7 @@ namespace pumaService
             }
         }
 
-        public static System.Collections.Generic.List<SistemKilit> KontrolListe()
+        public static List<SistemKilit> KontrolListe()
         {
             return Program.FirmaListe().ConvertAll(firma => new SistemKilit(firma));
         }

@@ -47,13 +47,9 @@ namespace pumaService
 		/// Durum bilgisi
 		/// </summary>
 		static public StokDurumData Durum(List<StokDurumData> liste, Int64 depoid, Int64 stokid, Boolean bayat) {
-			StokDurumData objStok;
-
 			// Returns the first entry matching depot, item and BayatStok together, or null if none
 			// matches.
-			objStok = liste.Find(s => s.DepoID == depoid && s.StokID == stokid && s.Bayat == bayat);
-
-			return objStok;
+			return liste.Find(s => s.DepoID == depoid && s.StokID == stokid && s.Bayat == bayat);
 		}
 
 		/// <summary>

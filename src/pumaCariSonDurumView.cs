@@ -136,7 +136,7 @@ namespace pumaService
 
 		public long InUse(SqlConnection scn, SqlTransaction trn)
 		{
-			return (long)0;
+			return 0;
 		}
 
 		public ResultInfo Delete(SqlConnection scn, SqlTransaction trn) 

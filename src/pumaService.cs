@@ -1083,7 +1083,7 @@ namespace pumaService
                 }
                 if (Sonuc.Tamam)
                 {
-                    string strFirma = "" + sfBaglanti.Firma + "" + sfBaglanti.FirmaYil.ToString();
+                    string strFirma = sfBaglanti.Firma + sfBaglanti.FirmaYil.ToString();
                     string strYer = "SubeISU_" + sfBaglanti.ID.ToString() + "_" + Istek.Tanim.Tarih.ToString("yyyyMMddHHmmss") + "_" + Istek.Tanim.ID;
 
                     insServis = new pumaMerkez.ServisEntegrasyon(cnn, null, strFirma, strYer, Istek.Tanim.SiraNo);

@@ -65,19 +65,16 @@ namespace pumaService.SubeServis
 
         public static string Anahtar(int sz)
         {
-            string et = Rastgele(sz, true, true, false, "");
-            return et;
+            return Rastgele(sz, true, true, false, "");
         }
 
         public static string Turet(string tablo, int sz = 20)
         {
-            string res;
             long lid = DateTime.UtcNow.Ticks;
             // A tick count of 12 base-36 digits with the default sz of 20 adds 20 - 11 = 9 random
             // characters: tablo + "_" + 12 digits + "_" + 9 characters.
-            res = "{2}_{0}_{1}".Replace("{2}", tablo).Replace("{0}", Base36(lid))
+            return "{2}_{0}_{1}".Replace("{2}", tablo).Replace("{0}", Base36(lid))
                 .Replace("{1}", Rastgele(sz - (Base36(lid).Length - 1), true, true, false, ""));
-            return res;
         }
     }
 }

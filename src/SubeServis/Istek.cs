@@ -321,8 +321,7 @@ namespace pumaService.SubeServis
         /// </summary>
         public DateTime PrmDateTime(string kod, long sno = 0L, DateTime? varsayilan = default(DateTime?))
         {
-            DateTime res = Tools.TarihSaat(PrmLong(kod, sno, long.MinValue), varsayilan);
-            return res;
+            return Tools.TarihSaat(PrmLong(kod, sno, long.MinValue), varsayilan);
         }
 
         public bool PrmBool(string kod, long sno = 0L, bool varsayilan = false)

@@ -96,9 +96,7 @@ namespace pumaService.SubeServis
 
         public static DateTime HTD_DateTime(System.Collections.Hashtable ht, string key, DateTime? varsayilan = default(DateTime?))
         {
-            DateTime res;
-            res = TarihSaat(HTD_Long(ht, key, long.MinValue), varsayilan);
-            return res;
+            return TarihSaat(HTD_Long(ht, key, long.MinValue), varsayilan);
         }
 
         public static string MetinBuyutEN(string metin)

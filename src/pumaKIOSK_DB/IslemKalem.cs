@@ -1279,8 +1279,7 @@ namespace pumaKIOSK_DB
                 }
 
                 int intMevcutKalem = 1;
-                string sSql = "";
-                sSql = "SELECT KalemNo"
+                string sSql = "SELECT KalemNo"
                        + " FROM IslemKalem"
                        + " WHERE Firma=@Firma"
                        + " AND ID=@ID"
