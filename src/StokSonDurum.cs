@@ -182,14 +182,14 @@ namespace pumaService
         /// Son Girilen GHK Tarihi
         /// </summary>
         static public DateTime SonGHK(SqlConnection scn, SqlTransaction trn) {
-            return new DateTime(0);
+            return DateTime.MinValue;
         }
 
         /// <summary>
         /// Son Girilen GHK Tarihi
         /// </summary>
         static public DateTime SonGHK(SqlConnection scn, SqlTransaction trn, String StokKosul, String CariKosul) {
-            return new DateTime(0);
+            return DateTime.MinValue;
         }
 
         /// <summary>

@@ -920,7 +920,7 @@ namespace pumaService
                                         {
                                             Entegrason = pumaMerkez.ServisEntegrasyon.Entegrasyon.Kuyruk,
                                             KayitZamani = ServiseEkleme,
-                                            EntegrasyonZamani = new DateTime(1900, 1, 1, 0, 0, 0),
+                                            EntegrasyonZamani = Tarih.Bos,
                                             Kayit = strData
                                         };
                                         Result = insServis.Save(sqlCon, sqlTrans);
